@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no data.
+/// </summary>
+public class ParentQualityCourseData
+{
+    public ParentQualityCourseData()
+    {
+
+    }
+
+
+
+}

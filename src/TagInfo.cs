@@ -1,0 +1,6 @@
+public class TagInfo
+{
+        public string word;
+        public string color;
+
+}
