@@ -1,3 +1,15 @@
+/// <summary>
+/// A game's state: 0 locked, 1 to start, 2 to continue, 3 to replay; NotExist when the method has no such game.
+/// </summary>
+public enum GameState
+{
+    Lock = 0,
+    Start = 1,
+    GoOn = 2,
+    Over = 3,
+    NotExist = 4
+}
+
 public class ParentGameInfo
 {
     public string id;               //游戏ID

@@ -7,6 +7,14 @@ using LitJson;
 /// </summary>
 public class ParentMethod
 {
+	/// <summary>
+	/// Game states as the method detail page names them; the same values as GameState.
+	/// </summary>
+	public static class GameStatusType
+	{
+		public const GameState NotExist = GameState.NotExist;
+	}
+
 	public static  ParentMethod instance=null;
 	public static  ParentMethod GetInstance()
 	{

@@ -84,6 +84,17 @@ public class ParentTraining{
 }
 
 public class ParentTrainingManager {
+	/// <summary>
+	/// A training's state, as trainingState holds it: 0 locked, 1 to start, 2 to go on, 3 to start again.
+	/// </summary>
+	public enum TrainStateType
+	{
+		Lock = 0,
+		NeedStart = 1,
+		NeedGo = 2,
+		NeedStartAgain = 3
+	}
+
 	public static string TrainData = "1:偷懒大师:1:1_2#2:叫醒耳朵:1:3_4#3:说话之道:1:5_6_7#4:谈判专家:0:8";
 
 
