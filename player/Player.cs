@@ -22,13 +22,30 @@ public static class ParentPlayer
         Engine.Scenes[name] = types.ToArray();
     }
 
+    /// <summary>What the scene files hold under a screen's component that the code reaches only through GetComponentsInChildren.</summary>
+    static readonly Dictionary<Type, Action<Component>> sceneParts = new Dictionary<Type, Action<Component>>
+    {
+        // The four tab toggles in tab order, each with its icon sprite.
+        { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+    };
+
+    static GameObject Part(GameObject parent, string name, Type component)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        go.AddComponent(component);
+        return go;
+    }
+
     /// <summary>Fills the engine's scene table and points every scene's HttpHelper at the backend.</summary>
     public static void Register(string backendUrl)
     {
         Engine.BeforeAwake = c =>
         {
             if (c is HttpHelper http) http.TargetUrl = backendUrl;
+            if (sceneParts.TryGetValue(c.GetType(), out Action<Component> part)) part(c);
         };
+        Engine.SceneRoot = new[] { typeof(UIPanel) };
         Engine.Scenes[FirstScene] = new[] { typeof(HttpHelper), typeof(UIParentLoading), typeof(UIParentComfirm), typeof(UmengAnalysis), typeof(UIParnetStartControl) };
 
         Scene(ParentScenesManager.Scene_FirstPage, typeof(UIParentBottomTab), typeof(UIParentFirstPageManage));

@@ -15,6 +15,8 @@ namespace UnityEngine
     {
         /// <summary>Scene name to the component types that scene holds, each on an object of its own, in order.</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>();
+        /// <summary>The components of the root object that a scene's objects sit under, as the scene file's UI root holds them.</summary>
+        public static Type[] SceneRoot = new Type[0];
         /// <summary>Called for each component after its fields are set as a scene file would set them, before Awake.</summary>
         public static Action<Component> BeforeAwake;
         /// <summary>Every exception that a script threw in a callback, as Unity's console would show it.</summary>
@@ -59,7 +61,14 @@ namespace UnityEngine
             destroyQueue.RemoveAll(d => d.Key.destroyed);
             Application.loadedLevelName = name;
             Debug.Log("Loaded scene " + name);
-            foreach (Type t in types) AddComponent(new GameObject(t.Name), t, true);
+            GameObject root = new GameObject("UI Root");
+            foreach (Type t in SceneRoot) AddComponent(root, t, true);
+            foreach (Type t in types)
+            {
+                GameObject go = new GameObject(t.Name);
+                go.transform.SetParent(root.transform);
+                AddComponent(go, t, true);
+            }
         }
 
         internal static AsyncOperation RequestLoad(string name)
@@ -67,6 +76,12 @@ namespace UnityEngine
             pendingLevel = name;
             pendingOp = new AsyncOperation();
             return pendingOp;
+        }
+
+        /// <summary>True while a coroutine waits on HTTP or a level load is pending.</summary>
+        public static bool Busy
+        {
+            get { return pendingLevel != null || coroutines.Any(c => !c.finished && c.waitFor is WWW w && !w.isDone); }
         }
 
         public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
@@ -192,7 +207,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly)
                         yield return f;
         }
 
@@ -352,7 +367,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (!stub && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized)) continue;
+                    if (!stub && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }

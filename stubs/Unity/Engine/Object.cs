@@ -45,6 +45,18 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
 
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (GameObject root in Engine.roots.ToArray())
+            {
+                if (root is T r && root.activeInHierarchy) list.Add(r);
+                list.AddRange(root.GetComponentsInChildren<Component>().OfType<T>());
+            }
+            return list.ToArray();
+        }
+
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
         public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
