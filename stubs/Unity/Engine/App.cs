@@ -266,6 +266,12 @@ namespace UnityEngine
 
         async Task Send(HttpRequestMessage request)
         {
+            if (url.StartsWith("file://"))   // Unity's WWW reads local files too
+            {
+                try { result = File.ReadAllBytes("/" + url.Substring(7).TrimStart('/')); }
+                catch (Exception e) { failure = e.Message; }
+                return;
+            }
             try
             {
                 using (HttpResponseMessage resp = await client.SendAsync(request).ConfigureAwait(false))

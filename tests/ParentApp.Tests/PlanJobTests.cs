@@ -1,0 +1,126 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 30-35 (tests and plans) run through the player's scenes as a freshly registered user.</summary>
+public class PlanJobTests
+{
+    static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); }
+    static UILabel Label(GameObject popup) { return popup.transform.Find("lblContent").GetComponent<UILabel>(); }
+    static GameObject TipsBtn { get { return UIParentComfirm.instance.tipsWithBtnGo; } }
+    static GameObject Confirm { get { return UIParentComfirm.instance.comfirmGo; } }
+
+    /// <summary>Starts the app and registers a new phone on the register screen, as a user does.</summary>
+    static void Register()
+    {
+        AppRun.StartApp();
+        AppRun.Load(ParentScenesManager.Scene_Register);
+        UIParentRegister reg = AppRun.Screen<UIParentRegister>();
+        string tel = AppRun.NewPhone();
+        reg.iptUserName.value = tel;
+        reg.iptUserPwd.value = "abc123";
+        reg.checkCodeDown();
+        AppRun.Settle();
+        reg.iptUserCheckCode.value = AppRun.SmsCode(tel);
+        reg.registerDown();
+        AppRun.Until(() => Application.loadedLevelName != ParentScenesManager.Scene_Register);
+        Assert.Equal(ParentUser.LoginType.Login, ParentUser.getInstance().loginStatus);
+        Engine.Exceptions.Clear();   // the register screen's own faults are not these jobs'
+    }
+
+    /// <summary>From the test list: opens test "id" and answers each question with the answer at that index.</summary>
+    static void TakeTest(string id, params int[] answers)
+    {
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        UIParentTestListItem item = Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == id);
+        Tap(item.gameObject);
+        AppRun.Settle();
+        OpenedIntroAnswer(answers);
+    }
+
+    static string ItemId(UIParentTestListItem i) { return ((ParentTestItem)typeof(UIParentTestListItem).GetField("testData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(i)).id; }
+
+    static void OpenedIntroAnswer(int[] answers)
+    {
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        AppRun.Screen<UIParentTestIntro>().StartDown();
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_Test);
+        AppRun.Settle();
+        foreach (int a in answers) Answer(a);
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_TestResult);
+        AppRun.Settle();
+    }
+
+    static void Answer(int index)
+    {
+        UIParentTestAnswerItem[] items = AppRun.Screen<UIParentTest>().answerList.GetComponentsInChildren<UIParentTestAnswerItem>();
+        Tap(items[index].gameObject);
+        AppRun.Settle();
+    }
+
+    [Fact]
+    public void Job30_BrowseTestsOpenIntroAndLastResult()
+    {
+        Register();
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        UIParentTestListItem[] items = Object.FindObjectsOfType<UIParentTestListItem>().Where(i => i.gameObject.activeSelf).ToArray();
+        Assert.Equal(3, items.Length);
+        Assert.Contains(items, i => i.lblName.text.Contains("亲子沟通测评"));
+        Tap(items.First(i => ItemId(i) == "1").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        Assert.Contains("亲子沟通测评", AppRun.Screen<UIParentTestIntro>().lblName.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job31_TakeTestWithBackAndRedoThenSeeResultAgain()
+    {
+        AppRun.StartApp();   // a guest is asked to log in first
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
+        AppRun.Settle();
+        AppRun.Screen<UIParentTestIntro>().StartDown();
+        AppRun.Settle();
+        Assert.StartsWith("为保证精确性，测评需要登录", Label(Confirm).text);
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+
+        Register();
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
+        AppRun.Settle();
+        AppRun.Screen<UIParentTestIntro>().StartDown();
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_Test);
+        AppRun.Settle();
+        UIParentTest test = AppRun.Screen<UIParentTest>();
+        Assert.Contains("孩子放学回家不说话", test.lblContent.text);
+        Answer(0);
+        Assert.Contains("孩子和你顶嘴", test.lblContent.text);
+        test.preDown();
+        Assert.Contains("孩子放学回家不说话", test.lblContent.text);
+        Answer(2);
+        Answer(0);
+        test.redoDown();   // start again: only the answers given after this count
+        Assert.Contains("孩子放学回家不说话", test.lblContent.text);
+        Answer(1);
+        Answer(1);
+        Answer(1);   // 3+3+3: the "good" band
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_TestResult);
+        AppRun.Settle();
+        UIParentTestResult result = AppRun.Screen<UIParentTestResult>();
+        Assert.Contains("沟通良好", result.lb_ResultDes.text);
+        Assert.Contains("你能照顾到孩子的感受", result.lb_ResultDetail.text);
+        Assert.Contains("继续保持", result.lb_AdviceDetail2.text);
+
+        result.FinishDown();
+        AppRun.Settle();
+        UIParentTestListItem done = Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1");
+        Assert.True(done.checkResultButton.gameObject.activeSelf);
+        done.CheckResultButton();
+        AppRun.Settle();
+        Assert.Contains("question/getTestResult -> 100000", AppRun.Log);
+        Assert.Contains("沟通良好", AppRun.Screen<UIParentTestResult>().lb_ResultDes.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
