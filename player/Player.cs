@@ -27,6 +27,11 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+        // A plan card's progress bar with its percent label; a home task row's method button: its icon, then its title label.
+        { typeof(UIParentMySubscription), c => Part(((UIParentMySubscription)c).progress, "lb_Percent", typeof(UILabel)) },
+        { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; if (b.transform.childCount == 0) { Part(b, "icon", typeof(UISprite)); Part(b, "lb_Method", typeof(UILabel)); } } },
+        // The course page's bottom button with its label.
+        { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "lb_Button", typeof(UILabel)) },
     };
 
     static GameObject Part(GameObject parent, string name, Type component)

@@ -59,6 +59,31 @@ public class PlanJobTests
         AppRun.Settle();
     }
 
+
+    /// <summary>Home page, the course's card, then its "查看测评结果" button: the result page that offers the plan.</summary>
+    static UIParentTestResult ResultFromCourse(string courseId)
+    {
+        AppRun.Load(ParentScenesManager.Scene_FirstPage);
+        UIParentCourseListItem card = AppRun.Screen<UIParentFirstPageManage>().courseListContent.GetComponentsInChildren<UIParentCourseListItem>()
+            .First(c => ((CourseParent)typeof(UIParentCourseListItem).GetField("courseParentData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(c)).id == courseId);
+        card.gotoDetaiScene(card.gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_CoursePage, Application.loadedLevelName);
+        AppRun.Screen<UIParentCourseDetailPage>().ButtomButton(null);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestResult, Application.loadedLevelName);
+        return AppRun.Screen<UIParentTestResult>();
+    }
+
+    /// <summary>Takes the course's test with these answers and subscribes to the plan its result offers.</summary>
+    static void Subscribe(string courseId, params int[] answers)
+    {
+        TakeTest(courseId, answers);
+        ResultFromCourse(courseId).SubscriptionDown();
+        AppRun.Settle();
+        Assert.Equal("订阅成功！", Label(TipsBtn).text);
+    }
+
     [Fact]
     public void Job30_BrowseTestsOpenIntroAndLastResult()
     {
@@ -121,6 +146,39 @@ public class PlanJobTests
         AppRun.Settle();
         Assert.Contains("question/getTestResult -> 100000", AppRun.Log);
         Assert.Contains("沟通良好", AppRun.Screen<UIParentTestResult>().lb_ResultDes.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job32_SubscribeThePlanOfferedThenSameAgainAndAFourth()
+    {
+        Register();
+        TakeTest("1", 0, 0, 0);   // 1+0+1: the low band offers 倾听七日方案
+        UIParentTestResult result = ResultFromCourse("1");
+        Assert.True(result.btnGroup.activeSelf);
+        Assert.Contains("倾听七日方案", result.lb_AdviceDes.text);
+        result.SubscriptionDown();
+        AppRun.Settle();
+        Assert.Equal("订阅成功！", Label(TipsBtn).text);
+        result.SubscriptionDown();   // the same plan again
+        AppRun.Settle();
+        Assert.StartsWith("您已订阅过该方案", Label(Confirm).text);
+        Tap(TipsBtn.transform.Find("lb_OK").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
+        Assert.Contains(ParentCourseManage.GetInstance().allPlans.dictionary.Values, p => p.planName == "倾听七日方案");
+
+        Subscribe("2", 0, 0, 0);   // 情绪管理方案
+        Subscribe("3", 0, 1);      // 习惯养成方案
+        AppRun.Load(ParentScenesManager.Scene_Method);   // the test method retakes test 1 from the last course's result state
+        Object.FindObjectsOfType<UIParentMethodItem>().First(m => m.lbName.text.Contains("沟通小测评")).GotoMethodDetail();
+        AppRun.Settle();
+        OpenedIntroAnswer(new[] { 1, 1, 1 });   // the good band offers 表达提升方案, a fourth plan
+        AppRun.Screen<UIParentTestResult>().SubscriptionDown();
+        AppRun.Settle();
+        Assert.Contains("同时订阅的方案不能超过3个", Label(Confirm).text);
+        AppRun.Load(ParentScenesManager.Scene_My);
+        Assert.Equal(3, ParentCourseManage.GetInstance().allPlans.Length());
         Assert.Empty(Engine.Exceptions);
     }
 }
