@@ -30,6 +30,8 @@ public static class ParentPlayer
         // A plan card's progress bar with its percent label; a home task row's method button: its icon, then its title label.
         { typeof(UIParentMySubscription), c => Part(((UIParentMySubscription)c).progress, "lb_Percent", typeof(UILabel)) },
         { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; if (b.transform.childCount == 0) { Part(b, "icon", typeof(UISprite)); Part(b, "lb_Method", typeof(UILabel)); } } },
+        // The score page's five star buttons, named after their rank.
+        { typeof(UIParentStarControl), c => { for (int i = 1; i <= 5; i++) Part(c.gameObject, "star" + i, typeof(UISprite)).AddComponent<UIButton>(); } },
         // The course page's bottom button with its label.
         { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "lb_Button", typeof(UILabel)) },
     };

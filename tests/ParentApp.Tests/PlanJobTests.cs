@@ -84,6 +84,57 @@ public class PlanJobTests
         Assert.Equal("订阅成功！", Label(TipsBtn).text);
     }
 
+    static string[] TaskRows()
+    {
+        AppRun.Load(ParentScenesManager.Scene_FirstPage);
+        return Object.FindObjectsOfType<UIParentsTaskItemList>().Where(t => t.gameObject.activeInHierarchy)
+            .Select(t => t.methodButton.transform.GetChild(1).GetComponent<UILabel>().text).ToArray();
+    }
+
+    /// <summary>My page, the plan's card, then the plan's page with its steps.</summary>
+    static UIParentPlanItem[] OpenPlan(string name)
+    {
+        AppRun.Load(ParentScenesManager.Scene_My);
+        UIParentMySubscription card = Object.FindObjectsOfType<UIParentMySubscription>().First(c => c.gameObject.activeSelf && c.lb_PlanName.text == name);
+        card.GotoPlanDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_Plan, Application.loadedLevelName);
+        return Object.FindObjectsOfType<UIParentPlanItem>().Where(i => i.gameObject.activeSelf).ToArray();
+    }
+
+    /// <summary>Finishes the one day of 亲子阅读方案 from its page, goes back to the page, which opens the score page, and submits these stars.</summary>
+    static void FinishAndRate(int stars)
+    {
+        OpenPlan("亲子阅读方案")[0].GotoMethodDetailDown();
+        AppRun.Settle();
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+        UIParentHeader.getInstance().BackBtnDown();
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_PlanScore);
+        AppRun.Settle();
+        UIParentStarControl score = AppRun.Screen<UIParentStarControl>();
+        UIButton star = score.GetComponentsInChildren<UIButton>()[stars - 1];
+        Tap(star.gameObject);
+        Assert.Equal("点亮星星", star.GetComponent<UISprite>().spriteName);
+        score.BtnSubmitDown();
+        AppRun.Settle();
+        Assert.Equal("恭喜您，评分完毕！", Label(TipsBtn).text);
+        Tap(TipsBtn.transform.Find("lb_OK").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
+    }
+
+    /// <summary>The history page's row for this plan, then its page with the score history.</summary>
+    static UIParentPlan HistoryOf(string name)
+    {
+        AppRun.Screen<UIParentMy>().GoHistoryPlan();
+        AppRun.Settle();
+        UIParentHistoryPlanItem row = Object.FindObjectsOfType<UIParentHistoryPlanItem>().Single(r => r.gameObject.activeSelf);
+        Assert.Contains(name, row.lb_PlanName.text);
+        row.GoPlanDown();
+        AppRun.Settle();
+        return AppRun.Screen<UIParentPlan>();
+    }
+
     [Fact]
     public void Job30_BrowseTestsOpenIntroAndLastResult()
     {
@@ -179,6 +230,50 @@ public class PlanJobTests
         Assert.Contains("同时订阅的方案不能超过3个", Label(Confirm).text);
         AppRun.Load(ParentScenesManager.Scene_My);
         Assert.Equal(3, ParentCourseManage.GetInstance().allPlans.Length());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job33_MyPlansAPlansDaysAndTodaysMethodFinished()
+    {
+        Register();
+        Subscribe("3", 0, 1);   // 习惯养成方案: day 1 the article (a url), day 2 the test method
+        Assert.Equal(new[] { "育儿小文章" }, TaskRows());
+        AppRun.Load(ParentScenesManager.Scene_My);
+        UIParentMySubscription card = Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf);
+        Assert.Equal("已完成 0%", card.progress.GetComponentInChildren<UILabel>().text);
+
+        UIParentPlanItem[] steps = OpenPlan("习惯养成方案");
+        Assert.Equal(2, steps.Length);
+        Assert.True(steps[0].lb_MethodName1.gameObject.activeSelf);
+        Assert.Equal("育儿小文章", steps[0].lb_MethodName1.text);
+        Assert.True(steps[1].spr_Step_Lock.gameObject.activeSelf);
+        Assert.Equal("沟通小测评", steps[1].lb_MethodName2.text);
+        steps[0].GotoMethodDetailDown();   // today's method: read the article
+        AppRun.Settle();
+        Assert.Contains("scheme/updateUserScheme -> 100000", AppRun.Log);
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+
+        steps = OpenPlan("习惯养成方案");
+        Assert.True(steps[0].spr_Step_Finish.gameObject.activeSelf);
+        Assert.True(steps[1].spr_Step_IsDo.gameObject.activeSelf);
+        Assert.Equal("沟通小测评", steps[1].lb_MethodName1.text);
+        Assert.Equal(2, ParentCourseManage.GetInstance().CurrentPlan.currentDayIndex);
+        Assert.Empty(TaskRows());   // today's task is done
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job35_FinishingTheLastDayOpensTheScorePageAndTheStarsShowInHistory()
+    {
+        Register();
+        Subscribe("3", 2, 0);   // 3+3: the best band offers 亲子阅读方案, one day long
+        FinishAndRate(4);
+        UIParentPlan plan = HistoryOf("亲子阅读方案");
+        Assert.Equal("您共订阅此方案1次，学习效果分别为：", plan.lb_HistoryInfoPickUp.text);
+        UIParentUserScoreItem item = plan.historyPlanSorcePackUp.GetComponentsInChildren<UIParentUserScoreItem>().Single();
+        Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd").Substring(5), item.lb_PlanDate.text);
+        Assert.Equal(4, item.spr_Stars.Count(st => st.transform.FindChild("star_Yellow").gameObject.activeSelf));
         Assert.Empty(Engine.Exceptions);
     }
 }
