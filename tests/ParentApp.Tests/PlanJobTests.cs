@@ -4,8 +4,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 30-35 (tests and plans) run through the player's scenes as a freshly registered user.</summary>
-public class PlanJobTests
+public class PlanJobTests : System.IDisposable
 {
+    /// <summary>Logs out as the settings page does, so a later test starts as a guest again.</summary>
+    public void Dispose()
+    {
+        ParentUser.getInstance().deleteLocalToken();
+        ParentUser.getInstance().loginStatus = ParentUser.LoginType.NotLogin;
+    }
+
+
     static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); }
     static UILabel Label(GameObject popup) { return popup.transform.Find("lblContent").GetComponent<UILabel>(); }
     static GameObject TipsBtn { get { return UIParentComfirm.instance.tipsWithBtnGo; } }
@@ -153,7 +161,16 @@ public class PlanJobTests
     [Fact]
     public void Job31_TakeTestWithBackAndRedoThenSeeResultAgain()
     {
-        AppRun.StartApp();   // a guest is asked to log in first
+        AppRun.StartApp();   // a guest (logged out in settings, then "visit") is asked to log in first
+        if (ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login)
+        {
+            AppRun.Load(ParentScenesManager.Scene_infroSet);
+            AppRun.Screen<UIParentInfroSet>().exitLoginDown(null);
+            AppRun.Settle();
+            AppRun.Screen<UIParentLogin>().vistorDown();
+            AppRun.Settle();
+        }
+        Assert.Equal(ParentUser.LoginType.AutoLogin, ParentUser.getInstance().loginStatus);
         AppRun.Load(ParentScenesManager.Scene_TestList);
         Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
         AppRun.Settle();
@@ -275,5 +292,125 @@ public class PlanJobTests
         Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd").Substring(5), item.lb_PlanDate.text);
         Assert.Equal(4, item.spr_Stars.Count(st => st.transform.FindChild("star_Yellow").gameObject.activeSelf));
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job34_DeleteAPlanAndSeeHistoryWithScoreHistory()
+    {
+        Register();
+        Subscribe("1", 0, 0, 0);   // 倾听七日方案
+        OpenPlan("倾听七日方案");
+        AppRun.Screen<UIParentPlan>().BtnDeleteDown();
+        Assert.StartsWith("删除后将不会保留", Label(Confirm).text);
+        Tap(Confirm.transform.Find("lb_OK").gameObject);
+        AppRun.Settle();
+        Assert.Equal("删除成功", Label(TipsBtn).text);
+        Tap(TipsBtn.transform.Find("lb_OK").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
+        Assert.Equal(0, ParentCourseManage.GetInstance().allPlans.Length());
+
+        Subscribe("3", 2, 0);   // 亲子阅读方案, finished and rated twice
+        FinishAndRate(2);
+        Subscribe("3", 2, 0);
+        FinishAndRate(5);
+        UIParentPlan plan = HistoryOf("亲子阅读方案");
+        Assert.Equal("您共订阅此方案2次，学习效果分别为：", plan.lb_HistoryInfoPickUp.text);
+        Assert.True(plan.btnMore.activeSelf);
+        plan.BtnMoreDown();
+        Assert.True(plan.historyPlanSorceMore.activeSelf);
+        Assert.Equal(new[] { 2, 5 }, plan.historyPlanSorceMore.GetComponentsInChildren<UIParentUserScoreItem>()
+            .Select(i => i.spr_Stars.Count(st => st.transform.FindChild("star_Yellow").gameObject.activeSelf)));
+        plan.BtnPackDown();
+        Assert.True(plan.historyPlanSorcePackUp.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
+
+/// <summary>The rules jobs 31-35 rest on: the answers a test sends, the result and the plan it offers, a plan's days and links.</summary>
+public class PlanRulesTests
+{
+    /// <summary>Runs the body on the app's singletons and puts back what it changed, as other tests share them.</summary>
+    static void OnSingletons(System.Action body)
+    {
+        ParentTestManager tm = ParentTestManager.getInstance();
+        var saved = (tm.testList, tm.currentTestId, tm.progressList, tm.methodIDList, tm.linkList, ParentMethodManager.getInstance().methodList, ParentsPlan.dateList);
+        try { body(); }
+        finally { (tm.testList, tm.currentTestId, tm.progressList, tm.methodIDList, tm.linkList, ParentMethodManager.getInstance().methodList, ParentsPlan.dateList) = saved; }
+    }
+
+    [Fact]
+    public void TestAsksInFirstDoOrderAndSendsTheLastAnswerOfEachQuestion()
+    {
+        OnSingletons(() =>
+        {
+            ParentTestManager tm = ParentTestManager.getInstance();
+            tm.initTestTitleFormJson(JsonMapper.ToObject("[{\"classifyId\":\"7\",\"classifyName\":\"n\",\"description\":\"d\",\"type\":\"1001\",\"pic\":null,\"logo\":null,\"firstDoQuestionSort\":\"3,1\",\"isTest\":\"0\"}]"));
+            tm.currentTestId = "7";
+            tm.initTestDetailFormJson(JsonMapper.ToObject("[" + string.Join(",", new[] { "1", "2", "3" }.Select(n =>
+                "{\"id\":\"q" + n + "\",\"question\":\"Q" + n + "\",\"sort\":\"" + n + "\",\"answerList\":[{\"answerId\":\"1\",\"answer\":\"x\"},{\"answerId\":\"2\",\"answer\":\"y\"}]}")) + "]"));
+            tm.initTest();
+            tm.currentTest.GetCurrentQuestionList(tm.currentTest.firstDoQuestionSort);
+
+            Assert.Equal(new[] { "q3", "q1" }, tm.currentTest.currentNeedDoList.dictionary.Values.Select(q => q.id));
+            Assert.True(tm.isFirstQuestion);
+            tm.setProgress(tm.currentQuestion.id, "1");
+            tm.nextHandle();
+            Assert.Equal("q1", tm.currentQuestion.id);
+            Assert.True(tm.isLastQuestion);
+            tm.preHandle();   // back, and a new answer replaces the first in its place
+            tm.setProgress(tm.currentQuestion.id, "2");
+            tm.nextHandle();
+            tm.setProgress(tm.currentQuestion.id, "1");
+            Assert.Equal("q3:2|q1:1", tm.getProgressContent());
+        });
+    }
+
+    [Fact]
+    public void ResultParsesTitlesAdviceAndTheOfferedPlansLinksAndTags()
+    {
+        OnSingletons(() =>
+        {
+            ParentTestItem test = new ParentTestItem();
+            test.initResultFromJson(JsonMapper.ToObject("{\"content\":\"好#QWER很好\",\"score\":\"7\",\"pageType\":\"1\",\"advice\":\"建议#QWER多听\",\"id\":\"5\",\"name\":\"方案\",\"isEnd\":\"1\",\"dimension\":\"1,2\",\"methodId\":\"听:1_倾听|1&共情|2,2||陪:3\"}"));
+            Assert.Equal(new object[] { "好", "很好", "多听", 7, "5", "方案", "1" }, new object[] { test.resultDes, test.resultContent, test.adviseContent, test.resultScore, test.planID, test.planName, test.isEnd });
+            Assert.Equal(new[] { "1", "2" }, test.dimension);
+            ParentTestManager tm = ParentTestManager.getInstance();
+            Assert.Equal(new[] { "1", "2", "3" }, tm.methodIDList.keyList);
+            Assert.Equal(new[] { "听", "陪" }, tm.linkList.keyList);
+            MethodWithTagInfo first = tm.linkList.getValue("听").methodList.getValue("1");
+            Assert.Equal(new[] { "倾听:1", "共情:2" }, first.tagList.dictionary.Values.Select(t => t.word + ":" + t.color));
+            Assert.Equal(0, tm.linkList.getValue("听").methodList.getValue("2").tagList.Length());
+        });
+    }
+
+    [Fact]
+    public void PlanCountsDaysFromItsLinksAndTodayFromWhatIsDone()
+    {
+        OnSingletons(() =>
+        {
+            ParentMethodManager.getInstance().methodList = new DictionaryList<string, ParentMethod>();
+            foreach (string id in new[] { "1", "2", "3" }) ParentMethodManager.getInstance().methodList.Add(id, new ParentMethod { id = id, title = "m" + id });
+            ParentsPlan.dateList = new DictionaryList<string, System.Collections.Generic.List<string>>();
+            string json = "{\"id\":\"9\",\"schemeId\":\"4\",\"uuid\":\"u\",\"schemeFrom\":\"1\",\"haveDone\":HD,\"needDo\":\"a:1_x|3,2||b:3\",\"courseId\":\"1\",\"courseTitle\":\"c\",\"fromType\":\"1\",\"name\":\"p\",\"status\":\"0\",\"toadyMethodStatus\":\"0\",\"methodId\":\"2\",\"createTime\":\"2016-05-03\"}";
+            ParentsPlan plan = new ParentsPlan();
+            plan.InitMyCourseFromJson(JsonMapper.ToObject(json.Replace("HD", "\"1\"")));
+
+            Assert.Equal(3, plan.dayCount);   // a method in two links is one day
+            Assert.Equal(2, plan.currentDayIndex);
+            Assert.Equal(new[] { "m1", "m2", "m3" }, plan.methodList.Select(m => m.title));
+            Assert.Equal("m2", plan.currentMethod.title);
+            Assert.Equal(new[] { "a", "b" }, plan.linkList.keyList);
+            Assert.Equal(new[] { "1", "2" }, plan.linkList.getValue("a").methodList.keyList);
+            Assert.Equal(new[] { "9", "4", "u" }, new[] { plan.flagID, plan.id, plan.uuid });
+
+            ParentsPlan again = new ParentsPlan();
+            again.InitMyCourseFromJson(JsonMapper.ToObject(json.Replace("HD", "null").Replace("2016-05-03", "2016-06-01")));
+            Assert.Equal(1, again.currentDayIndex);
+            Assert.Equal(new[] { "2016-05-03", "2016-06-01" }, ParentsPlan.dateList.getValue("4"));
+            again.InitScoreFromJson(JsonMapper.ToObject("{\"schemeScore\":\"3|5\",\"createTime\":\"2016-05-03|2016-06-01\"}"));
+            Assert.Equal(new[] { "3", "5" }, again.planScores);
+            Assert.Equal(2, again.planDates.Length);
+        });
     }
 }
