@@ -13,7 +13,6 @@ public class PlanJobTests : System.IDisposable
         ParentUser.getInstance().loginStatus = ParentUser.LoginType.NotLogin;
     }
 
-
     static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); }
     static UILabel Label(GameObject popup) { return popup.transform.Find("lblContent").GetComponent<UILabel>(); }
     static GameObject TipsBtn { get { return UIParentComfirm.instance.tipsWithBtnGo; } }
@@ -40,14 +39,21 @@ public class PlanJobTests : System.IDisposable
     /// <summary>From the test list: opens test "id" and answers each question with the answer at that index.</summary>
     static void TakeTest(string id, params int[] answers)
     {
-        AppRun.Load(ParentScenesManager.Scene_TestList);
-        UIParentTestListItem item = Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == id);
-        Tap(item.gameObject);
-        AppRun.Settle();
+        OpenIntro(id);
         OpenedIntroAnswer(answers);
     }
 
-    static string ItemId(UIParentTestListItem i) { return ((ParentTestItem)typeof(UIParentTestListItem).GetField("testData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(i)).id; }
+    static UIParentTestIntro OpenIntro(string id)
+    {
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == id).gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        return AppRun.Screen<UIParentTestIntro>();
+    }
+
+    static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o); }
+    static string ItemId(UIParentTestListItem i) { return Field<ParentTestItem>(i, "testData").id; }
 
     static void OpenedIntroAnswer(int[] answers)
     {
@@ -67,13 +73,12 @@ public class PlanJobTests : System.IDisposable
         AppRun.Settle();
     }
 
-
     /// <summary>Home page, the course's card, then its "查看测评结果" button: the result page that offers the plan.</summary>
     static UIParentTestResult ResultFromCourse(string courseId)
     {
         AppRun.Load(ParentScenesManager.Scene_FirstPage);
         UIParentCourseListItem card = AppRun.Screen<UIParentFirstPageManage>().courseListContent.GetComponentsInChildren<UIParentCourseListItem>()
-            .First(c => ((CourseParent)typeof(UIParentCourseListItem).GetField("courseParentData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(c)).id == courseId);
+            .First(c => Field<CourseParent>(c, "courseParentData").id == courseId);
         card.gotoDetaiScene(card.gameObject);
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_CoursePage, Application.loadedLevelName);
@@ -144,17 +149,14 @@ public class PlanJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job30_BrowseTestsOpenIntroAndLastResult()
+    public void Job30_BrowseTestsAndOpenOnesIntro()
     {
         Register();
         AppRun.Load(ParentScenesManager.Scene_TestList);
         UIParentTestListItem[] items = Object.FindObjectsOfType<UIParentTestListItem>().Where(i => i.gameObject.activeSelf).ToArray();
         Assert.Equal(3, items.Length);
         Assert.Contains(items, i => i.lblName.text.Contains("亲子沟通测评"));
-        Tap(items.First(i => ItemId(i) == "1").gameObject);
-        AppRun.Settle();
-        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
-        Assert.Contains("亲子沟通测评", AppRun.Screen<UIParentTestIntro>().lblName.text);
+        Assert.Contains("亲子沟通测评", OpenIntro("1").lblName.text);   // its last result: job 31
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -171,19 +173,13 @@ public class PlanJobTests : System.IDisposable
             AppRun.Settle();
         }
         Assert.Equal(ParentUser.LoginType.AutoLogin, ParentUser.getInstance().loginStatus);
-        AppRun.Load(ParentScenesManager.Scene_TestList);
-        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
-        AppRun.Settle();
-        AppRun.Screen<UIParentTestIntro>().StartDown();
+        OpenIntro("1").StartDown();
         AppRun.Settle();
         Assert.StartsWith("为保证精确性，测评需要登录", Label(Confirm).text);
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
 
         Register();
-        AppRun.Load(ParentScenesManager.Scene_TestList);
-        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
-        AppRun.Settle();
-        AppRun.Screen<UIParentTestIntro>().StartDown();
+        OpenIntro("1").StartDown();
         AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_Test);
         AppRun.Settle();
         UIParentTest test = AppRun.Screen<UIParentTest>();
@@ -257,6 +253,7 @@ public class PlanJobTests : System.IDisposable
         Subscribe("3", 0, 1);   // 习惯养成方案: day 1 the article (a url), day 2 the test method
         Assert.Equal(new[] { "育儿小文章" }, TaskRows());
         AppRun.Load(ParentScenesManager.Scene_My);
+        Assert.Contains("******", AppRun.Screen<UIParentMy>().lb_Hello.text);   // the masked phone
         UIParentMySubscription card = Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf);
         Assert.Equal("已完成 0%", card.progress.GetComponentInChildren<UILabel>().text);
 
