@@ -64,10 +64,11 @@ public static class AppRun
     /// <summary>A phone number no test has used in this run.</summary>
     public static string NewPhone() { return "139" + (DateTime.Now.Ticks % 100000000).ToString("D8"); }
 
-    /// <summary>Starts the app from its first scene, as the player does, and waits for the home page.</summary>
-    public static void StartApp()
+    /// <summary>Starts the app from its first scene, as the player does, and waits for the home page; a fresh install has no stored login.</summary>
+    public static void StartApp(bool freshInstall = false)
     {
         Engine.Reset();
+        if (freshInstall) PlayerPrefs.DeleteAll();
         Engine.LoadScene(ParentPlayer.FirstScene);
         Until(() => Application.loadedLevelName == ParentScenesManager.Scene_FirstPage);
         Settle();

@@ -7,7 +7,7 @@ public class StartTests
     [Fact]
     public void PlayerStartsTheAppAndFillsTheHomePage()
     {
-        AppRun.StartApp();
+        AppRun.StartApp(true);
 
         Assert.Equal(ParentScenesManager.Scene_FirstPage, Application.loadedLevelName);
         Assert.Equal(ParentUser.LoginType.AutoLogin, ParentUser.getInstance().loginStatus);
