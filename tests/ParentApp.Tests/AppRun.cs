@@ -68,7 +68,14 @@ public static class AppRun
     public static void StartApp(bool freshInstall = false)
     {
         Engine.Reset();
-        if (freshInstall) PlayerPrefs.DeleteAll();
+        if (freshInstall)
+        {
+            // A new install in a new process: no stored login, and the app's singletons made anew.
+            PlayerPrefs.DeleteAll();
+            foreach (Type t in typeof(ParentUser).Assembly.GetTypes())
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+        }
         Engine.LoadScene(ParentPlayer.FirstScene);
         Until(() => Application.loadedLevelName == ParentScenesManager.Scene_FirstPage);
         Settle();
