@@ -27,6 +27,12 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+        // The home page's three "more" buttons (quality, goods, faster grid), named as MoreCoureButton reads them.
+        { typeof(UIParentFirstPageManage), c => { UIParentFirstPageManage p = (UIParentFirstPageManage)c; p.moreButton.name = "MoreLabel"; p.moreButton1.name = "MoreLabel1"; p.moreButton2.name = "MoreLabel2"; } },
+        // A task row's method button: its second child is the method title label.
+        { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; Part(b, "bg", typeof(UISprite)); Part(b, "label", typeof(UILabel)); } },
+        // The course page's bottom button: its first child is its label.
+        { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "label", typeof(UILabel)) },
     };
 
     static GameObject Part(GameObject parent, string name, Type component)
@@ -48,7 +54,7 @@ public static class ParentPlayer
         Engine.SceneRoot = new[] { typeof(UIPanel) };
         Engine.Scenes[FirstScene] = new[] { typeof(HttpHelper), typeof(UIParentLoading), typeof(UIParentComfirm), typeof(UmengAnalysis), typeof(UIParnetStartControl) };
 
-        Scene(ParentScenesManager.Scene_FirstPage, typeof(UIParentBottomTab), typeof(UIParentFirstPageManage));
+        Scene(ParentScenesManager.Scene_FirstPage, typeof(UIParentBottomTab), typeof(UIParentFirstPageManage), typeof(UIParentBanner));
         Scene(ParentScenesManager.Scene_TestList, typeof(UIParentBottomTab), typeof(UIParentTestList));
         Scene(ParentScenesManager.Scene_Method, typeof(UIParentBottomTab), typeof(UIParentMethod));
         Scene(ParentScenesManager.Scene_My, typeof(UIParentBottomTab), typeof(UIParentMy));

@@ -677,7 +677,7 @@ static class Program
         Routes["log/recordLog"] = f => Ok();
     }
 
-    // A 1x1 white PNG and a short silent MP3 (MPEG-1 layer III frames, 128 kbit/s, 44.1 kHz, mono).
+    // A 32x32 white PNG, stored uncompressed (over 1 KB: the app takes a smaller image for a failed download), and a short silent MP3 (MPEG-1 layer III frames, 128 kbit/s, 44.1 kHz, mono).
     static byte[] Png()
     {
         var ms = new MemoryStream();
@@ -687,9 +687,10 @@ static class Program
             var td = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
             ms.Write(BE(data.Length)); ms.Write(td); ms.Write(BE((int)Crc(td)));
         }
-        Chunk("IHDR", [0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0]);
+        Chunk("IHDR", [0, 0, 0, 32, 0, 0, 0, 32, 8, 6, 0, 0, 0]);
         var z = new MemoryStream();
-        using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) zs.Write([0, 255, 255, 255, 255]);
+        using (var zs = new ZLibStream(z, CompressionLevel.NoCompression, true))
+            for (int y = 0; y < 32; y++) { zs.WriteByte(0); zs.Write(Enumerable.Repeat((byte)255, 128).ToArray()); }
         Chunk("IDAT", z.ToArray());
         Chunk("IEND", []);
         return ms.ToArray();

@@ -1,0 +1,165 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 14-18: the home page, its banner, the more-course lists, a course, today's recommendation.</summary>
+public class HomeJobTests
+{
+    static T[] Under<T>(GameObject g) where T : Component { return g.GetComponentsInChildren<T>(true); }
+    static string[] Titles(GameObject grid) { return Under<UIParentCourseListItem>(grid).Select(i => i.titleCourse.text.Replace("[b]", "").Replace("[/b]", "")).Distinct().ToArray(); }
+
+    /// <summary>A fresh phone registered through NetTest (the app is then logged in), with plan 1 subscribed for course 1.</summary>
+    static void LogInWithPlan()
+    {
+        string tel = AppRun.NewPhone();
+        NetTest.userSmsSend(tel);
+        AppRun.Settle();
+        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
+        AppRun.Settle();
+        NetTest.SaveUserScheme("1", "1", "1", "1");
+        AppRun.Settle();
+    }
+
+    static UIParentFirstPageManage Home()
+    {
+        AppRun.Load(ParentScenesManager.Scene_FirstPage);
+        return AppRun.Screen<UIParentFirstPageManage>();
+    }
+
+    /// <summary>The image that a page downloaded is shown and kept in the cache under persistentDataPath.</summary>
+    static void AssertCached(UITexture texture, string url)
+    {
+        AppRun.Until(() => texture.mainTexture != null);
+        Assert.Equal(32, texture.mainTexture.width);
+        Assert.True(File.Exists(Application.persistentDataPath + "/ImageCache/" + url.GetHashCode()));
+    }
+
+    [Fact]
+    public void HomePageShowsBannerTasksRecommendationsAndCourses()
+    {
+        AppRun.StartApp();
+        LogInWithPlan();
+        UIParentFirstPageManage home = Home();
+
+        UIParentBannerItem[] banners = Under<UIParentBannerItem>(AppRun.Screen<UIParentBanner>().gameObject);
+        Assert.Equal(4, banners.Length);
+        AssertCached(banners[0].GetComponent<UITexture>(), ParentApp.getInstance().bannerList[0].picUrl);
+        UIParentsTaskItemList task = Under<UIParentsTaskItemList>(home.taskContent).Single();
+        Assert.Equal("如何倾听孩子", task.courseLabel.text);
+        Assert.Equal("倾听三步法", task.methodButton.transform.GetChild(1).GetComponent<UILabel>().text);
+        Assert.True(home.taskSprite.gameObject.activeSelf);
+        Assert.Equal(new[] { "倾听三步法", "情景对话练习", "多次对话", "亲子沟通测评", "情绪管理测评" },
+            Under<UIParentTodayCommand>(home.commandContent).Select(c => c.GetComponent<UILabel>().text.TrimStart('\u3000')));
+        Assert.Equal(new[] { "如何倾听孩子", "管理孩子的情绪", "培养学习习惯" }, Titles(home.courseListContent));
+        Assert.Equal(new[] { "孩子不愿上学", "孩子爱发脾气" }, Titles(home.goodsCourseContent.gameObject));
+        Assert.Equal(new[] { "三分钟读懂孩子", "五句话化解冲突" }, Titles(home.fasterCourseContent.gameObject));
+        UIParentCourseListItem first = Under<UIParentCourseListItem>(home.courseListContent)[0];
+        AssertCached(first.iteamTetxure, AppRun.Backend.Replace("/SDKService/service/", "/files/c1.png"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void BannerTapOpensItsPage()
+    {
+        AppRun.StartApp();
+        string[] scenes = { ParentScenesManager.Scene_CoursePage, ParentScenesManager.Scene_TestIntro, ParentScenesManager.Scene_MethodDetail, "parentWebView" };
+        for (int i = 0; i < 4; i++)
+        {
+            Home();
+            Under<UIParentBannerItem>(AppRun.Screen<UIParentBanner>().gameObject)[i].SendMessage("OnClick");
+            AppRun.Settle();
+            Assert.Equal(scenes[i], Application.loadedLevelName);
+        }
+        Assert.StartsWith(AppRun.Backend.Replace("/SDKService/service/", "/files/page.html?channel="), AppRun.Screen<UIWebView>().webView.url);
+        Assert.Contains("token=" + ParentUser.getInstance().Token, AppRun.Screen<UIWebView>().webView.url);
+        Assert.Equal("1", ParentCourseManage.GetInstance().currentCourseId);
+        Assert.Equal("2", ParentTestManager.getInstance().currentTestId);
+        Assert.Equal("1", ParentMethodManager.getInstance().currentMethodID);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void MoreCoursesListsThatCategory()
+    {
+        AppRun.StartApp();
+        string[][] lists = { new[] { "如何倾听孩子", "管理孩子的情绪", "培养学习习惯" }, new[] { "孩子不愿上学", "孩子爱发脾气" }, new[] { "三分钟读懂孩子", "五句话化解冲突" } };
+        string[] types = { "1", "3", "2" };
+        for (int i = 0; i < 3; i++)
+        {
+            UIParentFirstPageManage home = Home();
+            GameObject more = new[] { home.moreButton, home.moreButton1, home.moreButton2 }[i];
+            AppRun.ClearLog();
+            UIEventListener.Get(more).onClick(more);
+            AppRun.Settle();
+            Assert.Equal(ParentScenesManager.Scene_MoreCourse, Application.loadedLevelName);
+            Assert.Equal(types[i], UIParentFirstPageManage.type);
+            Assert.Equal(lists[i], Titles(AppRun.Screen<UIparentMoreCoursePage>().itemContent));
+            Assert.Contains("log/recordLog", AppRun.Log);
+        }
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static UIParentCourseListItem Course(GameObject grid, string title)
+    {
+        return Under<UIParentCourseListItem>(grid).First(i => i.titleCourse.text == title);
+    }
+
+    [Fact]
+    public void CourseOpensByItsType()
+    {
+        AppRun.StartApp();
+        LogInWithPlan();
+        Course(Home().courseListContent, "如何倾听孩子").gotoDetaiScene(null);
+        AppRun.Settle();
+        UIParentCourseDetailPage page = AppRun.Screen<UIParentCourseDetailPage>();
+        Assert.Equal("倾听是沟通的第一步\r\n\r\n学会听孩子说", page.detailLabel.text);
+        Assert.Contains("如何倾听孩子", page.headTitleLabel.text);
+        Assert.Contains("亲子沟通测评", page.parentTestLabel.text);
+        Assert.True(page.buttonButton.activeSelf);
+        Assert.Equal("查看订阅方案", page.buttonButton.transform.GetChild(0).GetComponent<UILabel>().text);
+        AssertCached(page.headTexture, ParentQualityCourse.GetInstance().urlPic);
+        page.ButtomButton(page.buttonButton);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_Plan, Application.loadedLevelName);
+        Assert.Equal("1", ParentCourseManage.GetInstance().CurrentPlan.courseId);
+
+        Course(Home().goodsCourseContent.gameObject, "孩子不愿上学").gotoDetaiScene(null);
+        AppRun.Settle();
+        UIParentHighQualityCourse goods = AppRun.Screen<UIParentHighQualityCourse>();
+        Assert.Equal("ParentHighQualityCourse", Application.loadedLevelName);
+        Assert.Equal("孩子不愿上学", goods.lb_Title.text);
+        Assert.Contains("早上孩子说不想去幼儿园", goods.scene.transform.Find("Texture_Bg2_White/lb_SceneContent").GetComponent<UILabel>().text);
+        Assert.Equal(2, Under<UIParentSimulateClassItem>(goods.simulateClassItemList).Count(s => s.gameObject.activeSelf));
+        Assert.Equal("先了解原因, 再一起想办法", goods.strategy.transform.Find("Texture_Bg2_White/lb_StrategyContent").GetComponent<UILabel>().text);
+        Assert.Equal(new[] { "倾听三步法", "情景对话练习" }, Under<UIParentGoMethodItem>(goods.goMethodItemList).Where(m => m.gameObject.activeSelf).Select(m => m.lb_MethodName.text));
+        AssertCached(goods.texture_Head, AppRun.Backend.Replace("/SDKService/service/", "/files/g1b.png"));
+
+        Course(Home().fasterCourseContent.gameObject, "三分钟读懂孩子").gotoDetaiScene(null);
+        AppRun.Settle();
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+        Assert.Contains("占位页面", AppRun.Screen<UIWebView>().webView.content);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TodayRecommendationOpensMethodOrTest()
+    {
+        AppRun.StartApp();
+        UIParentTodayCommand method = Under<UIParentTodayCommand>(Home().commandContent)[0];
+        UIEventListener.Get(method.gameObject).onClick(method.gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.Equal("1", ParentMethodManager.getInstance().currentMethodID);
+
+        UIParentTodayCommand test = Under<UIParentTodayCommand>(Home().commandContent).First(c => c.type == 2);
+        AppRun.Until(() => test.gameObject.activeSelf, 1000);   // the rotation shows it
+        AppRun.Settle();
+        UIEventListener.Get(test.gameObject).onClick(test.gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
+        Assert.Equal(2, ParentTestManager.getInstance().testEnter);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
