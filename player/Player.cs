@@ -27,6 +27,12 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+        // The info picture of each of the four trainings, in training order.
+        { typeof(UIParentTrainingInfo), c => { for (int i = 0; i < 4; i++) Part(((UIParentTrainingInfo)c).goInfo, "info" + (i + 1), typeof(UITexture)); } },
+        // A star rating's sprite names (full, half, empty), which its scene sets as it sets the fields above.
+        { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "star_full", "star_half", "star_empty" } },
+        // Each header style holds its own back button, so a hidden style hides its back button.
+        { typeof(UIParentHeader), c => { UIParentHeader h = (UIParentHeader)c; h.btnBack1.transform.SetParent(h.goMode1.transform); h.btnBack2.transform.SetParent(h.goMode2.transform); } },
     };
 
     static GameObject Part(GameObject parent, string name, Type component)

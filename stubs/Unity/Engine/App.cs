@@ -268,6 +268,7 @@ namespace UnityEngine
         {
             try
             {
+                if (request.RequestUri.IsFile) { result = await File.ReadAllBytesAsync(url.Substring("file://".Length)).ConfigureAwait(false); return; }   // Unity's WWW reads local files
                 using (HttpResponseMessage resp = await client.SendAsync(request).ConfigureAwait(false))
                 {
                     result = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
