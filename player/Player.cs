@@ -33,6 +33,12 @@ public static class ParentPlayer
         { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; Part(b, "bg", typeof(UISprite)); Part(b, "label", typeof(UILabel)); } },
         // The course page's bottom button: its first child is its label.
         { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "label", typeof(UILabel)) },
+        // The info picture of each of the four trainings, in training order.
+        { typeof(UIParentTrainingInfo), c => { for (int i = 0; i < 4; i++) Part(((UIParentTrainingInfo)c).goInfo, "info" + (i + 1), typeof(UITexture)); } },
+        // A star rating's sprite names (full, half, empty), which its scene sets as it sets the fields above.
+        { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "star_full", "star_half", "star_empty" } },
+        // Each header style holds its own back button, so a hidden style hides its back button.
+        { typeof(UIParentHeader), c => { UIParentHeader h = (UIParentHeader)c; h.btnBack1.transform.SetParent(h.goMode1.transform); h.btnBack2.transform.SetParent(h.goMode2.transform); } },
     };
 
     static GameObject Part(GameObject parent, string name, Type component)
