@@ -27,7 +27,21 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+        // The sex toggles of the profile pages, named as the pages read them, in one group, each calling the page's handler.
+        { typeof(UIParentBabyInfro), c => SexToggles(c, "Choose", ((UIParentBabyInfro)c).selectBoyButton, "BoySprite", ((UIParentBabyInfro)c).selectgirlButton, "GirlSprite") },
+        { typeof(UIParentInforManage), c => SexToggles(c, "ToggleChangeValue", ((UIParentInforManage)c).motherButton, "MothgerSprite", ((UIParentInforManage)c).fatherButton, "FatherSprite") },
+        // The countdown sprite of the SMS code pages holds its seconds label.
+        { typeof(UIParentRegister), c => Part(((UIParentRegister)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        { typeof(UIParentFindPassword), c => Part(((UIParentFindPassword)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        { typeof(UIThroughPhonePsw), c => Part(((UIThroughPhonePsw)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
     };
+
+    static void SexToggles(Component page, string handler, UIToggle a, string nameA, UIToggle b, string nameB)
+    {
+        a.name = nameA;
+        b.name = nameB;
+        foreach (UIToggle t in new[] { a, b }) { t.group = 1; t.onChange.Add(new EventDelegate((MonoBehaviour)page, handler)); }
+    }
 
     static GameObject Part(GameObject parent, string name, Type component)
     {
@@ -57,7 +71,7 @@ public static class ParentPlayer
 
         Scene(ParentScenesManager.Scene_StartInfo, typeof(UIParentStartInfo));
         Scene(ParentScenesManager.Scene_StartTest, typeof(UIParentStartTest));
-        Scene(ParentScenesManager.Scene_Login, typeof(UIParentLogin));
+        Scene(ParentScenesManager.Scene_Login, typeof(UIParentLogin), typeof(UIParentFindPwd));   // the older find-password panel of the login page
         Scene(ParentScenesManager.Scene_Problems, typeof(UIProblemList));
         Scene(ParentScenesManager.Scene_Talk, typeof(UIParentTalk));
         Scene(ParentScenesManager.Scene_TalkResult, typeof(UIParentTalkResult));

@@ -26,14 +26,14 @@ public class NetTest
     }
 
     /// <summary>
-    /// Requests the question categories. There are no parameters, so no user id is needed and this
-    /// can run before login.
+    /// Requests the question categories. It adds no parameters of its own, so no user id is needed
+    /// and this can run before login.
     /// </summary>
     public static void getClassifyList()
     {
         Debug.Log("getClassifyList...");
         string url = ParentHttpTools.CalcNormalHeader("question/classifyList");
-        HttpHelper.Post(url, null, null, new HttpHelper.OnPostResponse(OnProblemListResponse));
+        HttpHelper.Post(url, new DictionaryList<string, string>(), null, new HttpHelper.OnPostResponse(OnProblemListResponse));
         UIParentLoading.instance.show();
     }
 

@@ -352,7 +352,13 @@ static class Program
         };
 
         // ---- startup / home ----
-        Routes["client/update"] = f => Ok(D["update"]);
+        Routes["client/update"] = f =>
+        {   // the client's appversion below minVersion needs a forced update (2), below version an optional one (1)
+            var u = D["update"];
+            Version.TryParse(G(f, "appversion"), out var v);
+            int type = v == null ? 0 : v < Version.Parse(S(u["minVersion"])) ? 2 : v < Version.Parse(S(u["version"])) ? 1 : 0;
+            return Ok(O(("updateType", type), ("downloadUrl", S(u["downloadUrl"])), ("content", S(u["content"]))));
+        };
         Routes["advertisement/advList"] = f => Ok(D["banners"]);
         Routes["main/scheduleList"] = f =>
         {
