@@ -34,6 +34,8 @@ public static class ParentPlayer
         { typeof(UIParentRegister), c => Part(((UIParentRegister)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
         { typeof(UIParentFindPassword), c => Part(((UIParentFindPassword)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
         { typeof(UIThroughPhonePsw), c => Part(((UIThroughPhonePsw)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        // A problem item's sprite and button are its own, as the prefab links them.
+        { typeof(UIProblemItem), c => { ((UIProblemItem)c).uiSprite = c.GetComponent<UISprite>(); ((UIProblemItem)c).uiButton = c.GetComponent<UIButton>(); } },
     };
 
     static void SexToggles(Component page, string handler, UIToggle a, string nameA, UIToggle b, string nameB)

@@ -73,6 +73,14 @@ public class AccountStartTests
             Assert.EndsWith("/files/page.html", ParentApp.getInstance().updateUrl);
             Assert.Equal(ParentPlayer.FirstScene, Application.loadedLevelName);
 
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Engine.Reset();
+            AppRun.Load(ParentPlayer.FirstScene);
+            Assert.Equal("手机没有联网，请设置.", Account.TipBtn());
+            Account.Tap(UIParentComfirm.instance.tipsWithBtnGo, "lb_OK");
+            Assert.True(Engine.QuitRequested);
+
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.version = "1.0.0";
             ParentApp.getInstance().isGetUpdate = false;
             AppRun.ClearLog();
@@ -81,7 +89,7 @@ public class AccountStartTests
             Assert.Null(Account.Confirm());
             Assert.Empty(Engine.Exceptions);
         }
-        finally { Application.version = "1.0.0"; }
+        finally { Application.version = "1.0.0"; Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
     }
 
     [Fact]
@@ -101,6 +109,8 @@ public class AccountStartTests
         AppRun.ClearLog();
         Account.Relaunch();
         Assert.Contains("login/autoLogin -> 100000", AppRun.Log);
+        Assert.Contains("advertisement/advList -> 100000", AppRun.Log);
+        Assert.Contains("user/userInfoGet -> 100000", AppRun.Log);
         Assert.Equal(ParentUser.LoginType.Login, Account.User.loginStatus);
         Assert.Equal(id, Account.User.userID);
         Assert.Equal(tel, Account.User.Name);
@@ -204,6 +214,13 @@ public class AccountRegisterTests
         Assert.Equal(tel, Account.User.Name);
         Assert.Equal(S.Scene_ChildPage, Application.loadedLevelName);
         Assert.Equal(1, UIParentBabyInfro.type);
+        AppRun.Screen<UIParentBabyInfro>().GoToParentPage();   // the header's skip, then the parent page's
+        AppRun.Settle();
+        Assert.Equal(S.Scene_ParentPage, Application.loadedLevelName);
+        Assert.Equal("您的昵称", AppRun.Screen<UIParentInforManage>().nameLabel.text);
+        AppRun.Screen<UIParentInforManage>().UserInfroReturn();
+        AppRun.Settle();
+        Assert.Equal(S.Scene_My, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
     }
 }
@@ -351,5 +368,157 @@ public class AccountSettingsTests
         AppRun.Settle();
         Assert.Equal(S.Scene_Login, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
+    }
+}
+
+public class AccountProfileTests
+{
+    static void Click(GameObject panel, string button) { GameObject b = panel.transform.FindChild(button).gameObject; UIEventListener.Get(b).onClick(b); }
+
+    [Fact]
+    public void FirstTimeChildSexAndAgeAreSavedAndReadBack()
+    {
+        AppRun.StartApp();
+        Account.NewUser();
+        UIParentStartInfo.pageMode = UIParentStartInfo.PageMode.GetInfo;
+        AppRun.Load(S.Scene_StartInfo);
+        UIParentStartInfo page = AppRun.Screen<UIParentStartInfo>();
+        Assert.True(page.PanelChildSex.activeSelf);
+        Click(page.PanelChildSex, "ButtonSexGirl");
+        Assert.True(page.PanelChildAge.activeSelf);
+        Click(page.PanelChildAge, "ButtonAge2");
+        Assert.True(page.PanelChildAgeSub2.activeSelf);
+        AppRun.ClearLog();
+        Click(page.PanelChildAgeSub2, "ButtonAge3");
+        AppRun.Settle();
+        Assert.Contains("user/userInfoUpdate -> 100000", AppRun.Log);
+        Assert.Equal(S.Scene_StartTest, Application.loadedLevelName);
+        Account.User.Sex = 3;   // forget them locally: the backend's copy comes back
+        Account.User.age1 = Account.User.age2 = 0;
+        AppRun.Load(S.Scene_VipInfo);
+        Assert.Equal("公主", AppRun.Screen<UIParentVipInfo>().lb_BabySex.text);
+        Assert.Equal("小学", Account.User.Age1Str);
+        Assert.Equal("三年级", Account.User.Age2Str);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void StarterQuestionnairePicksAProblemAndTheListShowsIt()
+    {
+        AppRun.StartApp();
+        Account.NewUser();
+        AppRun.Load(S.Scene_StartTest);
+        UIParentStartTest test = AppRun.Screen<UIParentStartTest>();
+        Assert.Equal(new[] { 1, 2, 3 }, ParentHallData.getInstance().ProblemList.keyList);
+        Assert.Equal("1/2", test.lblPage.text);
+        Assert.True(test.firstGo.activeSelf);
+        System.Func<UIStartTestItem[]> items = () => test.pageGo.transform.FindChild("QuestionContainer").GetComponentsInChildren<UIStartTestItem>();
+        Assert.Equal(5, items().Length);
+        foreach (UIStartTestItem item in items()) if (item.ItemID == 3) Tap(item);
+        test.NextPageDown();
+        AppRun.Settle();
+        Assert.Equal("2/2", test.lblPage.text);
+        Assert.True(test.lastGo.activeSelf);
+        Assert.Single(items());
+        Tap(items()[0]);   // item 6 (problem 3)
+        test.PrePageDown();
+        AppRun.Settle();
+        foreach (UIStartTestItem item in items()) if (item.ItemID == 5) Tap(item);   // problem 3 again: 2 against 1
+        test.SubmitDown();
+        AppRun.Settle();
+        Assert.Equal(3, ParentAppStartTest.getInstance().testResult);
+        Assert.Equal(S.Scene_Problems, Application.loadedLevelName);
+
+        UIProblemList list = AppRun.Screen<UIProblemList>();
+        UIProblemItem[] rows = list.DragPanel.GetComponentsInChildren<UIProblemItem>();
+        Assert.Contains(rows, r => r.ProblemID == 3 && r.uiSprite.spriteName == "学习习惯测评");
+        Assert.True(list.IntroPanel.activeSelf);
+        Assert.Equal("蒙版-3", list.spriteIntroPanelBg.spriteName);
+        list.OnIntroNext();
+        Assert.False(list.IntroPanel.activeSelf);
+        UIProblemItem first = System.Array.Find(rows, r => r.ProblemID == 1);
+        UIEventListener.Get(first.gameObject).onClick(first.gameObject);
+        AppRun.Settle();
+        Assert.Equal(S.Scene_TestIntro, Application.loadedLevelName);
+        Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static void Tap(UIStartTestItem item) { typeof(UIStartTestItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, null); }
+
+    [Fact]
+    public void BabyInfoIsCheckedSavedAndShownOnTheVipPage()
+    {
+        AppRun.StartApp();
+        Account.NewUser();
+        AppRun.Load(S.Scene_VipInfo);
+        AppRun.Screen<UIParentVipInfo>().SetBabyNickName();
+        AppRun.Settle();
+        Assert.Equal(2, UIParentBabyInfro.type);
+        UIParentBabyInfro baby = AppRun.Screen<UIParentBabyInfro>();
+        baby.ageInput.value = "20160101";
+        baby.nameInput.value = "小明";
+        Assert.Equal("请选择宝宝性别", Account.Do(baby.loginDown));
+        baby.selectBoyButton.value = true;
+        baby.ageInput.value = "2016-1-1";
+        Assert.Equal("请输入宝宝生日，格式如20160101", Account.Do(baby.loginDown));
+        baby.ageInput.value = "20160101";
+        baby.nameInput.value = "a";
+        Assert.Equal("用户昵称请保持2-20位，中文字符算2位", Account.Do(baby.loginDown));
+        baby.nameInput.value = "小明";
+        AppRun.ClearLog();
+        Assert.Null(Account.Do(baby.loginDown));
+        Assert.Contains("user/userInfoUpdate -> 100000", AppRun.Log);
+        Assert.Equal(S.Scene_VipInfo, Application.loadedLevelName);
+        UIParentVipInfo vip = AppRun.Screen<UIParentVipInfo>();
+        Assert.Equal("小明", vip.lb_BabyNickName.text);
+        Assert.Equal("20160101", vip.lb_BabyBorth.text);
+        Assert.Equal("王子", vip.lb_BabySex.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ParentIdentityAndNicknameAreCheckedSavedAndShown()
+    {
+        AppRun.StartApp();
+        Account.NewUser();
+        AppRun.Load(S.Scene_VipInfo);
+        AppRun.Screen<UIParentVipInfo>().SetMyIdentity();
+        AppRun.Settle();
+        UIParentInforManage page = AppRun.Screen<UIParentInforManage>();
+        page.nameInput.value = "小明妈妈";
+        Assert.Equal("请选择性别", Account.Do(page.NextButton));
+        page.motherButton.value = true;
+        page.nameInput.value = "m";
+        Assert.Equal("用户昵称请保持2-20位，中文字符算2位", Account.Do(page.NextButton));
+        page.nameInput.value = "小明妈妈";
+        Account.User.nickName = "";   // the VIP page must show what the backend sends back
+        Assert.Null(Account.Do(page.NextButton));
+        Assert.Equal(S.Scene_VipInfo, Application.loadedLevelName);
+        UIParentVipInfo vip = AppRun.Screen<UIParentVipInfo>();
+        Assert.Equal("妈妈", vip.lb_MyIdentity.text);
+        Assert.Equal("小明妈妈", vip.lb_MyNickName.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
+
+public class AccountInputRulesTests
+{
+    [Fact]
+    public void PhonePasswordBirthdayAndNicknameChecks()
+    {
+        foreach (string tel in new[] { "13912345678", "13412345678", "17012345678", "18812345678" }) Assert.True(CommonUtil.IsTelephone(tel), tel);
+        foreach (string tel in new[] { "23912345678", "1391234567", "139123456789", "12012345678", "16612345678", "1391234567a", " 13912345678" }) Assert.False(CommonUtil.IsTelephone(tel), tel);
+
+        foreach (string pwd in new[] { "abc123", "ABCDEFghijkl", "123456" }) Assert.True(CommonUtil.IsPwdRight(pwd), pwd);
+        foreach (string pwd in new[] { "abc12", "abcdefghijklm", "abc 123", "abc_123", "密码abcdef", "" }) Assert.False(CommonUtil.IsPwdRight(pwd), pwd);
+
+        foreach (string day in new[] { "20160101", "20161231", "20160228", "born 20160430." }) Assert.True(CommonUtil.isStarderdAge(day), day);
+        foreach (string day in new[] { "20160229", "20161301", "20160431", "2016-01-01", "00000101", "2016011" }) Assert.False(CommonUtil.isStarderdAge(day), day);
+
+        Assert.Equal(0, CommonUtil.GetLength(""));
+        Assert.Equal(2, CommonUtil.GetLength("ab"));
+        Assert.Equal(4, CommonUtil.GetLength("小明"));
+        Assert.Equal(3, CommonUtil.GetLength("a明"));
     }
 }
