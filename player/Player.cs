@@ -39,7 +39,23 @@ public static class ParentPlayer
         { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "star_full", "star_half", "star_empty" } },
         // Each header style holds its own back button, so a hidden style hides its back button.
         { typeof(UIParentHeader), c => { UIParentHeader h = (UIParentHeader)c; h.btnBack1.transform.SetParent(h.goMode1.transform); h.btnBack2.transform.SetParent(h.goMode2.transform); } },
+        // The sex toggles of the profile pages, named as the pages read them, in one group, each calling the page's handler.
+        { typeof(UIParentBabyInfro), c => SexToggles(c, "Choose", ((UIParentBabyInfro)c).selectBoyButton, "BoySprite", ((UIParentBabyInfro)c).selectgirlButton, "GirlSprite") },
+        { typeof(UIParentInforManage), c => SexToggles(c, "ToggleChangeValue", ((UIParentInforManage)c).motherButton, "MothgerSprite", ((UIParentInforManage)c).fatherButton, "FatherSprite") },
+        // The countdown sprite of the SMS code pages holds its seconds label.
+        { typeof(UIParentRegister), c => Part(((UIParentRegister)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        { typeof(UIParentFindPassword), c => Part(((UIParentFindPassword)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        { typeof(UIThroughPhonePsw), c => Part(((UIThroughPhonePsw)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        // A problem item's sprite and button are its own, as the prefab links them.
+        { typeof(UIProblemItem), c => { ((UIProblemItem)c).uiSprite = c.GetComponent<UISprite>(); ((UIProblemItem)c).uiButton = c.GetComponent<UIButton>(); } },
     };
+
+    static void SexToggles(Component page, string handler, UIToggle a, string nameA, UIToggle b, string nameB)
+    {
+        a.name = nameA;
+        b.name = nameB;
+        foreach (UIToggle t in new[] { a, b }) { t.group = 1; t.onChange.Add(new EventDelegate((MonoBehaviour)page, handler)); }
+    }
 
     static GameObject Part(GameObject parent, string name, Type component)
     {
@@ -69,7 +85,7 @@ public static class ParentPlayer
 
         Scene(ParentScenesManager.Scene_StartInfo, typeof(UIParentStartInfo));
         Scene(ParentScenesManager.Scene_StartTest, typeof(UIParentStartTest));
-        Scene(ParentScenesManager.Scene_Login, typeof(UIParentLogin));
+        Scene(ParentScenesManager.Scene_Login, typeof(UIParentLogin), typeof(UIParentFindPwd));   // the older find-password panel of the login page
         Scene(ParentScenesManager.Scene_Problems, typeof(UIProblemList));
         Scene(ParentScenesManager.Scene_Talk, typeof(UIParentTalk));
         Scene(ParentScenesManager.Scene_TalkResult, typeof(UIParentTalkResult));
