@@ -273,6 +273,12 @@ namespace UnityEngine
 
         async Task Send(HttpRequestMessage request)
         {
+            if (url.StartsWith("file://"))   // Unity's WWW reads local files too
+            {
+                try { result = File.ReadAllBytes("/" + url.Substring(7).TrimStart('/')); }
+                catch (Exception e) { failure = e.Message; }
+                return;
+            }
             try
             {
                 if (request.RequestUri.IsFile) { result = await File.ReadAllBytesAsync(url.Substring("file://".Length)).ConfigureAwait(false); return; }   // Unity's WWW reads local files
