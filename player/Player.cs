@@ -25,6 +25,8 @@ public static class ParentPlayer
     /// <summary>What the scene files hold under a screen's component that the code reaches only through GetComponentsInChildren.</summary>
     static readonly Dictionary<Type, Action<Component>> sceneParts = new Dictionary<Type, Action<Component>>
     {
+        // The fmlx result's five degree stars.
+        { typeof(UIParentFmlxResult), c => { for (int i = 0; i < 5; i++) Part(((UIParentFmlxResult)c).degreeGo, "star" + i, typeof(UISprite)); } },
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
     };

@@ -234,7 +234,14 @@ namespace UnityEngine
         WWW(string url, HttpRequestMessage request)
         {
             this.url = url;
-            task = Send(request);
+            task = url.StartsWith("file://") ? Task.Run(() => ReadFile(url.Substring(7))) : Send(request);
+        }
+
+        /// <summary>A file:// url reads a local file, as Unity's WWW does (the cached images).</summary>
+        void ReadFile(string path)
+        {
+            try { result = File.ReadAllBytes(path); }
+            catch (Exception e) { failure = e.Message; }
         }
 
         static HttpRequestMessage FormRequest(string url, WWWForm form)
