@@ -42,6 +42,43 @@ public class GameJobTests
         Assert.Equal(scene, Application.loadedLevelName);
     }
 
+    /// <summary>Answers every fmlx item yes; the result page opens.</summary>
+    static void PlayFmlx()
+    {
+        UIParentFmlx fmlx = AppRun.Screen<UIParentFmlx>();
+        for (int i = 0; i < 4; i++) fmlx.yesBtnDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameFmlxResult, Application.loadedLevelName);
+    }
+
+    /// <summary>The header's close button: back to the scene the game started from.</summary>
+    static void Close()
+    {
+        UIParentHeader.getInstance().closeGame();
+        AppRun.Settle();
+    }
+
+    /// <summary>The 方法 tab, then the method's row again.</summary>
+    static void ReopenMethod(string id)
+    {
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        OpenMethod(id);
+    }
+
+    /// <summary>查看结果 on a game row of the method detail: lesson/lastGameResult, then that game's result scene.</summary>
+    static void Review(string gameId, string scene)
+    {
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.True(GameRow(gameId).btn_ShowResult.gameObject.activeSelf);
+        AppRun.ClearLog();
+        GameRow(gameId).ShowResultDown();
+        AppRun.Settle();
+        Assert.Contains("lesson/lastGameResult -> 100000", AppRun.Log);
+        Assert.Equal(scene, Application.loadedLevelName);
+    }
+
+    static string Tip() => UIParentComfirm.instance.tipsGo.transform.Find("lblContent").GetComponent<UILabel>().text;
+
     [Fact]
     public void Job19_BrowseMethodsAndOpenEachType()
     {
@@ -93,6 +130,14 @@ public class GameJobTests
         StartGame("1", ParentScenesManager.Scene_GameFmlx);
         Assert.Contains("logtype=game", AppRun.Log);
         Assert.Contains("EventBegin Game_1", Umeng.Analytics.Events);
+
+        PlayFmlx();
+        Close();
+        Assert.Equal(new[] { GameState.Over, GameState.Start, GameState.Lock },
+            new[] { "1", "2", "3" }.Select(id => GameRow(id).gameInfo.status));
+        Assert.True(GameRow("1").btn_Review.gameObject.activeSelf);
+        Review("1", ParentScenesManager.Scene_GameFmlxResult);
+        Assert.Equal("民主型", AppRun.Screen<UIParentFmlxResult>().sptType.spriteName);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -127,6 +172,45 @@ public class GameJobTests
         UIParentFmlxResultDetail detail = AppRun.Screen<UIParentFmlxResultDetail>();
         Assert.Equal("2", detail.lblYesNum.text);
         Assert.Equal("2", detail.lblNoNum.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job22_WtpgsAnswersThenResultAndDetail()
+    {
+        LoggedInOnMethods();
+        OpenMethod("1");
+        StartGame("1", ParentScenesManager.Scene_GameFmlx);
+        PlayFmlx();
+        AppRun.Screen<UIParentFmlxResult>().btnNextDown();   // on to the method's next game
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWtpgsIntro, Application.loadedLevelName);
+        AppRun.Screen<UIParentWtpgsIntro>().NextBtnDown();
+        AppRun.Settle();
+        UIParentWtpgs game = AppRun.Screen<UIParentWtpgs>();
+        Assert.Equal("玩具被弟弟抢了, 该谁解决?", UIUtilPlain(game.lblQuestionContent.text));
+        game.answerBtnYesDown();   // 孩子: right
+        Assert.Equal("孩子的作业忘带了, 妈妈要送去吗?", UIUtilPlain(game.lblQuestionContent.text));
+        game.answerBtnYesDown();   // 是: wrong
+        game.answerBtnYesDown();   // 孩子: right
+        game.answerBtnNoDown();    // 不应该: wrong
+        AppRun.Settle();
+        // 2 of 4 right: band B
+        Assert.Equal(ParentScenesManager.Scene_GameWtpgsResult, Application.loadedLevelName);
+        UIParentWtpgsResult result = AppRun.Screen<UIParentWtpgsResult>();
+        Assert.Equal("B", result.sptTitle.spriteName);
+        Assert.Equal("你大多能分清问题归属", UIUtilPlain(result.lblContent.text));
+
+        result.showDetail();
+        AppRun.Settle();
+        UIParentWtpgsResultDetailItem[] rows = Object.FindObjectsOfType<UIParentWtpgsResultDetailItem>();
+        Assert.Equal(new[] { "正确", "错误", "正确", "错误" }, rows.OrderBy(r => int.Parse(r.lblIndex.text)).Select(r => r.sptRight.spriteName));
+        Assert.Equal("不应该", UIUtilPlain(rows.First(r => r.lblIndex.text == "4").lblYourContent.text));
+
+        ReopenMethod("1");
+        Review("2", ParentScenesManager.Scene_GameWtpgsResult);
+        Assert.Equal("B", AppRun.Screen<UIParentWtpgsResult>().sptTitle.spriteName);
+        Assert.Equal(4, ParentGameWtpgsManager.getInstance().itemShowList.Count(i => i.choiseAnswer > 0));
         Assert.Empty(Engine.Exceptions);
     }
 }
