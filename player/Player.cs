@@ -27,6 +27,10 @@ public static class ParentPlayer
     {
         // The fmlx result's five degree stars.
         { typeof(UIParentFmlxResult), c => { for (int i = 0; i < 5; i++) Part(((UIParentFmlxResult)c).degreeGo, "star" + i, typeof(UISprite)); } },
+        // The emotion screens: type toggles named Type1.. (typeDown reads the digit) and, in the word panel, one button per
+        // emotion word (itemID its 1-based place in the word list, group its type row): xnal's 8 words of the backend's list, rnl's own 11.
+        { typeof(UIParentXnal), c => { UIParentXnal x = (UIParentXnal)c; Emotions(x.emotionTypeRoot, x.emotionWordsRoot, x.goChoseWord, new[] { 1, 1, 2, 2, 3, 3, 3, 3 }); } },
+        { typeof(UIParentRnl), c => { UIParentRnl r = (UIParentRnl)c; Emotions(r.emotionTypeRoot, r.emotionWordsRoot, r.goChoseWord, new int[ParentGameRnlManager.EMOTION_WORDS.Length]); } },
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
     };
@@ -37,6 +41,18 @@ public static class ParentPlayer
         go.transform.SetParent(parent.transform);
         go.AddComponent(component);
         return go;
+    }
+
+    static void Emotions(GameObject types, GameObject words, GameObject wordPanel, int[] groups)
+    {
+        for (int i = 1; i <= 3; i++) Part(types, "Type" + i, typeof(UIToggle));
+        words.transform.SetParent(wordPanel.transform);
+        for (int i = 0; i < groups.Length; i++)
+        {
+            UIParentXnalChoseItem item = Part(words, "Word" + (i + 1), typeof(UIParentXnalChoseItem)).GetComponent<UIParentXnalChoseItem>();
+            item.itemID = i + 1;
+            item.group = Math.Max(groups[i], 1);
+        }
     }
 
     /// <summary>Fills the engine's scene table and points every scene's HttpHelper at the backend.</summary>

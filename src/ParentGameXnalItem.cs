@@ -28,10 +28,11 @@ public class ParentGameXnalItem
     {
         get
         {
-            // Word counts must match first; CommonUtil.isTheSame then compares the contents.
+            // Word counts must match first; CommonUtil.isTheSame then compares the contents: the
+            // server's words are word-list places, as the chosen indices are.
             if (emotionWords.Length == emotionWordsSelected.Length)
             {
-                return CommonUtil.isTheSame(emotionWords, emotionWordsSelected);
+                return CommonUtil.isTheSame(emotionWords, emotionWordsSelectedIndex.ConvertAll(i => "" + i).ToArray());
             }
             return false;
         }

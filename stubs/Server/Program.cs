@@ -550,9 +550,10 @@ static class Program
             return O(("type", S(b["type"])), ("content", S(b["content"])), ("score", right), ("lastChoice", c));
         });
         Routes["gameThree/gameThreeWords"] = f => Ok(A(Arr("game3Words").Select(w => (JsonNode)O(("name", S(w))))));
+        // an item's type and words are 1-based places in the client's EMOTION_TYPE and in gameThreeWords
         Routes["gameThree/gameThreeContent"] = f => Ok(Items(D["game3"], f, "id", "question", "type", "words", "point", "analysis"));
         Routes["gameResult/game3Result"] = f => GameResult(f, "3", (uid, c) =>
-        {   // c = "id:type@w_w|..."; words are 1-based indices into gameThreeWords, right when they are the item's words
+        {   // c = "id:type@w_w|..."; words are 1-based indices into gameThreeWords, right when they are the item's words (indices too)
             var words = Arr("game3Words");
             var ch = Pairs(c);
             int right = 0;
@@ -566,7 +567,7 @@ static class Program
                 foreach (var w in tw.Length > 1 ? tw[1].Split('_', NoEmpty) : [])
                 {
                     if (!int.TryParse(w, out var i) || i < 1 || i > words.Count) return null;
-                    picked.Add(S(words[i - 1]));
+                    picked.Add(i.ToString());
                 }
                 if (picked.SetEquals(S(it["words"]).Split('@'))) right++;
             }

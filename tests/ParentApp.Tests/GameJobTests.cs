@@ -51,6 +51,25 @@ public class GameJobTests
         Assert.Equal(ParentScenesManager.Scene_GameFmlxResult, Application.loadedLevelName);
     }
 
+    /// <summary>Answers every wtpgs item with the first answer; the result page opens.</summary>
+    static void PlayWtpgs()
+    {
+        AppRun.Screen<UIParentWtpgsIntro>().NextBtnDown();
+        AppRun.Settle();
+        for (int i = 0; i < 4; i++) AppRun.Screen<UIParentWtpgs>().answerBtnYesDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWtpgsResult, Application.loadedLevelName);
+    }
+
+    /// <summary>Taps a type toggle (0: none) and the word buttons (1-based places in the word list) of xnal or rnl, then 下一个.</summary>
+    static void Answer(MonoBehaviour screen, GameObject types, GameObject words, int type, params int[] picks)
+    {
+        if (type > 0) screen.SendMessage("typeDown", types.transform.Find("Type" + type).gameObject);
+        foreach (int w in picks) words.GetComponentsInChildren<UIParentXnalChoseItem>().First(i => i.itemID == w).onButtonDown();
+        screen.SendMessage("nextBtnDown");
+        AppRun.Settle();
+    }
+
     /// <summary>The header's close button: back to the scene the game started from.</summary>
     static void Close()
     {
@@ -211,6 +230,61 @@ public class GameJobTests
         Review("2", ParentScenesManager.Scene_GameWtpgsResult);
         Assert.Equal("B", AppRun.Screen<UIParentWtpgsResult>().sptTitle.spriteName);
         Assert.Equal(4, ParentGameWtpgsManager.getInstance().itemShowList.Count(i => i.choiseAnswer > 0));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job23_XnalTypesAndWordsAtEachDifficulty()
+    {
+        LoggedInOnMethods();
+        OpenMethod("1");
+        StartGame("1", ParentScenesManager.Scene_GameFmlx);
+        PlayFmlx();
+        AppRun.Screen<UIParentFmlxResult>().btnNextDown();
+        AppRun.Settle();
+        PlayWtpgs();
+        AppRun.Screen<UIParentWtpgsResult>().nextBtnDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameXnal, Application.loadedLevelName);
+        UIParentXnal x = AppRun.Screen<UIParentXnal>();
+        GameObject t = x.emotionTypeRoot, w = x.emotionWordsRoot;
+        Assert.Equal("孩子拿到了新玩具", UIUtilPlain(x.lblTitle.text));
+        Assert.Equal("开心", UIUtilPlain(w.transform.Find("Word1/LabelWord").GetComponent<UILabel>().text));
+
+        Answer(x, t, w, 1);
+        Assert.Equal("请选择情绪和具体情绪词语", Tip());
+        Answer(x, t, w, 0, 1);           // 开心: right
+        Assert.Equal("例2", x.lblIndex.text);
+        Answer(x, t, w, 3, 7);           // 害怕: wrong (难过)
+        Assert.True(x.goResultDifficule1.activeSelf);
+        x.nextDifficult();
+        Assert.Equal("条幅2文字-双选", x.sptChoseTip.spriteName);
+        Answer(x, t, w, 3, 8);
+        Assert.Equal("请选择两个具体情绪词语", Tip());
+        Answer(x, t, w, 0, 5);           // with 委屈 kept: 委屈 生气, right
+        Answer(x, t, w, 2, 3, 4);        // 平静 无聊: right
+        Assert.True(x.goResultDifficule2.activeSelf);
+        x.nextDifficult();
+        Assert.False(x.emotionTypeRoot.activeSelf);   // difficulty 3: every word, no type
+        Answer(x, t, w, 0, 2, 1);        // 兴奋 开心: wrong
+        // 3 of 5 right
+        Assert.Equal(ParentScenesManager.Scene_GameXnalResult, Application.loadedLevelName);
+        Assert.Contains("1:1@1|2:3@7|3:3@5_8|4:2@3_4|5:0@1_2", ParentGameXnalManager.getInstance().progressStr);
+        UIParentXnalResult result = AppRun.Screen<UIParentXnalResult>();
+        Assert.Equal("2", UIUtilPlain(result.lblScore.text));
+        Assert.Equal("你能看出孩子的大部分情绪", UIUtilPlain(result.lblContent.text));
+        result.btnDetailDown();
+        AppRun.Settle();
+        UIParentXnalResultDetailItem[] rows = Object.FindObjectsOfType<UIParentXnalResultDetailItem>().OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.Equal(new[] { "正确", "错误" }, rows.Take(2).Select(r => r.sptRight_easy.spriteName));
+        Assert.Equal(new[] { "正确", "正确", "错误" }, rows.Skip(2).Select(r => r.sptRight_hard.spriteName));
+        Assert.Equal("负性 生气 委屈", UIUtilPlain(rows[2].lblRightContent_hard.text));
+        Assert.Equal("负性 生气 委屈", UIUtilPlain(rows[2].lblYourContent_hard.text));
+
+        ReopenMethod("1");
+        Review("3", ParentScenesManager.Scene_GameXnalResult);
+        Assert.Equal("2", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
+        Assert.Equal(new[] { "委屈", "生气" }, ParentGameXnalManager.getInstance().itemList_show[2].emotionWordsSelected.OrderBy(s => s));
         Assert.Empty(Engine.Exceptions);
     }
 }
