@@ -31,6 +31,8 @@ public static class ParentPlayer
         // emotion word (itemID its 1-based place in the word list, group its type row): xnal's 8 words of the backend's list, rnl's own 11.
         { typeof(UIParentXnal), c => { UIParentXnal x = (UIParentXnal)c; Emotions(x.emotionTypeRoot, x.emotionWordsRoot, x.goChoseWord, new[] { 1, 1, 2, 2, 3, 3, 3, 3 }); } },
         { typeof(UIParentRnl), c => { UIParentRnl r = (UIParentRnl)c; Emotions(r.emotionTypeRoot, r.emotionWordsRoot, r.goChoseWord, new int[ParentGameRnlManager.EMOTION_WORDS.Length]); } },
+        // The txy answer buttons (their names end in the child index), each with its collider and its label.
+        { typeof(UIParentTxy), c => { UIParentTxy t = (UIParentTxy)c; for (int i = 0; i < t.answerTalkBtnList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } } },
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
     };

@@ -55,6 +55,7 @@ public class UIParentTxyListItem : MonoBehaviour {
 	}
 	
 	public void reviewDown(){
+		ParentGameTxyManager.getInstance ().talkID = data.talkID;
 		GameNetService.getLastGameResults (ParentMethodManager.getInstance ().CurrentMethod.CurrentGameInfo.id, ParentMethodManager.getInstance ().CurrentMethod.CurrentGameInfo.type, data.talkID);
 		// Set after the request; the reply is handled by the list page's "100" listener, which
 		// opens the result page.

@@ -82,6 +82,8 @@ public class UIParentTxyResult : MonoBehaviour {
 	}
 
 	private void DetailResultPage(string strEvent, string args){
+		// The tree is rebuilt from the talk just loaded, which may not be the one last played.
+		ParentGameTxyManager.getInstance ().initTalkManager ();
 		ParentScenesManager.getInstance ().gotoScene (ParentScenesManager.Scene_GameTxyResultDetail);
 	}
 }

@@ -70,6 +70,21 @@ public class GameJobTests
         AppRun.Settle();
     }
 
+    /// <summary>Plays a txy scene down the tree, taking the given answer (0-based) at each step; the result page opens.</summary>
+    static void PlayTxy(params int[] answers)
+    {
+        UIParentTxy txy = AppRun.Screen<UIParentTxy>();
+        foreach (int a in answers)
+        {
+            AppRun.Until(() => txy.answerListGo.activeSelf && txy.answerTalkLblList[a].text != "");
+            txy.answerTalkBtnDown(txy.answerTalkBtnList[a].gameObject);
+        }
+        AppRun.Until(() => txy.btnResult.activeSelf);
+        txy.resultDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameTxyResult, Application.loadedLevelName);
+    }
+
     /// <summary>The header's close button: back to the scene the game started from.</summary>
     static void Close()
     {
@@ -285,6 +300,53 @@ public class GameJobTests
         Review("3", ParentScenesManager.Scene_GameXnalResult);
         Assert.Equal("2", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
         Assert.Equal(new[] { "委屈", "生气" }, ParentGameXnalManager.getInstance().itemList_show[2].emotionWordsSelected.OrderBy(s => s));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job24_TxyDownTheTreeThenASecondScene()
+    {
+        LoggedInOnMethods();
+        OpenMethod("2");
+        StartGame("4", ParentScenesManager.Scene_GameTxy);   // first play: scene 1 at once
+        PlayTxy(0, 0);                                       // 你一定很难过吧 (2), 能和妈妈说说吗 (2)
+        Assert.Contains("gameResult/game4Result -> 100000", AppRun.Log);
+        UIParentTxyResult result = AppRun.Screen<UIParentTxyResult>();
+        Assert.Equal("A", result.sptScore.spriteName);
+        Assert.Equal("孩子觉得你懂他", UIUtilPlain(result.lblContent.text));
+        result.btnDetailDown();
+        AppRun.Settle();
+        UIParentTxyResultDetail detail = AppRun.Screen<UIParentTxyResultDetail>();
+        Assert.Equal(new[] { "你一定很难过吧", "能和妈妈说说吗" }, detail.lblChoises.Take(2).Select(l => UIUtilPlain(l.text)));
+        Assert.Equal("继续保持倾听", detail.lblExplain.text);
+
+        Close();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.True(GameRow("4").btn_MorePractice.gameObject.activeSelf);
+        Assert.Equal(GameState.Start, GameRow("5").gameInfo.status);
+        GameRow("4").MorePracticeDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameTxyList, Application.loadedLevelName);
+        UIParentTxyListItem[] rows = Object.FindObjectsOfType<UIParentTxyListItem>().OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.Equal(new[] { false, true }, rows.Select(r => r.goStart.activeSelf));
+        rows[1].startDown();
+        AppRun.Settle();
+        PlayTxy(1);                                          // 马上睡觉 (0)
+        Assert.Equal("C", AppRun.Screen<UIParentTxyResult>().sptScore.spriteName);
+
+        Close();
+        GameRow("4").MorePracticeDown();
+        AppRun.Settle();
+        rows = Object.FindObjectsOfType<UIParentTxyListItem>().OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.True(rows[1].goReview.activeSelf);
+        rows[0].reviewDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameTxyResult, Application.loadedLevelName);
+        result = AppRun.Screen<UIParentTxyResult>();
+        Assert.Equal("A", result.sptScore.spriteName);
+        result.btnDetailDown();
+        AppRun.Settle();
+        Assert.Equal("能和妈妈说说吗", UIUtilPlain(AppRun.Screen<UIParentTxyResultDetail>().lblChoises[1].text));
         Assert.Empty(Engine.Exceptions);
     }
 }
