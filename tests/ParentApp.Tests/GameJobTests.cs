@@ -349,4 +349,42 @@ public class GameJobTests
         Assert.Equal("能和妈妈说说吗", UIUtilPlain(AppRun.Screen<UIParentTxyResultDetail>().lblChoises[1].text));
         Assert.Empty(Engine.Exceptions);
     }
+
+    [Fact]
+    public void Job25_RnlTypesAndWordsThenScore()
+    {
+        LoggedInOnMethods();
+        OpenMethod("2");
+        StartGame("4", ParentScenesManager.Scene_GameTxy);
+        PlayTxy(1);
+        AppRun.Screen<UIParentTxyResult>().btnNextDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameRnl, Application.loadedLevelName);
+        UIParentRnl r = AppRun.Screen<UIParentRnl>();
+        GameObject t = r.emotionTypeRoot, w = r.emotionWordsRoot;
+        Assert.Equal("孩子把牛奶洒了一地", r.lblTitle.text);
+        Assert.Equal("沮丧", w.transform.Find("Word1/SpriteTitle").GetComponent<UISprite>().spriteName);
+
+        Answer(r, t, w, 0);
+        Assert.Equal("还没有答题呢！", Tip());
+        Answer(r, t, w, 1);              // calm
+        Assert.Equal("例2", r.lblIndex.text);
+        Answer(r, t, w, 2);
+        Assert.Equal("请选择具体情绪词语", Tip());
+        Answer(r, t, w, 0, 3);           // 懊恼
+        Answer(r, t, w, 1);
+        Answer(r, t, w, 2, 1);           // 沮丧
+        // 2 calm of 4: 50
+        Assert.Equal(ParentScenesManager.Scene_GameRnlResult, Application.loadedLevelName);
+        Assert.Contains("gameResult/game5Result -> 100000", AppRun.Log);
+        Assert.Equal("1:1|2:2@3|3:1|4:2@1", ParentGameRnlManager.getInstance().getProgressContent());
+        UIParentRnlResult result = AppRun.Screen<UIParentRnlResult>();
+        Assert.Equal("50", UIUtilPlain(result.lblScore.text));
+        Assert.Equal("你有一定的忍耐力", UIUtilPlain(result.lblContent.text));
+
+        ReopenMethod("2");
+        Review("5", ParentScenesManager.Scene_GameRnlResult);
+        Assert.Equal("50", UIUtilPlain(AppRun.Screen<UIParentRnlResult>().lblScore.text));
+        Assert.Empty(Engine.Exceptions);
+    }
 }
