@@ -25,6 +25,14 @@ public static class ParentPlayer
     /// <summary>What the scene files hold under a screen's component that the code reaches only through GetComponentsInChildren.</summary>
     static readonly Dictionary<Type, Action<Component>> sceneParts = new Dictionary<Type, Action<Component>>
     {
+        // The fmlx result's five degree stars.
+        { typeof(UIParentFmlxResult), c => { for (int i = 0; i < 5; i++) Part(((UIParentFmlxResult)c).degreeGo, "star" + i, typeof(UISprite)); } },
+        // The emotion screens: type toggles named Type1.. (typeDown reads the digit) and, in the word panel, one button per
+        // emotion word (itemID its 1-based place in the word list, group its type row): xnal's 8 words of the backend's list, rnl's own 11.
+        { typeof(UIParentXnal), c => { UIParentXnal x = (UIParentXnal)c; Emotions(x.emotionTypeRoot, x.emotionWordsRoot, x.goChoseWord, new[] { 1, 1, 2, 2, 3, 3, 3, 3 }); } },
+        { typeof(UIParentRnl), c => { UIParentRnl r = (UIParentRnl)c; Emotions(r.emotionTypeRoot, r.emotionWordsRoot, r.goChoseWord, new int[ParentGameRnlManager.EMOTION_WORDS.Length]); } },
+        // The txy answer buttons (their names end in the child index), each with its collider and its label.
+        { typeof(UIParentTxy), c => { UIParentTxy t = (UIParentTxy)c; for (int i = 0; i < t.answerTalkBtnList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } } },
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
         // The home page's three "more" buttons (quality, goods, faster grid), named as MoreCoureButton reads them.
@@ -70,6 +78,18 @@ public static class ParentPlayer
         go.transform.SetParent(parent.transform);
         go.AddComponent(component);
         return go;
+    }
+
+    static void Emotions(GameObject types, GameObject words, GameObject wordPanel, int[] groups)
+    {
+        for (int i = 1; i <= 3; i++) Part(types, "Type" + i, typeof(UIToggle));
+        words.transform.SetParent(wordPanel.transform);
+        for (int i = 0; i < groups.Length; i++)
+        {
+            UIParentXnalChoseItem item = Part(words, "Word" + (i + 1), typeof(UIParentXnalChoseItem)).GetComponent<UIParentXnalChoseItem>();
+            item.itemID = i + 1;
+            item.group = Math.Max(groups[i], 1);
+        }
     }
 
     /// <summary>Fills the engine's scene table and points every scene's HttpHelper at the backend.</summary>

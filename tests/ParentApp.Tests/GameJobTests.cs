@@ -1,0 +1,390 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 19 to 26: methods, the method detail and the six games, played through the player's table.</summary>
+public class GameJobTests
+{
+    /// <summary>Starts the app, registers a fresh phone (a user with no game played) and opens the method list.</summary>
+    static void LoggedInOnMethods()
+    {
+        AppRun.StartApp();
+        string tel = AppRun.NewPhone();
+        NetTest.userSmsSend(tel);
+        AppRun.Settle();
+        string guest = ParentUser.getInstance().userID;
+        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
+        AppRun.Until(() => ParentUser.getInstance().userID != guest && ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login);
+        AppRun.Load(ParentScenesManager.Scene_Method);
+    }
+
+    static UIParentMethodItem MethodRow(string id) =>
+        Object.FindObjectsOfType<UIParentMethodItem>().First(i => Field<ParentMethod>(i, "methodData").id == id);
+
+    static T Field<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+    /// <summary>Opens method detail of method id and starts the game row gameId; returns that row.</summary>
+    static UIParentGameItem GameRow(string gameId) =>
+        Object.FindObjectsOfType<UIParentGameItem>().First(i => i.gameInfo.id == gameId);
+
+    static void OpenMethod(string id)
+    {
+        MethodRow(id).GotoMethodDetail();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+    }
+
+    static void StartGame(string gameId, string scene)
+    {
+        GameRow(gameId).StartDown();
+        AppRun.Settle();
+        Assert.Equal(scene, Application.loadedLevelName);
+    }
+
+    /// <summary>Answers every fmlx item yes; the result page opens.</summary>
+    static void PlayFmlx()
+    {
+        UIParentFmlx fmlx = AppRun.Screen<UIParentFmlx>();
+        for (int i = 0; i < 4; i++) fmlx.yesBtnDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameFmlxResult, Application.loadedLevelName);
+    }
+
+    /// <summary>Answers every wtpgs item with the first answer; the result page opens.</summary>
+    static void PlayWtpgs()
+    {
+        AppRun.Screen<UIParentWtpgsIntro>().NextBtnDown();
+        AppRun.Settle();
+        for (int i = 0; i < 4; i++) AppRun.Screen<UIParentWtpgs>().answerBtnYesDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWtpgsResult, Application.loadedLevelName);
+    }
+
+    /// <summary>Taps a type toggle (0: none) and the word buttons (1-based places in the word list) of xnal or rnl, then 下一个.</summary>
+    static void Answer(MonoBehaviour screen, GameObject types, GameObject words, int type, params int[] picks)
+    {
+        if (type > 0) screen.SendMessage("typeDown", types.transform.Find("Type" + type).gameObject);
+        foreach (int w in picks) words.GetComponentsInChildren<UIParentXnalChoseItem>().First(i => i.itemID == w).onButtonDown();
+        screen.SendMessage("nextBtnDown");
+        AppRun.Settle();
+    }
+
+    /// <summary>Plays a txy scene down the tree, taking the given answer (0-based) at each step; the result page opens.</summary>
+    static void PlayTxy(params int[] answers)
+    {
+        UIParentTxy txy = AppRun.Screen<UIParentTxy>();
+        foreach (int a in answers)
+        {
+            AppRun.Until(() => txy.answerListGo.activeSelf && txy.answerTalkLblList[a].text != "");
+            txy.answerTalkBtnDown(txy.answerTalkBtnList[a].gameObject);
+        }
+        AppRun.Until(() => txy.btnResult.activeSelf);
+        txy.resultDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameTxyResult, Application.loadedLevelName);
+    }
+
+    /// <summary>The header's close button: back to the scene the game started from.</summary>
+    static void Close()
+    {
+        UIParentHeader.getInstance().closeGame();
+        AppRun.Settle();
+    }
+
+    /// <summary>The 方法 tab, then the method's row again.</summary>
+    static void ReopenMethod(string id)
+    {
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        OpenMethod(id);
+    }
+
+    /// <summary>查看结果 on a game row of the method detail: lesson/lastGameResult, then that game's result scene.</summary>
+    static void Review(string gameId, string scene)
+    {
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.True(GameRow(gameId).btn_ShowResult.gameObject.activeSelf);
+        AppRun.ClearLog();
+        GameRow(gameId).ShowResultDown();
+        AppRun.Settle();
+        Assert.Contains("lesson/lastGameResult -> 100000", AppRun.Log);
+        Assert.Equal(scene, Application.loadedLevelName);
+    }
+
+    static string Tip() => UIParentComfirm.instance.tipsGo.transform.Find("lblContent").GetComponent<UILabel>().text;
+
+    [Fact]
+    public void Job19_BrowseMethodsAndOpenEachType()
+    {
+        LoggedInOnMethods();
+        Assert.Contains("method/listMethod -> 100000", AppRun.Log);
+        Assert.Contains("logtype=methodList", AppRun.Log);
+        Assert.Equal(6, Object.FindObjectsOfType<UIParentMethodItem>().Length);
+        Assert.Equal("倾听三步法", UIUtilPlain(MethodRow("1").lbName.text));
+
+        OpenMethod("1");
+        AppRun.Load(ParentScenesManager.Scene_Method);
+
+        AppRun.ClearLog();
+        MethodRow("4").GotoMethodDetail();
+        AppRun.Settle();
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+        Assert.EndsWith("/files/page.html", UIWebView.webViewUrl);
+
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        MethodRow("5").GotoMethodDetail();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
+        Assert.Contains("dialogueInfo/listDialogueInfo -> 100000", AppRun.Log);
+        Engine.Exceptions.Clear();   // the talk intro page itself is job 29's
+
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        MethodRow("6").GotoMethodDetail();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static string UIUtilPlain(string s) => System.Text.RegularExpressions.Regex.Replace(s, "\\[/?b\\]", "");
+
+    [Fact]
+    public void Job20_MethodDetailRowsAndStates()
+    {
+        LoggedInOnMethods();
+        OpenMethod("1");
+        Assert.Equal("倾听三步法", UIUtilPlain(AppRun.Screen<UIParentMethodDetail>().lbTitle.text));
+        Assert.Equal(new[] { GameState.Start, GameState.Lock, GameState.Lock },
+            new[] { "1", "2", "3" }.Select(id => GameRow(id).gameInfo.status));
+        Assert.True(GameRow("1").btn_Start.gameObject.activeSelf);
+        Assert.True(GameRow("2").spt_Start.gameObject.activeSelf);
+
+        Umeng.Analytics.Events.Clear();
+        AppRun.ClearLog();
+        StartGame("1", ParentScenesManager.Scene_GameFmlx);
+        Assert.Contains("logtype=game", AppRun.Log);
+        Assert.Contains("EventBegin Game_1", Umeng.Analytics.Events);
+
+        PlayFmlx();
+        Close();
+        Assert.Equal(new[] { GameState.Over, GameState.Start, GameState.Lock },
+            new[] { "1", "2", "3" }.Select(id => GameRow(id).gameInfo.status));
+        Assert.True(GameRow("1").btn_Review.gameObject.activeSelf);
+        Review("1", ParentScenesManager.Scene_GameFmlxResult);
+        Assert.Equal("民主型", AppRun.Screen<UIParentFmlxResult>().sptType.spriteName);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job21_FmlxYesNoBackAndForthThenResult()
+    {
+        LoggedInOnMethods();
+        OpenMethod("1");
+        StartGame("1", ParentScenesManager.Scene_GameFmlx);
+        UIParentFmlx fmlx = AppRun.Screen<UIParentFmlx>();
+        Assert.Equal("1", fmlx.lblIndex.text);
+        fmlx.yesBtnDown();
+        fmlx.noBtnDown();
+        Assert.Equal("3", fmlx.lblIndex.text);
+        fmlx.preBtnDown();
+        fmlx.preBtnDown();
+        Assert.Equal("1", fmlx.lblIndex.text);
+        fmlx.noBtnDown();   // changes item 1 to no and moves on
+        fmlx.nextBtnDown();
+        Assert.Equal("3", fmlx.lblIndex.text);
+        fmlx.yesBtnDown();
+        fmlx.yesBtnDown();
+        AppRun.Settle();
+        // 2 yes of 4 -> 50% -> 放任型, score 1 + 2*4/4 = 3
+        Assert.Equal(ParentScenesManager.Scene_GameFmlxResult, Application.loadedLevelName);
+        UIParentFmlxResult result = AppRun.Screen<UIParentFmlxResult>();
+        Assert.Equal("放任型", result.sptType.spriteName);
+        Assert.Equal(3, result.degreeGo.GetComponentsInChildren<UISprite>().Length);
+
+        result.btnDetailDown();
+        AppRun.Settle();
+        UIParentFmlxResultDetail detail = AppRun.Screen<UIParentFmlxResultDetail>();
+        Assert.Equal("2", detail.lblYesNum.text);
+        Assert.Equal("2", detail.lblNoNum.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job22_WtpgsAnswersThenResultAndDetail()
+    {
+        LoggedInOnMethods();
+        OpenMethod("1");
+        StartGame("1", ParentScenesManager.Scene_GameFmlx);
+        PlayFmlx();
+        AppRun.Screen<UIParentFmlxResult>().btnNextDown();   // on to the method's next game
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWtpgsIntro, Application.loadedLevelName);
+        AppRun.Screen<UIParentWtpgsIntro>().NextBtnDown();
+        AppRun.Settle();
+        UIParentWtpgs game = AppRun.Screen<UIParentWtpgs>();
+        Assert.Equal("玩具被弟弟抢了, 该谁解决?", UIUtilPlain(game.lblQuestionContent.text));
+        game.answerBtnYesDown();   // 孩子: right
+        Assert.Equal("孩子的作业忘带了, 妈妈要送去吗?", UIUtilPlain(game.lblQuestionContent.text));
+        game.answerBtnYesDown();   // 是: wrong
+        game.answerBtnYesDown();   // 孩子: right
+        game.answerBtnNoDown();    // 不应该: wrong
+        AppRun.Settle();
+        // 2 of 4 right: band B
+        Assert.Equal(ParentScenesManager.Scene_GameWtpgsResult, Application.loadedLevelName);
+        UIParentWtpgsResult result = AppRun.Screen<UIParentWtpgsResult>();
+        Assert.Equal("B", result.sptTitle.spriteName);
+        Assert.Equal("你大多能分清问题归属", UIUtilPlain(result.lblContent.text));
+
+        result.showDetail();
+        AppRun.Settle();
+        UIParentWtpgsResultDetailItem[] rows = Object.FindObjectsOfType<UIParentWtpgsResultDetailItem>();
+        Assert.Equal(new[] { "正确", "错误", "正确", "错误" }, rows.OrderBy(r => int.Parse(r.lblIndex.text)).Select(r => r.sptRight.spriteName));
+        Assert.Equal("不应该", UIUtilPlain(rows.First(r => r.lblIndex.text == "4").lblYourContent.text));
+
+        ReopenMethod("1");
+        Review("2", ParentScenesManager.Scene_GameWtpgsResult);
+        Assert.Equal("B", AppRun.Screen<UIParentWtpgsResult>().sptTitle.spriteName);
+        Assert.Equal(4, ParentGameWtpgsManager.getInstance().itemShowList.Count(i => i.choiseAnswer > 0));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job23_XnalTypesAndWordsAtEachDifficulty()
+    {
+        LoggedInOnMethods();
+        OpenMethod("1");
+        StartGame("1", ParentScenesManager.Scene_GameFmlx);
+        PlayFmlx();
+        AppRun.Screen<UIParentFmlxResult>().btnNextDown();
+        AppRun.Settle();
+        PlayWtpgs();
+        AppRun.Screen<UIParentWtpgsResult>().nextBtnDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameXnal, Application.loadedLevelName);
+        UIParentXnal x = AppRun.Screen<UIParentXnal>();
+        GameObject t = x.emotionTypeRoot, w = x.emotionWordsRoot;
+        Assert.Equal("孩子拿到了新玩具", UIUtilPlain(x.lblTitle.text));
+        Assert.Equal("开心", UIUtilPlain(w.transform.Find("Word1/LabelWord").GetComponent<UILabel>().text));
+
+        Answer(x, t, w, 1);
+        Assert.Equal("请选择情绪和具体情绪词语", Tip());
+        Answer(x, t, w, 0, 1);           // 开心: right
+        Assert.Equal("例2", x.lblIndex.text);
+        Answer(x, t, w, 3, 7);           // 害怕: wrong (难过)
+        Assert.True(x.goResultDifficule1.activeSelf);
+        x.nextDifficult();
+        Assert.Equal("条幅2文字-双选", x.sptChoseTip.spriteName);
+        Answer(x, t, w, 3, 8);
+        Assert.Equal("请选择两个具体情绪词语", Tip());
+        Answer(x, t, w, 0, 5);           // with 委屈 kept: 委屈 生气, right
+        Answer(x, t, w, 2, 3, 4);        // 平静 无聊: right
+        Assert.True(x.goResultDifficule2.activeSelf);
+        x.nextDifficult();
+        Assert.False(x.emotionTypeRoot.activeSelf);   // difficulty 3: every word, no type
+        Answer(x, t, w, 0, 2, 1);        // 兴奋 开心: wrong
+        // 3 of 5 right
+        Assert.Equal(ParentScenesManager.Scene_GameXnalResult, Application.loadedLevelName);
+        Assert.Contains("1:1@1|2:3@7|3:3@5_8|4:2@3_4|5:0@1_2", ParentGameXnalManager.getInstance().progressStr);
+        UIParentXnalResult result = AppRun.Screen<UIParentXnalResult>();
+        Assert.Equal("2", UIUtilPlain(result.lblScore.text));
+        Assert.Equal("你能看出孩子的大部分情绪", UIUtilPlain(result.lblContent.text));
+        result.btnDetailDown();
+        AppRun.Settle();
+        UIParentXnalResultDetailItem[] rows = Object.FindObjectsOfType<UIParentXnalResultDetailItem>().OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.Equal(new[] { "正确", "错误" }, rows.Take(2).Select(r => r.sptRight_easy.spriteName));
+        Assert.Equal(new[] { "正确", "正确", "错误" }, rows.Skip(2).Select(r => r.sptRight_hard.spriteName));
+        Assert.Equal("负性 生气 委屈", UIUtilPlain(rows[2].lblRightContent_hard.text));
+        Assert.Equal("负性 生气 委屈", UIUtilPlain(rows[2].lblYourContent_hard.text));
+
+        ReopenMethod("1");
+        Review("3", ParentScenesManager.Scene_GameXnalResult);
+        Assert.Equal("2", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
+        Assert.Equal(new[] { "委屈", "生气" }, ParentGameXnalManager.getInstance().itemList_show[2].emotionWordsSelected.OrderBy(s => s));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job24_TxyDownTheTreeThenASecondScene()
+    {
+        LoggedInOnMethods();
+        OpenMethod("2");
+        StartGame("4", ParentScenesManager.Scene_GameTxy);   // first play: scene 1 at once
+        PlayTxy(0, 0);                                       // 你一定很难过吧 (2), 能和妈妈说说吗 (2)
+        Assert.Contains("gameResult/game4Result -> 100000", AppRun.Log);
+        UIParentTxyResult result = AppRun.Screen<UIParentTxyResult>();
+        Assert.Equal("A", result.sptScore.spriteName);
+        Assert.Equal("孩子觉得你懂他", UIUtilPlain(result.lblContent.text));
+        result.btnDetailDown();
+        AppRun.Settle();
+        UIParentTxyResultDetail detail = AppRun.Screen<UIParentTxyResultDetail>();
+        Assert.Equal(new[] { "你一定很难过吧", "能和妈妈说说吗" }, detail.lblChoises.Take(2).Select(l => UIUtilPlain(l.text)));
+        Assert.Equal("继续保持倾听", detail.lblExplain.text);
+
+        Close();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.True(GameRow("4").btn_MorePractice.gameObject.activeSelf);
+        Assert.Equal(GameState.Start, GameRow("5").gameInfo.status);
+        GameRow("4").MorePracticeDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameTxyList, Application.loadedLevelName);
+        UIParentTxyListItem[] rows = Object.FindObjectsOfType<UIParentTxyListItem>().OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.Equal(new[] { false, true }, rows.Select(r => r.goStart.activeSelf));
+        rows[1].startDown();
+        AppRun.Settle();
+        PlayTxy(1);                                          // 马上睡觉 (0)
+        Assert.Equal("C", AppRun.Screen<UIParentTxyResult>().sptScore.spriteName);
+
+        Close();
+        GameRow("4").MorePracticeDown();
+        AppRun.Settle();
+        rows = Object.FindObjectsOfType<UIParentTxyListItem>().OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.True(rows[1].goReview.activeSelf);
+        rows[0].reviewDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameTxyResult, Application.loadedLevelName);
+        result = AppRun.Screen<UIParentTxyResult>();
+        Assert.Equal("A", result.sptScore.spriteName);
+        result.btnDetailDown();
+        AppRun.Settle();
+        Assert.Equal("能和妈妈说说吗", UIUtilPlain(AppRun.Screen<UIParentTxyResultDetail>().lblChoises[1].text));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job25_RnlTypesAndWordsThenScore()
+    {
+        LoggedInOnMethods();
+        OpenMethod("2");
+        StartGame("4", ParentScenesManager.Scene_GameTxy);
+        PlayTxy(1);
+        AppRun.Screen<UIParentTxyResult>().btnNextDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameRnl, Application.loadedLevelName);
+        UIParentRnl r = AppRun.Screen<UIParentRnl>();
+        GameObject t = r.emotionTypeRoot, w = r.emotionWordsRoot;
+        Assert.Equal("孩子把牛奶洒了一地", r.lblTitle.text);
+        Assert.Equal("沮丧", w.transform.Find("Word1/SpriteTitle").GetComponent<UISprite>().spriteName);
+
+        Answer(r, t, w, 0);
+        Assert.Equal("还没有答题呢！", Tip());
+        Answer(r, t, w, 1);              // calm
+        Assert.Equal("例2", r.lblIndex.text);
+        Answer(r, t, w, 2);
+        Assert.Equal("请选择具体情绪词语", Tip());
+        Answer(r, t, w, 0, 3);           // 懊恼
+        Answer(r, t, w, 1);
+        Answer(r, t, w, 2, 1);           // 沮丧
+        // 2 calm of 4: 50
+        Assert.Equal(ParentScenesManager.Scene_GameRnlResult, Application.loadedLevelName);
+        Assert.Contains("gameResult/game5Result -> 100000", AppRun.Log);
+        Assert.Equal("1:1|2:2@3|3:1|4:2@1", ParentGameRnlManager.getInstance().getProgressContent());
+        UIParentRnlResult result = AppRun.Screen<UIParentRnlResult>();
+        Assert.Equal("50", UIUtilPlain(result.lblScore.text));
+        Assert.Equal("你有一定的忍耐力", UIUtilPlain(result.lblContent.text));
+
+        ReopenMethod("2");
+        Review("5", ParentScenesManager.Scene_GameRnlResult);
+        Assert.Equal("50", UIUtilPlain(AppRun.Screen<UIParentRnlResult>().lblScore.text));
+        Assert.Empty(Engine.Exceptions);
+    }
+}
