@@ -27,6 +27,15 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields), in one group calling OnToggleValueChange.
+        { typeof(UIParentGsblList), c => { foreach (string n in new[] { "EasyMode", "HardMode" }) Toggle(Part(c.gameObject, n, typeof(UIToggle)), c, 7); } },
+        // The hard screen's two speaker arrows in its result panel: the model recording's, then the user's.
+        { typeof(UIParentGsblHard), c => { foreach (string n in new[] { "rightSound", "userSound" }) Part(((UIParentGsblHard)c).goContentResult, n, typeof(UISpriteAnimation)).AddComponent<UISprite>(); } },
+        // The old talk screen: each answer label sits on its button (with its collider), the confirm window holds its button.
+        { typeof(UIParentTalk), c => { UIParentTalk t = (UIParentTalk)c; for (int i = 0; i < t.answerTalkLblList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } Part(t.confirmObj, "btnOk", typeof(UIButton)); } },
+        // A star rating's sprite names: full, half, empty.
+        { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "星星-满", "星星-半", "星星-空" } },
+        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
     };
 
     static GameObject Part(GameObject parent, string name, Type component)
@@ -37,6 +46,13 @@ public static class ParentPlayer
         return go;
     }
 
+    static void Toggle(GameObject go, Component screen, int group)
+    {
+        UIToggle t = go.GetComponent<UIToggle>();
+        t.group = group;
+        t.onChange.Add(new EventDelegate((MonoBehaviour)screen, "OnToggleValueChange"));
+    }
+
     /// <summary>Fills the engine's scene table and points every scene's HttpHelper at the backend.</summary>
     public static void Register(string backendUrl)
     {
@@ -45,6 +61,7 @@ public static class ParentPlayer
             if (c is HttpHelper http) http.TargetUrl = backendUrl;
             if (sceneParts.TryGetValue(c.GetType(), out Action<Component> part)) part(c);
         };
+        YunvaIM.YunVaImSDK.UploadUrl = new Uri(new Uri(backendUrl), "/files/upload").ToString();
         Engine.SceneRoot = new[] { typeof(UIPanel) };
         Engine.Scenes[FirstScene] = new[] { typeof(HttpHelper), typeof(UIParentLoading), typeof(UIParentComfirm), typeof(UmengAnalysis), typeof(UIParnetStartControl) };
 

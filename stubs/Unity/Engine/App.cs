@@ -266,6 +266,15 @@ namespace UnityEngine
 
         async Task Send(HttpRequestMessage request)
         {
+            if (url.StartsWith("file://"))   // a local file, as Unity's WWW reads file:// urls ("file:///" + an absolute path)
+            {
+                string path = url.Substring(7);
+                while (path.StartsWith("//")) path = path.Substring(1);
+                if (path.Length > 2 && path[2] == ':') path = path.Substring(1);
+                if (File.Exists(path)) result = File.ReadAllBytes(path);
+                else failure = "file not found: " + path;
+                return;
+            }
             try
             {
                 using (HttpResponseMessage resp = await client.SendAsync(request).ConfigureAwait(false))
