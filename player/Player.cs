@@ -56,13 +56,17 @@ public static class ParentPlayer
         { typeof(UIThroughPhonePsw), c => Part(((UIThroughPhonePsw)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
         // A problem item's sprite and button are its own, as the prefab links them.
         { typeof(UIProblemItem), c => { ((UIProblemItem)c).uiSprite = c.GetComponent<UISprite>(); ((UIProblemItem)c).uiButton = c.GetComponent<UIButton>(); } },
-        // A plan card's progress bar with its percent label; a home task row's method button: its icon, then its title label.
+        // A plan card's progress bar with its percent label.
         { typeof(UIParentMySubscription), c => Part(((UIParentMySubscription)c).progress, "lb_Percent", typeof(UILabel)) },
-        { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; if (b.transform.childCount == 0) { Part(b, "icon", typeof(UISprite)); Part(b, "lb_Method", typeof(UILabel)); } } },
         // The score page's five star buttons, named after their rank.
         { typeof(UIParentStarControl), c => { for (int i = 1; i <= 5; i++) Part(c.gameObject, "star" + i, typeof(UISprite)).AddComponent<UIButton>(); } },
-        // The course page's bottom button with its label.
-        { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "lb_Button", typeof(UILabel)) },
+        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields), in one group calling OnToggleValueChange.
+        { typeof(UIParentGsblList), c => { foreach (string n in new[] { "EasyMode", "HardMode" }) Toggle(Part(c.gameObject, n, typeof(UIToggle)), c, 7); } },
+        // The hard screen's two speaker arrows in its result panel: the model recording's, then the user's.
+        { typeof(UIParentGsblHard), c => { foreach (string n in new[] { "rightSound", "userSound" }) Part(((UIParentGsblHard)c).goContentResult, n, typeof(UISpriteAnimation)).AddComponent<UISprite>(); } },
+        // The old talk screen: each answer label sits on its button (with its collider), the confirm window holds its button.
+        { typeof(UIParentTalk), c => { UIParentTalk t = (UIParentTalk)c; for (int i = 0; i < t.answerTalkLblList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } Part(t.confirmObj, "btnOk", typeof(UIButton)); } },
+        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
     };
 
     static void SexToggles(Component page, string handler, UIToggle a, string nameA, UIToggle b, string nameB)
@@ -92,6 +96,13 @@ public static class ParentPlayer
         }
     }
 
+    static void Toggle(GameObject go, Component screen, int group)
+    {
+        UIToggle t = go.GetComponent<UIToggle>();
+        t.group = group;
+        t.onChange.Add(new EventDelegate((MonoBehaviour)screen, "OnToggleValueChange"));
+    }
+
     /// <summary>Fills the engine's scene table and points every scene's HttpHelper at the backend.</summary>
     public static void Register(string backendUrl)
     {
@@ -100,6 +111,7 @@ public static class ParentPlayer
             if (c is HttpHelper http) http.TargetUrl = backendUrl;
             if (sceneParts.TryGetValue(c.GetType(), out Action<Component> part)) part(c);
         };
+        YunvaIM.YunVaImSDK.UploadUrl = new Uri(new Uri(backendUrl), "/files/upload").ToString();
         Engine.SceneRoot = new[] { typeof(UIPanel) };
         Engine.Scenes[FirstScene] = new[] { typeof(HttpHelper), typeof(UIParentLoading), typeof(UIParentComfirm), typeof(UmengAnalysis), typeof(UIParnetStartControl) };
 

@@ -240,7 +240,7 @@ namespace UnityEngine
         /// <summary>A file:// url reads a local file, as Unity's WWW does (the cached images).</summary>
         void ReadFile(string path)
         {
-            try { result = File.ReadAllBytes(path); }
+            try { result = File.ReadAllBytes("/" + path.TrimStart('/')); }
             catch (Exception e) { failure = e.Message; }
         }
 
@@ -273,15 +273,8 @@ namespace UnityEngine
 
         async Task Send(HttpRequestMessage request)
         {
-            if (url.StartsWith("file://"))   // Unity's WWW reads local files too
-            {
-                try { result = File.ReadAllBytes("/" + url.Substring(7).TrimStart('/')); }
-                catch (Exception e) { failure = e.Message; }
-                return;
-            }
             try
             {
-                if (request.RequestUri.IsFile) { result = await File.ReadAllBytesAsync(url.Substring("file://".Length)).ConfigureAwait(false); return; }   // Unity's WWW reads local files
                 using (HttpResponseMessage resp = await client.SendAsync(request).ConfigureAwait(false))
                 {
                     result = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
