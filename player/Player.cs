@@ -25,16 +25,56 @@ public static class ParentPlayer
     /// <summary>What the scene files hold under a screen's component that the code reaches only through GetComponentsInChildren.</summary>
     static readonly Dictionary<Type, Action<Component>> sceneParts = new Dictionary<Type, Action<Component>>
     {
+        // The fmlx result's five degree stars.
+        { typeof(UIParentFmlxResult), c => { for (int i = 0; i < 5; i++) Part(((UIParentFmlxResult)c).degreeGo, "star" + i, typeof(UISprite)); } },
+        // The emotion screens: type toggles named Type1.. (typeDown reads the digit) and, in the word panel, one button per
+        // emotion word (itemID its 1-based place in the word list, group its type row): xnal's 8 words of the backend's list, rnl's own 11.
+        { typeof(UIParentXnal), c => { UIParentXnal x = (UIParentXnal)c; Emotions(x.emotionTypeRoot, x.emotionWordsRoot, x.goChoseWord, new[] { 1, 1, 2, 2, 3, 3, 3, 3 }); } },
+        { typeof(UIParentRnl), c => { UIParentRnl r = (UIParentRnl)c; Emotions(r.emotionTypeRoot, r.emotionWordsRoot, r.goChoseWord, new int[ParentGameRnlManager.EMOTION_WORDS.Length]); } },
+        // The txy answer buttons (their names end in the child index), each with its collider and its label.
+        { typeof(UIParentTxy), c => { UIParentTxy t = (UIParentTxy)c; for (int i = 0; i < t.answerTalkBtnList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } } },
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
-        // A plan card's progress bar with its percent label; a home task row's method button: its icon, then its title label.
+        // The home page's three "more" buttons (quality, goods, faster grid), named as MoreCoureButton reads them.
+        { typeof(UIParentFirstPageManage), c => { UIParentFirstPageManage p = (UIParentFirstPageManage)c; p.moreButton.name = "MoreLabel"; p.moreButton1.name = "MoreLabel1"; p.moreButton2.name = "MoreLabel2"; } },
+        // A task row's method button: its second child is the method title label.
+        { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; Part(b, "bg", typeof(UISprite)); Part(b, "label", typeof(UILabel)); } },
+        // The course page's bottom button: its first child is its label.
+        { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "label", typeof(UILabel)) },
+        // The info picture of each of the four trainings, in training order.
+        { typeof(UIParentTrainingInfo), c => { for (int i = 0; i < 4; i++) Part(((UIParentTrainingInfo)c).goInfo, "info" + (i + 1), typeof(UITexture)); } },
+        // A star rating's sprite names (full, half, empty), which its scene sets as it sets the fields above.
+        { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "star_full", "star_half", "star_empty" } },
+        // Each header style holds its own back button, so a hidden style hides its back button.
+        { typeof(UIParentHeader), c => { UIParentHeader h = (UIParentHeader)c; h.btnBack1.transform.SetParent(h.goMode1.transform); h.btnBack2.transform.SetParent(h.goMode2.transform); } },
+        // The sex toggles of the profile pages, named as the pages read them, in one group, each calling the page's handler.
+        { typeof(UIParentBabyInfro), c => SexToggles(c, "Choose", ((UIParentBabyInfro)c).selectBoyButton, "BoySprite", ((UIParentBabyInfro)c).selectgirlButton, "GirlSprite") },
+        { typeof(UIParentInforManage), c => SexToggles(c, "ToggleChangeValue", ((UIParentInforManage)c).motherButton, "MothgerSprite", ((UIParentInforManage)c).fatherButton, "FatherSprite") },
+        // The countdown sprite of the SMS code pages holds its seconds label.
+        { typeof(UIParentRegister), c => Part(((UIParentRegister)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        { typeof(UIParentFindPassword), c => Part(((UIParentFindPassword)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        { typeof(UIThroughPhonePsw), c => Part(((UIThroughPhonePsw)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
+        // A problem item's sprite and button are its own, as the prefab links them.
+        { typeof(UIProblemItem), c => { ((UIProblemItem)c).uiSprite = c.GetComponent<UISprite>(); ((UIProblemItem)c).uiButton = c.GetComponent<UIButton>(); } },
+        // A plan card's progress bar with its percent label.
         { typeof(UIParentMySubscription), c => Part(((UIParentMySubscription)c).progress, "lb_Percent", typeof(UILabel)) },
-        { typeof(UIParentsTaskItemList), c => { GameObject b = ((UIParentsTaskItemList)c).methodButton.gameObject; if (b.transform.childCount == 0) { Part(b, "icon", typeof(UISprite)); Part(b, "lb_Method", typeof(UILabel)); } } },
         // The score page's five star buttons, named after their rank.
         { typeof(UIParentStarControl), c => { for (int i = 1; i <= 5; i++) Part(c.gameObject, "star" + i, typeof(UISprite)).AddComponent<UIButton>(); } },
-        // The course page's bottom button with its label.
-        { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "lb_Button", typeof(UILabel)) },
+        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields), in one group calling OnToggleValueChange.
+        { typeof(UIParentGsblList), c => { foreach (string n in new[] { "EasyMode", "HardMode" }) Toggle(Part(c.gameObject, n, typeof(UIToggle)), c, 7); } },
+        // The hard screen's two speaker arrows in its result panel: the model recording's, then the user's.
+        { typeof(UIParentGsblHard), c => { foreach (string n in new[] { "rightSound", "userSound" }) Part(((UIParentGsblHard)c).goContentResult, n, typeof(UISpriteAnimation)).AddComponent<UISprite>(); } },
+        // The old talk screen: each answer label sits on its button (with its collider), the confirm window holds its button.
+        { typeof(UIParentTalk), c => { UIParentTalk t = (UIParentTalk)c; for (int i = 0; i < t.answerTalkLblList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } Part(t.confirmObj, "btnOk", typeof(UIButton)); } },
+        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
     };
+
+    static void SexToggles(Component page, string handler, UIToggle a, string nameA, UIToggle b, string nameB)
+    {
+        a.name = nameA;
+        b.name = nameB;
+        foreach (UIToggle t in new[] { a, b }) { t.group = 1; t.onChange.Add(new EventDelegate((MonoBehaviour)page, handler)); }
+    }
 
     static GameObject Part(GameObject parent, string name, Type component)
     {
@@ -42,6 +82,25 @@ public static class ParentPlayer
         go.transform.SetParent(parent.transform);
         go.AddComponent(component);
         return go;
+    }
+
+    static void Emotions(GameObject types, GameObject words, GameObject wordPanel, int[] groups)
+    {
+        for (int i = 1; i <= 3; i++) Part(types, "Type" + i, typeof(UIToggle));
+        words.transform.SetParent(wordPanel.transform);
+        for (int i = 0; i < groups.Length; i++)
+        {
+            UIParentXnalChoseItem item = Part(words, "Word" + (i + 1), typeof(UIParentXnalChoseItem)).GetComponent<UIParentXnalChoseItem>();
+            item.itemID = i + 1;
+            item.group = Math.Max(groups[i], 1);
+        }
+    }
+
+    static void Toggle(GameObject go, Component screen, int group)
+    {
+        UIToggle t = go.GetComponent<UIToggle>();
+        t.group = group;
+        t.onChange.Add(new EventDelegate((MonoBehaviour)screen, "OnToggleValueChange"));
     }
 
     /// <summary>Fills the engine's scene table and points every scene's HttpHelper at the backend.</summary>
@@ -52,10 +111,11 @@ public static class ParentPlayer
             if (c is HttpHelper http) http.TargetUrl = backendUrl;
             if (sceneParts.TryGetValue(c.GetType(), out Action<Component> part)) part(c);
         };
+        YunvaIM.YunVaImSDK.UploadUrl = new Uri(new Uri(backendUrl), "/files/upload").ToString();
         Engine.SceneRoot = new[] { typeof(UIPanel) };
         Engine.Scenes[FirstScene] = new[] { typeof(HttpHelper), typeof(UIParentLoading), typeof(UIParentComfirm), typeof(UmengAnalysis), typeof(UIParnetStartControl) };
 
-        Scene(ParentScenesManager.Scene_FirstPage, typeof(UIParentBottomTab), typeof(UIParentFirstPageManage));
+        Scene(ParentScenesManager.Scene_FirstPage, typeof(UIParentBottomTab), typeof(UIParentFirstPageManage), typeof(UIParentBanner));
         Scene(ParentScenesManager.Scene_TestList, typeof(UIParentBottomTab), typeof(UIParentTestList));
         Scene(ParentScenesManager.Scene_Method, typeof(UIParentBottomTab), typeof(UIParentMethod));
         Scene(ParentScenesManager.Scene_My, typeof(UIParentBottomTab), typeof(UIParentMy));
@@ -64,7 +124,7 @@ public static class ParentPlayer
 
         Scene(ParentScenesManager.Scene_StartInfo, typeof(UIParentStartInfo));
         Scene(ParentScenesManager.Scene_StartTest, typeof(UIParentStartTest));
-        Scene(ParentScenesManager.Scene_Login, typeof(UIParentLogin));
+        Scene(ParentScenesManager.Scene_Login, typeof(UIParentLogin), typeof(UIParentFindPwd));   // the older find-password panel of the login page
         Scene(ParentScenesManager.Scene_Problems, typeof(UIProblemList));
         Scene(ParentScenesManager.Scene_Talk, typeof(UIParentTalk));
         Scene(ParentScenesManager.Scene_TalkResult, typeof(UIParentTalkResult));

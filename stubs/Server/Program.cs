@@ -352,7 +352,13 @@ static class Program
         };
 
         // ---- startup / home ----
-        Routes["client/update"] = f => Ok(D["update"]);
+        Routes["client/update"] = f =>
+        {   // the client's appversion below minVersion needs a forced update (2), below version an optional one (1)
+            var u = D["update"];
+            Version.TryParse(G(f, "appversion"), out var v);
+            int type = v == null ? 0 : v < Version.Parse(S(u["minVersion"])) ? 2 : v < Version.Parse(S(u["version"])) ? 1 : 0;
+            return Ok(O(("updateType", type), ("downloadUrl", S(u["downloadUrl"])), ("content", S(u["content"]))));
+        };
         Routes["advertisement/advList"] = f => Ok(D["banners"]);
         Routes["main/scheduleList"] = f =>
         {
@@ -550,9 +556,10 @@ static class Program
             return O(("type", S(b["type"])), ("content", S(b["content"])), ("score", right), ("lastChoice", c));
         });
         Routes["gameThree/gameThreeWords"] = f => Ok(A(Arr("game3Words").Select(w => (JsonNode)O(("name", S(w))))));
+        // an item's type and words are 1-based places in the client's EMOTION_TYPE and in gameThreeWords
         Routes["gameThree/gameThreeContent"] = f => Ok(Items(D["game3"], f, "id", "question", "type", "words", "point", "analysis"));
         Routes["gameResult/game3Result"] = f => GameResult(f, "3", (uid, c) =>
-        {   // c = "id:type@w_w|..."; words are 1-based indices into gameThreeWords, right when they are the item's words
+        {   // c = "id:type@w_w|..."; words are 1-based indices into gameThreeWords, right when they are the item's words (indices too)
             var words = Arr("game3Words");
             var ch = Pairs(c);
             int right = 0;
@@ -566,7 +573,7 @@ static class Program
                 foreach (var w in tw.Length > 1 ? tw[1].Split('_', NoEmpty) : [])
                 {
                     if (!int.TryParse(w, out var i) || i < 1 || i > words.Count) return null;
-                    picked.Add(S(words[i - 1]));
+                    picked.Add(i.ToString());
                 }
                 if (picked.SetEquals(S(it["words"]).Split('@'))) right++;
             }
@@ -677,7 +684,7 @@ static class Program
         Routes["log/recordLog"] = f => Ok();
     }
 
-    // A 1x1 white PNG and a short silent MP3 (MPEG-1 layer III frames, 128 kbit/s, 44.1 kHz, mono).
+    // A 32x32 white PNG, stored uncompressed (over 1 KB: the app takes a smaller image for a failed download), and a short silent MP3 (MPEG-1 layer III frames, 128 kbit/s, 44.1 kHz, mono).
     static byte[] Png()
     {
         var ms = new MemoryStream();
@@ -687,9 +694,10 @@ static class Program
             var td = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
             ms.Write(BE(data.Length)); ms.Write(td); ms.Write(BE((int)Crc(td)));
         }
-        Chunk("IHDR", [0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0]);
+        Chunk("IHDR", [0, 0, 0, 32, 0, 0, 0, 32, 8, 6, 0, 0, 0]);
         var z = new MemoryStream();
-        using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) zs.Write([0, 255, 255, 255, 255]);
+        using (var zs = new ZLibStream(z, CompressionLevel.NoCompression, true))
+            for (int y = 0; y < 32; y++) { zs.WriteByte(0); zs.Write(Enumerable.Repeat((byte)255, 128).ToArray()); }
         Chunk("IDAT", z.ToArray());
         Chunk("IEND", []);
         return ms.ToArray();

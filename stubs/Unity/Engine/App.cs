@@ -234,7 +234,14 @@ namespace UnityEngine
         WWW(string url, HttpRequestMessage request)
         {
             this.url = url;
-            task = Send(request);
+            task = url.StartsWith("file://") ? Task.Run(() => ReadFile(url.Substring(7))) : Send(request);
+        }
+
+        /// <summary>A file:// url reads a local file, as Unity's WWW does (the cached images).</summary>
+        void ReadFile(string path)
+        {
+            try { result = File.ReadAllBytes("/" + path.TrimStart('/')); }
+            catch (Exception e) { failure = e.Message; }
         }
 
         static HttpRequestMessage FormRequest(string url, WWWForm form)
@@ -266,12 +273,6 @@ namespace UnityEngine
 
         async Task Send(HttpRequestMessage request)
         {
-            if (url.StartsWith("file://"))   // Unity's WWW reads local files too
-            {
-                try { result = File.ReadAllBytes("/" + url.Substring(7).TrimStart('/')); }
-                catch (Exception e) { failure = e.Message; }
-                return;
-            }
             try
             {
                 using (HttpResponseMessage resp = await client.SendAsync(request).ConfigureAwait(false))
