@@ -4,24 +4,17 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 30-35 (tests and plans) run through the player's scenes as a freshly registered user.</summary>
-public class PlanJobTests : System.IDisposable
+public class PlanJobTests
 {
-    /// <summary>Logs out as the settings page does, so a later test starts as a guest again.</summary>
-    public void Dispose()
-    {
-        ParentUser.getInstance().deleteLocalToken();
-        ParentUser.getInstance().loginStatus = ParentUser.LoginType.NotLogin;
-    }
-
     static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); }
     static UILabel Label(GameObject popup) { return popup.transform.Find("lblContent").GetComponent<UILabel>(); }
     static GameObject TipsBtn { get { return UIParentComfirm.instance.tipsWithBtnGo; } }
     static GameObject Confirm { get { return UIParentComfirm.instance.comfirmGo; } }
 
-    /// <summary>Starts the app and registers a new phone on the register screen, as a user does.</summary>
+    /// <summary>Starts a fresh install and registers a new phone on the register screen, as a user does.</summary>
     static void Register()
     {
-        AppRun.StartApp();
+        AppRun.StartApp(true);
         AppRun.Load(ParentScenesManager.Scene_Register);
         UIParentRegister reg = AppRun.Screen<UIParentRegister>();
         string tel = AppRun.NewPhone();
@@ -33,7 +26,6 @@ public class PlanJobTests : System.IDisposable
         reg.registerDown();
         AppRun.Until(() => Application.loadedLevelName != ParentScenesManager.Scene_Register);
         Assert.Equal(ParentUser.LoginType.Login, ParentUser.getInstance().loginStatus);
-        Engine.Exceptions.Clear();   // the register screen's own faults are not these jobs'
     }
 
     /// <summary>From the test list: opens test "id" and answers each question with the answer at that index.</summary>
@@ -163,15 +155,7 @@ public class PlanJobTests : System.IDisposable
     [Fact]
     public void Job31_TakeTestWithBackAndRedoThenSeeResultAgain()
     {
-        AppRun.StartApp();   // a guest (logged out in settings, then "visit") is asked to log in first
-        if (ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login)
-        {
-            AppRun.Load(ParentScenesManager.Scene_infroSet);
-            AppRun.Screen<UIParentInfroSet>().exitLoginDown(null);
-            AppRun.Settle();
-            AppRun.Screen<UIParentLogin>().vistorDown();
-            AppRun.Settle();
-        }
+        AppRun.StartApp(true);   // a guest is asked to log in first
         Assert.Equal(ParentUser.LoginType.AutoLogin, ParentUser.getInstance().loginStatus);
         OpenIntro("1").StartDown();
         AppRun.Settle();
