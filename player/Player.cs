@@ -33,6 +33,8 @@ public static class ParentPlayer
         { typeof(UIParentRnl), c => { UIParentRnl r = (UIParentRnl)c; Emotions(r.emotionTypeRoot, r.emotionWordsRoot, r.goChoseWord, new int[ParentGameRnlManager.EMOTION_WORDS.Length]); } },
         // The txy answer buttons (their names end in the child index), each with its collider and its label.
         { typeof(UIParentTxy), c => { UIParentTxy t = (UIParentTxy)c; for (int i = 0; i < t.answerTalkBtnList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } } },
+        // The wxx choices: two toggles in each of the groups 1 (behaviour), 2 (feeling), 3 (effect), named "..._<index>".
+        { typeof(UIParentWxx), c => { for (int i = 0; i < 6; i++) Part(c.gameObject, new[] { "Behavior", "Feel", "Affect" }[i / 2] + "_" + (i % 2 + 1), typeof(UIToggle)).GetComponent<UIToggle>().group = i / 2 + 1; } },
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
     };

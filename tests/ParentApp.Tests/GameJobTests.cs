@@ -117,6 +117,9 @@ public class GameJobTests
     public void Job19_BrowseMethodsAndOpenEachType()
     {
         LoggedInOnMethods();
+        ParentMethodManager.getInstance().currentMethodID = null;   // no method opened yet: the page asks for the list
+        AppRun.ClearLog();
+        AppRun.Load(ParentScenesManager.Scene_Method);
         Assert.Contains("method/listMethod -> 100000", AppRun.Log);
         Assert.Contains("logtype=methodList", AppRun.Log);
         Assert.Equal(6, Object.FindObjectsOfType<UIParentMethodItem>().Length);
@@ -385,6 +388,62 @@ public class GameJobTests
         ReopenMethod("2");
         Review("5", ParentScenesManager.Scene_GameRnlResult);
         Assert.Equal("50", UIUtilPlain(AppRun.Screen<UIParentRnlResult>().lblScore.text));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job26_WxxThreeChoicesThenResultAndLearn()
+    {
+        LoggedInOnMethods();
+        OpenMethod("2");
+        StartGame("4", ParentScenesManager.Scene_GameTxy);
+        PlayTxy(1);
+        AppRun.Screen<UIParentTxyResult>().btnNextDown();
+        AppRun.Settle();
+        UIParentRnl r = AppRun.Screen<UIParentRnl>();
+        for (int i = 0; i < 4; i++) Answer(r, r.emotionTypeRoot, r.emotionWordsRoot, 1);
+        AppRun.Screen<UIParentRnlResult>().btnNextDown();    // back to the method detail
+        AppRun.Settle();
+        StartGame("6", ParentScenesManager.Scene_GameWxxIntro);
+        AppRun.Screen<UIParentWxxIntro>().NextBtnDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWxx, Application.loadedLevelName);
+        UIParentWxx wxx = AppRun.Screen<UIParentWxx>();
+        Assert.Equal("我看到玩具在地上", wxx.lb_Behavior2.text);
+        System.Func<string, UIToggle> toggle = n => wxx.transform.Find(n).GetComponent<UIToggle>();
+        toggle("Behavior_1").value = true;
+        toggle("Feel_1").value = true;
+        wxx.NextBtnDown();
+        Assert.Equal("请选择全部选项后，才能生成对话", Tip());
+        toggle("Affect_1").value = true;
+        toggle("Behavior_2").value = true;   // the other behaviour instead
+        Assert.False(toggle("Behavior_1").value);
+        wxx.NextBtnDown();
+        AppRun.Settle();
+        // "2@1@1" is the right I-message
+        Assert.Equal(ParentScenesManager.Scene_GameWxxResult, Application.loadedLevelName);
+        UIParentWxxResult result = AppRun.Screen<UIParentWxxResult>();
+        Assert.True(result.rightResultGo.activeSelf);
+        Assert.False(result.wrongResultGo.activeSelf);
+        Assert.Equal("描述", result.lb_Behavor2.text);
+        Assert.Equal("说出看到的事实", result.lb_Behavor2Resolve.text);
+        result.playRightSoundDown();
+        AppRun.Settle();
+        Assert.Contains(AudioSource.Played, c => c.name.EndsWith("man.mp3"));
+
+        result.nextDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWxxLearn, Application.loadedLevelName);
+        Assert.Equal(new[] { "什么是我信息", "描述行为", "说出感受", "说出影响", "完整的我信息", "常见错误" },
+            Enumerable.Range(1, 6).Select(i => UIUtilPlain(GameObject.Find("Label_content_" + i).GetComponent<UILabel>().text)));
+        GameObject play = GameObject.Find("Button_play_3");
+        UIEventListener.Get(play).onClick(play);
+        AppRun.Settle();
+        Assert.Contains(AudioSource.Played, c => c.name.EndsWith("/files/l3.mp3"));
+        AppRun.Screen<UIParentWxxLearn>().nextDown();   // the method's last game: back to its detail
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.True(new[] { "4", "5", "6" }.All(id => GameRow(id).gameInfo.status == GameState.Over));
         Assert.Empty(Engine.Exceptions);
     }
 }
