@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,6 +10,8 @@ public class GameJobTests
     static void LoggedInOnMethods()
     {
         AppRun.StartApp();
+        ParentCourseManage.GetInstance().currentPlanUuid = null;   // a new user: no plan opened in this session
+        ParentCourseManage.GetInstance().currentPlanIsFinish = false;
         string tel = AppRun.NewPhone();
         NetTest.userSmsSend(tel);
         AppRun.Settle();
@@ -146,6 +149,11 @@ public class GameJobTests
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
         Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
+
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        AppRun.Screen<UIParentMethod>().GotoTest();
+        AppRun.Settle();
+        Assert.Equal("Test", Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -445,5 +453,119 @@ public class GameJobTests
         Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
         Assert.True(new[] { "4", "5", "6" }.All(id => GameRow(id).gameInfo.status == GameState.Over));
         Assert.Empty(Engine.Exceptions);
+    }
+}
+
+/// <summary>How each game manager builds the choices string that its result request sends, and restores a past one (查看结果).</summary>
+public class GameManagerRulesTests
+{
+    static LitJson.JsonData J(string json) => LitJson.JsonMapper.ToObject(json.Replace('\'', '"'));
+
+    [Fact]
+    public void FmlxKeepsOneAnswerPerItemInFirstAnswerOrderAndCountsARestoredOne()
+    {
+        ParentGameFmlxManager m = new ParentGameFmlxManager();
+        m.init();
+        m.initContentFromJson(J("[{'id':'7','name':'a','positiveResolve':'p','negativeResolve':'n'},{'id':'9','name':'b','positiveResolve':'p','negativeResolve':'n'}]"));
+        m.setProgress("7", 1);
+        m.setProgress("9", 2);
+        m.setProgress("7", 2);   // back to the first item, answered again
+        Assert.Equal("7:2|9:2", m.getProgressContent());
+        Assert.Equal("7:2|9:2", m.progressStr);
+
+        ParentGameFmlxManager past = new ParentGameFmlxManager { progressStr = "7:1|9:2|4:1" };
+        past.initProgressFromStr();
+        Assert.Equal(2, past.getChoiseItemNum(1));
+        Assert.Equal(1, past.getChoiseItemNum(2));
+    }
+
+    const string Wtpgs = "{'easyDescription':null,'diffDescription':'d','contentList':[" +
+        "{'id':3,'question':'q3','answer1':'c','answer2':'m','rightAnswer':'c','mode':1,'dialog':'c:1:x|m:y','analysis':'a'}," +
+        "{'id':8,'question':'q8','answer1':'s','answer2':'ns','rightAnswer':'ns','mode':2,'dialog':'m:z','analysis':'b'}]}";
+
+    [Fact]
+    public void WtpgsSendsIdChoiceAndModeAndRestoresTheChoicesOntoTheItems()
+    {
+        ParentGameWtpgsManager m = new ParentGameWtpgsManager();
+        m.init();
+        m.initShowListFromJson(J(Wtpgs));
+        Assert.Equal(string.Empty, m.easyDes);
+        Assert.Equal(new[] { 1, 3 }, m.itemShowList.Select(i => i.itemAnswerType));
+        m.itemShowList[0].choiseAnswer = 1;
+        m.itemShowList[1].choiseAnswer = 1;
+        Assert.Equal("3:1:1|8:1:2", m.getProgressContent());
+
+        ParentGameWtpgsManager past = new ParentGameWtpgsManager { progressStr = "8:2:2|3:2:1" };
+        past.init();
+        past.initShowListFromJson(J(Wtpgs));
+        past.initProgressFromStr();
+        past.handleShowList();
+        Assert.Equal(new[] { false, true }, past.itemShowList.Select(i => i.isChoiseRight));
+        Assert.Equal(new[] { "妈妈", "不应该" }, past.itemShowList.Select(i => i.choiseAnswerStr));
+    }
+
+    const string Xnal = "[{'id':1,'question':'q','type':'1','words':'1','point':1,'analysis':'a'}," +
+        "{'id':4,'question':'q','type':'3','words':'2@3','point':2,'analysis':'a'},{'id':6,'question':'q','type':'','words':'1@3','point':3,'analysis':'a'}]";
+
+    [Fact]
+    public void XnalSendsTypeAndWordPlacesAndRestoresThemAsWords()
+    {
+        ParentGameXnalManager.EMOTION_WORDS = new[] { "开心", "生气", "委屈" };
+        ParentGameXnalManager m = new ParentGameXnalManager();
+        m.init();
+        m.initListShowFromJson(J(Xnal));
+        m.setClick(1, new List<int> { 1 });
+        m.next();
+        m.setClick(3, new List<int> { 2, 3 });
+        Assert.Equal(2, m.continueRightNum);
+        m.next();
+        m.setClick(0, new List<int> { 1, 2 });
+        Assert.Equal(0, m.continueRightNum);
+        Assert.True(m.isFistStepOver() == false && m.isOver());
+        Assert.Equal("1:1@1|4:3@2_3|6:0@1_2", m.getProgressContent());
+
+        ParentGameXnalManager past = new ParentGameXnalManager { progressStr = "1:2@2|4:3@2_3|6:0@1_3" };
+        past.init();
+        past.initListShowFromJson(J(Xnal));
+        past.initProgressFromStr();
+        Assert.Equal(new[] { "中性", "负性", "" }, past.itemList_show.Select(i => i.emotionTypeSelected));
+        Assert.Equal(new[] { "生气", "委屈" }, past.itemList_show[1].emotionWordsSelected);
+        Assert.Equal(new[] { false, true, true }, past.itemList_show.Select(i => i.isSelectedRight));
+    }
+
+    [Fact]
+    public void TxySendsTheTalkAndItsPathAndRestoresThePathsNodes()
+    {
+        ParentGameTxyManager.treeData = new[] { "5,0,,c:a,q,1|2,0", "5,1,yes,m:b,q,3,2", "5,2,no,m:c,,,0", "5,3,ok,c:2:d,,,1" };
+        ParentGameTxyManager m = new ParentGameTxyManager { talkID = "5" };
+        m.initTalkManager();
+        Assert.Equal(new[] { "yes", "no" }, m.talkTree.currentNodeChildList.Select(n => n.answerBtnContent));
+        m.setProgress(1);
+        m.setProgress(3);
+        Assert.Equal("5:1@3", m.getProgressContent());
+
+        ParentGameTxyManager past = new ParentGameTxyManager { progressStr = "5:2" };
+        Assert.Equal(new[] { "no" }, past.getShowItemFromProgressStr().Select(n => n.answerBtnContent));
+        Assert.True(past.talkTree.nodelist.getValue(2).isLeaf);
+    }
+
+    [Fact]
+    public void RnlAndWxxSendTheirChoices()
+    {
+        ParentGameRnlManager rnl = new ParentGameRnlManager();
+        rnl.init();
+        rnl.initListShowFromJson(J("[{'id':1,'name':'a'},{'id':2,'name':'b'},{'id':5,'name':'c'}]"));
+        rnl.setClick(1, new List<int>());
+        rnl.next();
+        rnl.setClick(2, new List<int> { 3, 5 });
+        rnl.next();
+        rnl.setClick(3, new List<int> { 4 });   // words count only with type 2
+        Assert.True(rnl.isOver());
+        Assert.Equal("1:1|2:2@3_5|5:3", rnl.getProgressContent());
+
+        ParentGameWxxManager wxx = new ParentGameWxxManager { choise1 = 2, choise2 = 1, choise3 = 1 };
+        Assert.Equal("2@1@1", wxx.getProgressContent());
+        wxx.init();
+        Assert.Equal("0@0@0", wxx.getProgressContent());
     }
 }
