@@ -64,10 +64,18 @@ public static class AppRun
     /// <summary>A phone number no test has used in this run.</summary>
     public static string NewPhone() { return "139" + (DateTime.Now.Ticks % 100000000).ToString("D8"); }
 
-    /// <summary>Starts the app from its first scene, as the player does, and waits for the home page.</summary>
-    public static void StartApp()
+    /// <summary>Starts the app from its first scene, as the player does, and waits for the home page; a fresh install has no stored login.</summary>
+    public static void StartApp(bool freshInstall = false)
     {
         Engine.Reset();
+        if (freshInstall)
+        {
+            // A new install in a new process: no stored login, and the app's singletons made anew.
+            PlayerPrefs.DeleteAll();
+            foreach (Type t in typeof(ParentUser).Assembly.GetTypes())
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+        }
         Engine.LoadScene(ParentPlayer.FirstScene);
         Until(() => Application.loadedLevelName == ParentScenesManager.Scene_FirstPage);
         Settle();

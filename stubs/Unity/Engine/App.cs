@@ -240,7 +240,7 @@ namespace UnityEngine
         /// <summary>A file:// url reads a local file, as Unity's WWW does (the cached images).</summary>
         void ReadFile(string path)
         {
-            try { result = File.ReadAllBytes(path); }
+            try { result = File.ReadAllBytes("/" + path.TrimStart('/')); }
             catch (Exception e) { failure = e.Message; }
         }
 

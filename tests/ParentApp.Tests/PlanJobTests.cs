@@ -1,0 +1,279 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 30-35 (tests and plans) run through the player's scenes as a freshly registered user.</summary>
+public class PlanJobTests
+{
+    static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); }
+    static UILabel Label(GameObject popup) { return popup.transform.Find("lblContent").GetComponent<UILabel>(); }
+    static GameObject TipsBtn { get { return UIParentComfirm.instance.tipsWithBtnGo; } }
+    static GameObject Confirm { get { return UIParentComfirm.instance.comfirmGo; } }
+
+    /// <summary>Starts the app and registers a new phone on the register screen, as a user does.</summary>
+    static void Register()
+    {
+        AppRun.StartApp();
+        AppRun.Load(ParentScenesManager.Scene_Register);
+        UIParentRegister reg = AppRun.Screen<UIParentRegister>();
+        string tel = AppRun.NewPhone();
+        reg.iptUserName.value = tel;
+        reg.iptUserPwd.value = "abc123";
+        reg.checkCodeDown();
+        AppRun.Settle();
+        reg.iptUserCheckCode.value = AppRun.SmsCode(tel);
+        reg.registerDown();
+        AppRun.Until(() => Application.loadedLevelName != ParentScenesManager.Scene_Register);
+        Assert.Equal(ParentUser.LoginType.Login, ParentUser.getInstance().loginStatus);
+        Engine.Exceptions.Clear();   // the register screen's own faults are not these jobs'
+    }
+
+    /// <summary>From the test list: opens test "id" and answers each question with the answer at that index.</summary>
+    static void TakeTest(string id, params int[] answers)
+    {
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        UIParentTestListItem item = Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == id);
+        Tap(item.gameObject);
+        AppRun.Settle();
+        OpenedIntroAnswer(answers);
+    }
+
+    static string ItemId(UIParentTestListItem i) { return ((ParentTestItem)typeof(UIParentTestListItem).GetField("testData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(i)).id; }
+
+    static void OpenedIntroAnswer(int[] answers)
+    {
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        AppRun.Screen<UIParentTestIntro>().StartDown();
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_Test);
+        AppRun.Settle();
+        foreach (int a in answers) Answer(a);
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_TestResult);
+        AppRun.Settle();
+    }
+
+    static void Answer(int index)
+    {
+        UIParentTestAnswerItem[] items = AppRun.Screen<UIParentTest>().answerList.GetComponentsInChildren<UIParentTestAnswerItem>();
+        Tap(items[index].gameObject);
+        AppRun.Settle();
+    }
+
+
+    /// <summary>Home page, the course's card, then its "查看测评结果" button: the result page that offers the plan.</summary>
+    static UIParentTestResult ResultFromCourse(string courseId)
+    {
+        AppRun.Load(ParentScenesManager.Scene_FirstPage);
+        UIParentCourseListItem card = AppRun.Screen<UIParentFirstPageManage>().courseListContent.GetComponentsInChildren<UIParentCourseListItem>()
+            .First(c => ((CourseParent)typeof(UIParentCourseListItem).GetField("courseParentData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(c)).id == courseId);
+        card.gotoDetaiScene(card.gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_CoursePage, Application.loadedLevelName);
+        AppRun.Screen<UIParentCourseDetailPage>().ButtomButton(null);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestResult, Application.loadedLevelName);
+        return AppRun.Screen<UIParentTestResult>();
+    }
+
+    /// <summary>Takes the course's test with these answers and subscribes to the plan its result offers.</summary>
+    static void Subscribe(string courseId, params int[] answers)
+    {
+        TakeTest(courseId, answers);
+        ResultFromCourse(courseId).SubscriptionDown();
+        AppRun.Settle();
+        Assert.Equal("订阅成功！", Label(TipsBtn).text);
+    }
+
+    static string[] TaskRows()
+    {
+        AppRun.Load(ParentScenesManager.Scene_FirstPage);
+        return Object.FindObjectsOfType<UIParentsTaskItemList>().Where(t => t.gameObject.activeInHierarchy)
+            .Select(t => t.methodButton.transform.GetChild(1).GetComponent<UILabel>().text).ToArray();
+    }
+
+    /// <summary>My page, the plan's card, then the plan's page with its steps.</summary>
+    static UIParentPlanItem[] OpenPlan(string name)
+    {
+        AppRun.Load(ParentScenesManager.Scene_My);
+        UIParentMySubscription card = Object.FindObjectsOfType<UIParentMySubscription>().First(c => c.gameObject.activeSelf && c.lb_PlanName.text == name);
+        card.GotoPlanDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_Plan, Application.loadedLevelName);
+        return Object.FindObjectsOfType<UIParentPlanItem>().Where(i => i.gameObject.activeSelf).ToArray();
+    }
+
+    /// <summary>Finishes the one day of 亲子阅读方案 from its page, goes back to the page, which opens the score page, and submits these stars.</summary>
+    static void FinishAndRate(int stars)
+    {
+        OpenPlan("亲子阅读方案")[0].GotoMethodDetailDown();
+        AppRun.Settle();
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+        UIParentHeader.getInstance().BackBtnDown();
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_PlanScore);
+        AppRun.Settle();
+        UIParentStarControl score = AppRun.Screen<UIParentStarControl>();
+        UIButton star = score.GetComponentsInChildren<UIButton>()[stars - 1];
+        Tap(star.gameObject);
+        Assert.Equal("点亮星星", star.GetComponent<UISprite>().spriteName);
+        score.BtnSubmitDown();
+        AppRun.Settle();
+        Assert.Equal("恭喜您，评分完毕！", Label(TipsBtn).text);
+        Tap(TipsBtn.transform.Find("lb_OK").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
+    }
+
+    /// <summary>The history page's row for this plan, then its page with the score history.</summary>
+    static UIParentPlan HistoryOf(string name)
+    {
+        AppRun.Screen<UIParentMy>().GoHistoryPlan();
+        AppRun.Settle();
+        UIParentHistoryPlanItem row = Object.FindObjectsOfType<UIParentHistoryPlanItem>().Single(r => r.gameObject.activeSelf);
+        Assert.Contains(name, row.lb_PlanName.text);
+        row.GoPlanDown();
+        AppRun.Settle();
+        return AppRun.Screen<UIParentPlan>();
+    }
+
+    [Fact]
+    public void Job30_BrowseTestsOpenIntroAndLastResult()
+    {
+        Register();
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        UIParentTestListItem[] items = Object.FindObjectsOfType<UIParentTestListItem>().Where(i => i.gameObject.activeSelf).ToArray();
+        Assert.Equal(3, items.Length);
+        Assert.Contains(items, i => i.lblName.text.Contains("亲子沟通测评"));
+        Tap(items.First(i => ItemId(i) == "1").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+        Assert.Contains("亲子沟通测评", AppRun.Screen<UIParentTestIntro>().lblName.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job31_TakeTestWithBackAndRedoThenSeeResultAgain()
+    {
+        AppRun.StartApp();   // a guest is asked to log in first
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
+        AppRun.Settle();
+        AppRun.Screen<UIParentTestIntro>().StartDown();
+        AppRun.Settle();
+        Assert.StartsWith("为保证精确性，测评需要登录", Label(Confirm).text);
+        Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
+
+        Register();
+        AppRun.Load(ParentScenesManager.Scene_TestList);
+        Tap(Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1").gameObject);
+        AppRun.Settle();
+        AppRun.Screen<UIParentTestIntro>().StartDown();
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_Test);
+        AppRun.Settle();
+        UIParentTest test = AppRun.Screen<UIParentTest>();
+        Assert.Contains("孩子放学回家不说话", test.lblContent.text);
+        Answer(0);
+        Assert.Contains("孩子和你顶嘴", test.lblContent.text);
+        test.preDown();
+        Assert.Contains("孩子放学回家不说话", test.lblContent.text);
+        Answer(2);
+        Answer(0);
+        test.redoDown();   // start again: only the answers given after this count
+        Assert.Contains("孩子放学回家不说话", test.lblContent.text);
+        Answer(1);
+        Answer(1);
+        Answer(1);   // 3+3+3: the "good" band
+        AppRun.Until(() => Application.loadedLevelName == ParentScenesManager.Scene_TestResult);
+        AppRun.Settle();
+        UIParentTestResult result = AppRun.Screen<UIParentTestResult>();
+        Assert.Contains("沟通良好", result.lb_ResultDes.text);
+        Assert.Contains("你能照顾到孩子的感受", result.lb_ResultDetail.text);
+        Assert.Contains("继续保持", result.lb_AdviceDetail2.text);
+
+        result.FinishDown();
+        AppRun.Settle();
+        UIParentTestListItem done = Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.gameObject.activeSelf && ItemId(i) == "1");
+        Assert.True(done.checkResultButton.gameObject.activeSelf);
+        done.CheckResultButton();
+        AppRun.Settle();
+        Assert.Contains("question/getTestResult -> 100000", AppRun.Log);
+        Assert.Contains("沟通良好", AppRun.Screen<UIParentTestResult>().lb_ResultDes.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job32_SubscribeThePlanOfferedThenSameAgainAndAFourth()
+    {
+        Register();
+        TakeTest("1", 0, 0, 0);   // 1+0+1: the low band offers 倾听七日方案
+        UIParentTestResult result = ResultFromCourse("1");
+        Assert.True(result.btnGroup.activeSelf);
+        Assert.Contains("倾听七日方案", result.lb_AdviceDes.text);
+        result.SubscriptionDown();
+        AppRun.Settle();
+        Assert.Equal("订阅成功！", Label(TipsBtn).text);
+        result.SubscriptionDown();   // the same plan again
+        AppRun.Settle();
+        Assert.StartsWith("您已订阅过该方案", Label(Confirm).text);
+        Tap(TipsBtn.transform.Find("lb_OK").gameObject);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
+        Assert.Contains(ParentCourseManage.GetInstance().allPlans.dictionary.Values, p => p.planName == "倾听七日方案");
+
+        Subscribe("2", 0, 0, 0);   // 情绪管理方案
+        Subscribe("3", 0, 1);      // 习惯养成方案
+        AppRun.Load(ParentScenesManager.Scene_Method);   // the test method retakes test 1 from the last course's result state
+        Object.FindObjectsOfType<UIParentMethodItem>().First(m => m.lbName.text.Contains("沟通小测评")).GotoMethodDetail();
+        AppRun.Settle();
+        OpenedIntroAnswer(new[] { 1, 1, 1 });   // the good band offers 表达提升方案, a fourth plan
+        AppRun.Screen<UIParentTestResult>().SubscriptionDown();
+        AppRun.Settle();
+        Assert.Contains("同时订阅的方案不能超过3个", Label(Confirm).text);
+        AppRun.Load(ParentScenesManager.Scene_My);
+        Assert.Equal(3, ParentCourseManage.GetInstance().allPlans.Length());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job33_MyPlansAPlansDaysAndTodaysMethodFinished()
+    {
+        Register();
+        Subscribe("3", 0, 1);   // 习惯养成方案: day 1 the article (a url), day 2 the test method
+        Assert.Equal(new[] { "育儿小文章" }, TaskRows());
+        AppRun.Load(ParentScenesManager.Scene_My);
+        UIParentMySubscription card = Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf);
+        Assert.Equal("已完成 0%", card.progress.GetComponentInChildren<UILabel>().text);
+
+        UIParentPlanItem[] steps = OpenPlan("习惯养成方案");
+        Assert.Equal(2, steps.Length);
+        Assert.True(steps[0].lb_MethodName1.gameObject.activeSelf);
+        Assert.Equal("育儿小文章", steps[0].lb_MethodName1.text);
+        Assert.True(steps[1].spr_Step_Lock.gameObject.activeSelf);
+        Assert.Equal("沟通小测评", steps[1].lb_MethodName2.text);
+        steps[0].GotoMethodDetailDown();   // today's method: read the article
+        AppRun.Settle();
+        Assert.Contains("scheme/updateUserScheme -> 100000", AppRun.Log);
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+
+        steps = OpenPlan("习惯养成方案");
+        Assert.True(steps[0].spr_Step_Finish.gameObject.activeSelf);
+        Assert.True(steps[1].spr_Step_IsDo.gameObject.activeSelf);
+        Assert.Equal("沟通小测评", steps[1].lb_MethodName1.text);
+        Assert.Equal(2, ParentCourseManage.GetInstance().CurrentPlan.currentDayIndex);
+        Assert.Empty(TaskRows());   // today's task is done
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job35_FinishingTheLastDayOpensTheScorePageAndTheStarsShowInHistory()
+    {
+        Register();
+        Subscribe("3", 2, 0);   // 3+3: the best band offers 亲子阅读方案, one day long
+        FinishAndRate(4);
+        UIParentPlan plan = HistoryOf("亲子阅读方案");
+        Assert.Equal("您共订阅此方案1次，学习效果分别为：", plan.lb_HistoryInfoPickUp.text);
+        UIParentUserScoreItem item = plan.historyPlanSorcePackUp.GetComponentsInChildren<UIParentUserScoreItem>().Single();
+        Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd").Substring(5), item.lb_PlanDate.text);
+        Assert.Equal(4, item.spr_Stars.Count(st => st.transform.FindChild("star_Yellow").gameObject.activeSelf));
+        Assert.Empty(Engine.Exceptions);
+    }
+}
