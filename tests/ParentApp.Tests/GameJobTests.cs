@@ -4,14 +4,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 19 to 26: methods, the method detail and the six games, played through the player's table.</summary>
-public class GameJobTests
+public class GameJobTests : System.IDisposable
 {
-    /// <summary>Starts the app, registers a fresh phone (a user with no game played) and opens the method list.</summary>
+    /// <summary>Logs out as the settings page does, so that a later test starts as a guest.</summary>
+    public void Dispose()
+    {
+        ParentUser.getInstance().deleteLocalToken();
+        ParentUser.getInstance().loginStatus = ParentUser.LoginType.NotLogin;
+    }
+
+    /// <summary>Starts the app as a new install, registers a fresh phone (a user with no game played) and opens the method list.</summary>
     static void LoggedInOnMethods()
     {
-        AppRun.StartApp();
-        ParentCourseManage.GetInstance().currentPlanUuid = null;   // a new user: no plan opened in this session
-        ParentCourseManage.GetInstance().currentPlanIsFinish = false;
+        AppRun.StartApp(true);
         string tel = AppRun.NewPhone();
         NetTest.userSmsSend(tel);
         AppRun.Settle();
