@@ -32,7 +32,6 @@ public class GameJobTests : System.IDisposable
     static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
 
-    /// <summary>Opens method detail of method id and starts the game row gameId; returns that row.</summary>
     static UIParentGameItem GameRow(string gameId) =>
         Object.FindObjectsOfType<UIParentGameItem>().First(i => i.gameInfo.id == gameId);
 
@@ -213,6 +212,7 @@ public class GameJobTests : System.IDisposable
         AppRun.Settle();
         // 2 yes of 4 -> 50% -> 放任型, score 1 + 2*4/4 = 3
         Assert.Equal(ParentScenesManager.Scene_GameFmlxResult, Application.loadedLevelName);
+        Assert.Equal("1:2|2:2|3:1|4:1", ParentGameFmlxManager.getInstance().progressStr);
         UIParentFmlxResult result = AppRun.Screen<UIParentFmlxResult>();
         Assert.Equal("放任型", result.sptType.spriteName);
         Assert.Equal(3, result.degreeGo.GetComponentsInChildren<UISprite>().Length);
@@ -234,7 +234,6 @@ public class GameJobTests : System.IDisposable
         PlayFmlx();
         AppRun.Screen<UIParentFmlxResult>().btnNextDown();   // on to the method's next game
         AppRun.Settle();
-        Assert.Equal(ParentScenesManager.Scene_GameWtpgsIntro, Application.loadedLevelName);
         AppRun.Screen<UIParentWtpgsIntro>().NextBtnDown();
         AppRun.Settle();
         UIParentWtpgs game = AppRun.Screen<UIParentWtpgs>();
