@@ -123,6 +123,13 @@ public class GameJobTests : System.IDisposable
     [Fact]
     public void Job19_BrowseMethodsAndOpenEachType()
     {
+        AppRun.StartApp(true);   // a guest is asked to log in before the dialogues
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        MethodRow("5").GotoMethodDetail();
+        AppRun.Settle();
+        Assert.StartsWith("获得更专业的内容服务需先登录", UIParentComfirm.instance.comfirmGo.transform.Find("lblContent").GetComponent<UILabel>().text);
+        Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);
+
         LoggedInOnMethods();
         ParentMethodManager.getInstance().currentMethodID = null;   // no method opened yet: the page asks for the list
         AppRun.ClearLog();
@@ -187,6 +194,11 @@ public class GameJobTests : System.IDisposable
         Assert.True(GameRow("1").btn_Review.gameObject.activeSelf);
         Review("1", ParentScenesManager.Scene_GameFmlxResult);
         Assert.Equal("民主型", AppRun.Screen<UIParentFmlxResult>().sptType.spriteName);
+        Close();
+        GameRow("1").ReviewDown();   // 重玩
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameFmlx, Application.loadedLevelName);
+        Assert.Equal("1", AppRun.Screen<UIParentFmlx>().lblIndex.text);
         Assert.Empty(Engine.Exceptions);
     }
 
