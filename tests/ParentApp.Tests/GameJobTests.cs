@@ -1,14 +1,22 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 19 to 26: methods, the method detail and the six games, played through the player's table.</summary>
-public class GameJobTests
+public class GameJobTests : System.IDisposable
 {
-    /// <summary>Starts the app, registers a fresh phone (a user with no game played) and opens the method list.</summary>
+    /// <summary>Logs out as the settings page does, so that a later test starts as a guest.</summary>
+    public void Dispose()
+    {
+        ParentUser.getInstance().deleteLocalToken();
+        ParentUser.getInstance().loginStatus = ParentUser.LoginType.NotLogin;
+    }
+
+    /// <summary>Starts the app as a new install, registers a fresh phone (a user with no game played) and opens the method list.</summary>
     static void LoggedInOnMethods()
     {
-        AppRun.StartApp();
+        AppRun.StartApp(true);
         string tel = AppRun.NewPhone();
         NetTest.userSmsSend(tel);
         AppRun.Settle();
@@ -24,7 +32,6 @@ public class GameJobTests
     static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
 
-    /// <summary>Opens method detail of method id and starts the game row gameId; returns that row.</summary>
     static UIParentGameItem GameRow(string gameId) =>
         Object.FindObjectsOfType<UIParentGameItem>().First(i => i.gameInfo.id == gameId);
 
@@ -116,7 +123,17 @@ public class GameJobTests
     [Fact]
     public void Job19_BrowseMethodsAndOpenEachType()
     {
+        AppRun.StartApp(true);   // a guest is asked to log in before the dialogues
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        MethodRow("5").GotoMethodDetail();
+        AppRun.Settle();
+        Assert.StartsWith("获得更专业的内容服务需先登录", UIParentComfirm.instance.comfirmGo.transform.Find("lblContent").GetComponent<UILabel>().text);
+        Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);
+
         LoggedInOnMethods();
+        ParentMethodManager.getInstance().currentMethodID = null;   // no method opened yet: the page asks for the list
+        AppRun.ClearLog();
+        AppRun.Load(ParentScenesManager.Scene_Method);
         Assert.Contains("method/listMethod -> 100000", AppRun.Log);
         Assert.Contains("logtype=methodList", AppRun.Log);
         Assert.Equal(6, Object.FindObjectsOfType<UIParentMethodItem>().Length);
@@ -136,13 +153,18 @@ public class GameJobTests
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
         Assert.Contains("dialogueInfo/listDialogueInfo -> 100000", AppRun.Log);
-        Engine.Exceptions.Clear();   // the talk intro page itself is job 29's
+        Engine.Exceptions.Clear();   // the talk intro page itself is job 29's (its button label is a scene part not here yet)
 
         AppRun.Load(ParentScenesManager.Scene_Method);
         MethodRow("6").GotoMethodDetail();
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
         Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
+
+        AppRun.Load(ParentScenesManager.Scene_Method);
+        AppRun.Screen<UIParentMethod>().GotoTest();
+        AppRun.Settle();
+        Assert.Equal("Test", Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -172,6 +194,11 @@ public class GameJobTests
         Assert.True(GameRow("1").btn_Review.gameObject.activeSelf);
         Review("1", ParentScenesManager.Scene_GameFmlxResult);
         Assert.Equal("民主型", AppRun.Screen<UIParentFmlxResult>().sptType.spriteName);
+        Close();
+        GameRow("1").ReviewDown();   // 重玩
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameFmlx, Application.loadedLevelName);
+        Assert.Equal("1", AppRun.Screen<UIParentFmlx>().lblIndex.text);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -197,6 +224,7 @@ public class GameJobTests
         AppRun.Settle();
         // 2 yes of 4 -> 50% -> 放任型, score 1 + 2*4/4 = 3
         Assert.Equal(ParentScenesManager.Scene_GameFmlxResult, Application.loadedLevelName);
+        Assert.Equal("1:2|2:2|3:1|4:1", ParentGameFmlxManager.getInstance().progressStr);
         UIParentFmlxResult result = AppRun.Screen<UIParentFmlxResult>();
         Assert.Equal("放任型", result.sptType.spriteName);
         Assert.Equal(3, result.degreeGo.GetComponentsInChildren<UISprite>().Length);
@@ -218,7 +246,6 @@ public class GameJobTests
         PlayFmlx();
         AppRun.Screen<UIParentFmlxResult>().btnNextDown();   // on to the method's next game
         AppRun.Settle();
-        Assert.Equal(ParentScenesManager.Scene_GameWtpgsIntro, Application.loadedLevelName);
         AppRun.Screen<UIParentWtpgsIntro>().NextBtnDown();
         AppRun.Settle();
         UIParentWtpgs game = AppRun.Screen<UIParentWtpgs>();
@@ -386,5 +413,175 @@ public class GameJobTests
         Review("5", ParentScenesManager.Scene_GameRnlResult);
         Assert.Equal("50", UIUtilPlain(AppRun.Screen<UIParentRnlResult>().lblScore.text));
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Job26_WxxThreeChoicesThenResultAndLearn()
+    {
+        LoggedInOnMethods();
+        OpenMethod("2");
+        StartGame("4", ParentScenesManager.Scene_GameTxy);
+        PlayTxy(1);
+        AppRun.Screen<UIParentTxyResult>().btnNextDown();
+        AppRun.Settle();
+        UIParentRnl r = AppRun.Screen<UIParentRnl>();
+        for (int i = 0; i < 4; i++) Answer(r, r.emotionTypeRoot, r.emotionWordsRoot, 1);
+        AppRun.Screen<UIParentRnlResult>().btnNextDown();    // back to the method detail
+        AppRun.Settle();
+        StartGame("6", ParentScenesManager.Scene_GameWxxIntro);
+        AppRun.Screen<UIParentWxxIntro>().NextBtnDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWxx, Application.loadedLevelName);
+        UIParentWxx wxx = AppRun.Screen<UIParentWxx>();
+        Assert.Equal("我看到玩具在地上", wxx.lb_Behavior2.text);
+        System.Func<string, UIToggle> toggle = n => wxx.transform.Find(n).GetComponent<UIToggle>();
+        toggle("Behavior_1").value = true;
+        toggle("Feel_1").value = true;
+        wxx.NextBtnDown();
+        Assert.Equal("请选择全部选项后，才能生成对话", Tip());
+        toggle("Affect_1").value = true;
+        toggle("Behavior_2").value = true;   // the other behaviour instead
+        Assert.False(toggle("Behavior_1").value);
+        wxx.NextBtnDown();
+        AppRun.Settle();
+        // "2@1@1" is the right I-message
+        Assert.Equal(ParentScenesManager.Scene_GameWxxResult, Application.loadedLevelName);
+        UIParentWxxResult result = AppRun.Screen<UIParentWxxResult>();
+        Assert.True(result.rightResultGo.activeSelf);
+        Assert.False(result.wrongResultGo.activeSelf);
+        Assert.Equal("描述", result.lb_Behavor2.text);
+        Assert.Equal("说出看到的事实", result.lb_Behavor2Resolve.text);
+        result.playRightSoundDown();
+        AppRun.Settle();
+        Assert.Contains(AudioSource.Played, c => c.name.EndsWith("man.mp3"));
+
+        result.nextDown();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_GameWxxLearn, Application.loadedLevelName);
+        Assert.Equal(new[] { "什么是我信息", "描述行为", "说出感受", "说出影响", "完整的我信息", "常见错误" },
+            Enumerable.Range(1, 6).Select(i => UIUtilPlain(GameObject.Find("Label_content_" + i).GetComponent<UILabel>().text)));
+        GameObject play = GameObject.Find("Button_play_3");
+        UIEventListener.Get(play).onClick(play);
+        AppRun.Settle();
+        Assert.Contains(AudioSource.Played, c => c.name.EndsWith("/files/l3.mp3"));
+        AppRun.Screen<UIParentWxxLearn>().nextDown();   // the method's last game: back to its detail
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.True(new[] { "4", "5", "6" }.All(id => GameRow(id).gameInfo.status == GameState.Over));
+        Assert.Empty(Engine.Exceptions);
+    }
+}
+
+/// <summary>How each game manager builds the choices string that its result request sends, and restores a past one (查看结果).</summary>
+public class GameManagerRulesTests
+{
+    static LitJson.JsonData J(string json) => LitJson.JsonMapper.ToObject(json.Replace('\'', '"'));
+
+    [Fact]
+    public void FmlxKeepsOneAnswerPerItemInFirstAnswerOrderAndCountsARestoredOne()
+    {
+        ParentGameFmlxManager m = new ParentGameFmlxManager();
+        m.init();
+        m.initContentFromJson(J("[{'id':'7','name':'a','positiveResolve':'p','negativeResolve':'n'},{'id':'9','name':'b','positiveResolve':'p','negativeResolve':'n'}]"));
+        m.setProgress("7", 1);
+        m.setProgress("9", 2);
+        m.setProgress("7", 2);   // back to the first item, answered again
+        Assert.Equal("7:2|9:2", m.getProgressContent());
+        Assert.Equal("7:2|9:2", m.progressStr);
+
+        ParentGameFmlxManager past = new ParentGameFmlxManager { progressStr = "7:1|9:2|4:1" };
+        past.initProgressFromStr();
+        Assert.Equal(2, past.getChoiseItemNum(1));
+        Assert.Equal(1, past.getChoiseItemNum(2));
+    }
+
+    const string Wtpgs = "{'easyDescription':null,'diffDescription':'d','contentList':[" +
+        "{'id':3,'question':'q3','answer1':'c','answer2':'m','rightAnswer':'c','mode':1,'dialog':'c:1:x|m:y','analysis':'a'}," +
+        "{'id':8,'question':'q8','answer1':'s','answer2':'ns','rightAnswer':'ns','mode':2,'dialog':'m:z','analysis':'b'}]}";
+
+    [Fact]
+    public void WtpgsSendsIdChoiceAndModeAndRestoresTheChoicesOntoTheItems()
+    {
+        ParentGameWtpgsManager m = new ParentGameWtpgsManager();
+        m.init();
+        m.initShowListFromJson(J(Wtpgs));
+        Assert.Equal(string.Empty, m.easyDes);
+        Assert.Equal(new[] { 1, 3 }, m.itemShowList.Select(i => i.itemAnswerType));
+        m.itemShowList[0].choiseAnswer = 1;
+        m.itemShowList[1].choiseAnswer = 1;
+        Assert.Equal("3:1:1|8:1:2", m.getProgressContent());
+
+        ParentGameWtpgsManager past = new ParentGameWtpgsManager { progressStr = "8:2:2|3:2:1" };
+        past.init();
+        past.initShowListFromJson(J(Wtpgs));
+        past.initProgressFromStr();
+        past.handleShowList();
+        Assert.Equal(new[] { false, true }, past.itemShowList.Select(i => i.isChoiseRight));
+        Assert.Equal(new[] { "妈妈", "不应该" }, past.itemShowList.Select(i => i.choiseAnswerStr));
+    }
+
+    const string Xnal = "[{'id':1,'question':'q','type':'1','words':'1','point':1,'analysis':'a'}," +
+        "{'id':4,'question':'q','type':'3','words':'2@3','point':2,'analysis':'a'},{'id':6,'question':'q','type':'','words':'1@3','point':3,'analysis':'a'}]";
+
+    [Fact]
+    public void XnalSendsTypeAndWordPlacesAndRestoresThemAsWords()
+    {
+        ParentGameXnalManager.EMOTION_WORDS = new[] { "开心", "生气", "委屈" };
+        ParentGameXnalManager m = new ParentGameXnalManager();
+        m.init();
+        m.initListShowFromJson(J(Xnal));
+        m.setClick(1, new List<int> { 1 });
+        m.next();
+        m.setClick(3, new List<int> { 2, 3 });
+        Assert.Equal(2, m.continueRightNum);
+        m.next();
+        m.setClick(0, new List<int> { 1, 2 });
+        Assert.Equal(0, m.continueRightNum);
+        Assert.True(m.isFistStepOver() == false && m.isOver());
+        Assert.Equal("1:1@1|4:3@2_3|6:0@1_2", m.getProgressContent());
+
+        ParentGameXnalManager past = new ParentGameXnalManager { progressStr = "1:2@2|4:3@2_3|6:0@1_3" };
+        past.init();
+        past.initListShowFromJson(J(Xnal));
+        past.initProgressFromStr();
+        Assert.Equal(new[] { "中性", "负性", "" }, past.itemList_show.Select(i => i.emotionTypeSelected));
+        Assert.Equal(new[] { "生气", "委屈" }, past.itemList_show[1].emotionWordsSelected);
+        Assert.Equal(new[] { false, true, true }, past.itemList_show.Select(i => i.isSelectedRight));
+    }
+
+    [Fact]
+    public void TxySendsTheTalkAndItsPathAndRestoresThePathsNodes()
+    {
+        ParentGameTxyManager.treeData = new[] { "5,0,,c:a,q,1|2,0", "5,1,yes,m:b,q,3,2", "5,2,no,m:c,,,0", "5,3,ok,c:2:d,,,1" };
+        ParentGameTxyManager m = new ParentGameTxyManager { talkID = "5" };
+        m.initTalkManager();
+        Assert.Equal(new[] { "yes", "no" }, m.talkTree.currentNodeChildList.Select(n => n.answerBtnContent));
+        m.setProgress(1);
+        m.setProgress(3);
+        Assert.Equal("5:1@3", m.getProgressContent());
+
+        ParentGameTxyManager past = new ParentGameTxyManager { progressStr = "5:2" };
+        Assert.Equal(new[] { "no" }, past.getShowItemFromProgressStr().Select(n => n.answerBtnContent));
+        Assert.True(past.talkTree.nodelist.getValue(2).isLeaf);
+    }
+
+    [Fact]
+    public void RnlAndWxxSendTheirChoices()
+    {
+        ParentGameRnlManager rnl = new ParentGameRnlManager();
+        rnl.init();
+        rnl.initListShowFromJson(J("[{'id':1,'name':'a'},{'id':2,'name':'b'},{'id':5,'name':'c'}]"));
+        rnl.setClick(1, new List<int>());
+        rnl.next();
+        rnl.setClick(2, new List<int> { 3, 5 });
+        rnl.next();
+        rnl.setClick(3, new List<int> { 4 });   // words count only with type 2
+        Assert.True(rnl.isOver());
+        Assert.Equal("1:1|2:2@3_5|5:3", rnl.getProgressContent());
+
+        ParentGameWxxManager wxx = new ParentGameWxxManager { choise1 = 2, choise2 = 1, choise3 = 1 };
+        Assert.Equal("2@1@1", wxx.getProgressContent());
+        wxx.init();
+        Assert.Equal("0@0@0", wxx.getProgressContent());
     }
 }
