@@ -21,14 +21,20 @@ public static class AppRun
 
     static AppRun()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
         MethodInfo main = Assembly.Load("Server").EntryPoint;
-        new Thread(() => main.Invoke(null, new object[] { new[] { port.ToString() } })) { IsBackground = true }.Start();
+        int port = 0;
+        // A port found free may be taken again before the backend listens on it: then another is tried.
+        for (int attempt = 0; attempt < 5 && (port == 0 || !Answers(port)); attempt++)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            int tried = port;
+            new Thread(() => { try { main.Invoke(null, new object[] { new[] { tried.ToString() } }); } catch (TargetInvocationException) { } }) { IsBackground = true }.Start();
+            for (int i = 0; i < 50 && !Answers(port); i++) Thread.Sleep(100);
+        }
         Backend = "http://127.0.0.1:" + port + "/SDKService/service/";
-        for (int i = 0; i < 100 && !Answers(port); i++) Thread.Sleep(100);
         Console.SetOut(new Tee(Console.Out));
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "parentapp-tests-" + port);
         ParentPlayer.Register(Backend);
