@@ -7,6 +7,7 @@ using Xunit;
 public class HomeJobTests
 {
     static T[] Under<T>(GameObject g) where T : Component { return g.GetComponentsInChildren<T>(true); }
+    static void Tap(Component c) { UIEventListener.Get(c.gameObject).onClick(c.gameObject); AppRun.Settle(); }
     static string[] Titles(GameObject grid) { return Under<UIParentCourseListItem>(grid).Select(i => i.titleCourse.text.Replace("[b]", "").Replace("[/b]", "")).Distinct().ToArray(); }
 
     /// <summary>A fresh phone registered through NetTest (the app is then logged in), with plan 1 subscribed for course 1.</summary>
@@ -90,12 +91,11 @@ public class HomeJobTests
             UIParentFirstPageManage home = Home();
             GameObject more = new[] { home.moreButton, home.moreButton1, home.moreButton2 }[i];
             AppRun.ClearLog();
-            UIEventListener.Get(more).onClick(more);
-            AppRun.Settle();
+            Tap(more.transform);
             Assert.Equal(ParentScenesManager.Scene_MoreCourse, Application.loadedLevelName);
             Assert.Equal(types[i], UIParentFirstPageManage.type);
             Assert.Equal(lists[i], Titles(AppRun.Screen<UIparentMoreCoursePage>().itemContent));
-            Assert.Contains("log/recordLog", AppRun.Log);
+            Assert.Contains("log/recordLog -> 100000 logtype=courseList", AppRun.Log);
         }
         Assert.Empty(Engine.Exceptions);
     }
@@ -110,8 +110,7 @@ public class HomeJobTests
     {
         AppRun.StartApp();
         LogInWithPlan();
-        Course(Home().courseListContent, "如何倾听孩子").gotoDetaiScene(null);
-        AppRun.Settle();
+        Tap(Course(Home().courseListContent, "如何倾听孩子"));
         UIParentCourseDetailPage page = AppRun.Screen<UIParentCourseDetailPage>();
         Assert.Equal("倾听是沟通的第一步\r\n\r\n学会听孩子说", page.detailLabel.text);
         Assert.Contains("如何倾听孩子", page.headTitleLabel.text);
@@ -124,8 +123,7 @@ public class HomeJobTests
         Assert.Equal(ParentScenesManager.Scene_Plan, Application.loadedLevelName);
         Assert.Equal("1", ParentCourseManage.GetInstance().CurrentPlan.courseId);
 
-        Course(Home().goodsCourseContent.gameObject, "孩子不愿上学").gotoDetaiScene(null);
-        AppRun.Settle();
+        Tap(Course(Home().goodsCourseContent.gameObject, "孩子不愿上学"));
         UIParentHighQualityCourse goods = AppRun.Screen<UIParentHighQualityCourse>();
         Assert.Equal("ParentHighQualityCourse", Application.loadedLevelName);
         Assert.Equal("孩子不愿上学", goods.lb_Title.text);
@@ -134,9 +132,12 @@ public class HomeJobTests
         Assert.Equal("先了解原因, 再一起想办法", goods.strategy.transform.Find("Texture_Bg2_White/lb_StrategyContent").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "倾听三步法", "情景对话练习" }, Under<UIParentGoMethodItem>(goods.goMethodItemList).Where(m => m.gameObject.activeSelf).Select(m => m.lb_MethodName.text));
         AssertCached(goods.texture_Head, AppRun.Backend.Replace("/SDKService/service/", "/files/g1b.png"));
-
-        Course(Home().fasterCourseContent.gameObject, "三分钟读懂孩子").gotoDetaiScene(null);
+        Under<UIParentGoMethodItem>(goods.goMethodItemList).First(m => m.gameObject.activeSelf).Btn_GoMethodDown();
         AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+        Assert.Equal("1", ParentMethodManager.getInstance().currentMethodID);
+
+        Tap(Course(Home().fasterCourseContent.gameObject, "三分钟读懂孩子"));
         Assert.Equal("parentWebView", Application.loadedLevelName);
         Assert.Contains("占位页面", AppRun.Screen<UIWebView>().webView.content);
         Assert.Empty(Engine.Exceptions);
@@ -147,16 +148,14 @@ public class HomeJobTests
     {
         AppRun.StartApp();
         UIParentTodayCommand method = Under<UIParentTodayCommand>(Home().commandContent)[0];
-        UIEventListener.Get(method.gameObject).onClick(method.gameObject);
-        AppRun.Settle();
+        Tap(method);
         Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
         Assert.Equal("1", ParentMethodManager.getInstance().currentMethodID);
 
         UIParentTodayCommand test = Under<UIParentTodayCommand>(Home().commandContent).First(c => c.type == 2);
         AppRun.Until(() => test.gameObject.activeSelf, 1000);   // the rotation shows it
         AppRun.Settle();
-        UIEventListener.Get(test.gameObject).onClick(test.gameObject);
-        AppRun.Settle();
+        Tap(test);
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
         Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
         Assert.Equal(2, ParentTestManager.getInstance().testEnter);
