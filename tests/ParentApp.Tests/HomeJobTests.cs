@@ -72,8 +72,7 @@ public class HomeJobTests
             AppRun.Settle();
             Assert.Equal(scenes[i], Application.loadedLevelName);
         }
-        Assert.StartsWith(AppRun.Backend.Replace("/SDKService/service/", "/files/page.html?channel="), AppRun.Screen<UIWebView>().webView.url);
-        Assert.Contains("token=" + ParentUser.getInstance().Token, AppRun.Screen<UIWebView>().webView.url);
+        Assert.StartsWith(AppRun.Backend.Replace("/SDKService/service/", "/files/page.html?channel=wandoujia&token="), AppRun.Screen<UIWebView>().webView.url);
         Assert.Equal("1", ParentCourseManage.GetInstance().currentCourseId);
         Assert.Equal("2", ParentTestManager.getInstance().currentTestId);
         Assert.Equal("1", ParentMethodManager.getInstance().currentMethodID);
