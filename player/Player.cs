@@ -35,6 +35,14 @@ public static class ParentPlayer
         { typeof(UIParentTalk), c => { UIParentTalk t = (UIParentTalk)c; for (int i = 0; i < t.answerTalkLblList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } Part(t.confirmObj, "btnOk", typeof(UIButton)); } },
         // A star rating's sprite names: full, half, empty.
         { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "星星-满", "星星-半", "星星-空" } },
+        // The scripted dialogue: the intro's start button with its label; the (hidden) text choice template hides the talk page's choice panel;
+        // a node's result item holds four buttons named Btn1..Btn4, each with its label.
+        { typeof(UIParentTalkIntro), c => Part(((UIParentTalkIntro)c).startTalkButton.gameObject, "Label", typeof(UILabel)) },
+        { typeof(UIParentTalkNew), c => { UIParentTalkNew t = (UIParentTalkNew)c; t.onlyWordItem.AddComponent<UIParentTalk_WordItem>().haveSelect = t.haveSelect; t.onlyWordItem.SetActive(false); } },
+        { typeof(UIParentTalkShowResultItem), c => { for (int i = 1; i <= 4; i++) Part(Part(c.gameObject, "Btn" + i, typeof(UIButton)), "Label", typeof(UILabel)); } },
+        // The result pages' bottom button textures, one for each button.
+        { typeof(Talk.UIParentTalkResultNew), c => ((Talk.UIParentTalkResultNew)c).buttomButtonTextures = Textures(3) },
+        { typeof(UIParentAllTalkResilt), c => ((UIParentAllTalkResilt)c).buttomButtonTextures = Textures(3) },
         { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
     };
 
@@ -44,6 +52,13 @@ public static class ParentPlayer
         go.transform.SetParent(parent.transform);
         go.AddComponent(component);
         return go;
+    }
+
+    static Texture[] Textures(int n)
+    {
+        Texture[] t = new Texture[n];
+        for (int i = 0; i < n; i++) t[i] = new Texture2D(2, 2);
+        return t;
     }
 
     static void Toggle(GameObject go, Component screen, int group)

@@ -36,6 +36,9 @@ namespace Talk
             if (!Directory.Exists(csvPath))
                 Directory.CreateDirectory(csvPath);
 
+            // Registered before the load: the bundled file (LoadFile) sends "301" at once.
+            ParentEventManager.Instance.AddEvent("301", LoadRefreshUI);
+
             if (UIParentTalkIntro.flagLaoWang)
             {
                 LoadCsvFile(ParentTalkManage.GetInstance().currentTalkBaseData.talkCsvFileUrl, csvPath);
@@ -44,10 +47,6 @@ namespace Talk
             {
                 LoadFile();
             }
-
-            // The CSV load above finishes in a coroutine, so the "301" handler is still registered
-            // before it fires.
-            ParentEventManager.Instance.AddEvent("301", LoadRefreshUI);
 
             //header的显示
             UIParentHeader.getInstance().setHeader(1, ParentTalkInfor.GetInstance().title, true, null, GotoTalkList);

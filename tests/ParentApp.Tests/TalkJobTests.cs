@@ -17,10 +17,11 @@ static class TalkRun
         AppRun.Settle();
     }
 
-    /// <summary>Opens the method list and taps the method with that title.</summary>
-    public static void OpenMethod(string title)
+    /// <summary>Opens the method list, taps its Go button (Go1 when the result pages are to read the bundled talk file), then the method with that title.</summary>
+    public static void OpenMethod(string title, bool bundled = false)
     {
         AppRun.Load(ParentScenesManager.Scene_Method);
+        if (bundled) AppRun.Screen<UIParentMethod>().Go1(); else AppRun.Screen<UIParentMethod>().Go();
         Object.FindObjectsOfType<UIParentMethodItem>().First(i => i.lbName.text.Contains(title)).GotoMethodDetail();
         AppRun.Settle();
     }
@@ -66,28 +67,48 @@ public class TalkGsblJobTests
         UIParentGsblHard hard = AppRun.Screen<UIParentGsblHard>();
         Assert.Equal("孩子打碎了杯子却说不是他", hard.lblTitle.text);
         Assert.True(hard.goContentNew.activeSelf);
-        UIEventListener record = UIEventListener.Get(hard.btnRecord.gameObject);
-        record.onPress(hard.btnRecord.gameObject, true);
-        Engine.RunFrames(50);
-        record.onPress(hard.btnRecord.gameObject, false);
+        Speak(hard.btnRecord);
         AppRun.Until(() => hard.goContentResult.activeSelf);
         Assert.Contains("gameCase/uploadRecordUrl -> 100000", AppRun.Log);
-        ParentGameGsblItemHard item = (ParentGameGsblItemHard)ParentGameGsblManager.getInstance().currentItem;
-        Assert.StartsWith(AppRun.Backend.Replace("/SDKService/service/", "/files/rec/"), item.userRecordUrl);
+        string recorded = ((ParentGameGsblItemHard)ParentGameGsblManager.getInstance().currentItem).userRecordUrl;
+        Assert.StartsWith(AppRun.Backend.Replace("/SDKService/service/", "/files/rec/"), recorded);
 
-        File.WriteAllText("/tmp/gsbl0.log", AppRun.Log); AppRun.ClearLog();
-        hard.PlayUserRecord();
+        AppRun.ClearLog();
+        hard.PlayUserRecord();   // through the SDK from the url the upload gave
         AppRun.Until(() => !UIParentGsblHard.isPlaying);
+        Assert.Contains("GET /files/rec/", AppRun.Log);
         Assert.Contains("play success", AppRun.Log);
-        hard.PlayRightRecord();
+        hard.PlayRightRecord();   // the model recording through WWW
         AppRun.Until(() => !UIParentGsblHard.isPlaying);
-        Assert.Contains("case3", AppRun.Log);
+        Assert.Matches("Play sound .*/files/case3[mf].mp3", AppRun.Log);
 
+        // The list from the backend again: the hard case answered is done, the next one open; a new answer replaces the first.
         hard.MoreCaseDown();
         AppRun.Settle();
-        UIParentGsblList list = AppRun.Screen<UIParentGsblList>();
-        File.WriteAllText("/tmp/gsbl.log", AppRun.Log);
+        TalkRun.Tap(AppRun.Screen<UIParentGsblList>().transform.Find("HardMode").GetComponent<UIToggle>());
+        UIParentGsblListItem[] rows = Object.FindObjectsOfType<UIParentGsblListItem>().Where(r => r.gameObject.activeInHierarchy).OrderBy(r => r.lblIndex.text).ToArray();
+        Assert.Equal(new[] { "孩子说谎", "孩子打人" }, rows.Select(r => r.lblName.text));
+        Assert.Equal("场景列表-进阶模式-深蓝色", rows[0].GetComponent<UISprite>().spriteName);
+        Assert.Equal("场景列表-进阶模式-紫色", rows[1].GetComponent<UISprite>().spriteName);
+        rows[0].gotoPlay();
+        AppRun.Settle();
+        hard = AppRun.Screen<UIParentGsblHard>();
+        Assert.True(hard.goContentResult.activeSelf);
+        hard.ModefyDown();
+        Speak(hard.btnModifyRecord);
+        hard.ModifiySubmitDown();
+        AppRun.Until(() => hard.goContentResult.activeSelf);
+        Assert.NotEqual(recorded, ((ParentGameGsblItemHard)ParentGameGsblManager.getInstance().currentItem).userRecordUrl);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    /// <summary>Presses the record button, speaks for 50 frames and releases it.</summary>
+    static void Speak(UIButton button)
+    {
+        UIEventListener.Get(button.gameObject).onPress(button.gameObject, true);
+        Engine.RunFrames(50);
+        UIEventListener.Get(button.gameObject).onPress(button.gameObject, false);
+        AppRun.Settle();
     }
 }
 
@@ -117,6 +138,109 @@ public class TalkSceneJobTests
         Assert.Equal(ParentScenesManager.Scene_TalkResult, Application.loadedLevelName);
         Assert.Contains("你接纳了孩子的感受", AppRun.Screen<UIParentTalkResult>().lblContent.text);
         Assert.Contains("choices=1:2&", AppRun.Log);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
+
+public class TalkDialogueJobTests
+{
+    /// <summary>The text of every label shown.</summary>
+    static string Shown() { return string.Join("|", Object.FindObjectsOfType<UILabel>().Where(l => l.gameObject.activeInHierarchy).Select(l => l.text)); }
+
+    static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); AppRun.Settle(); }
+
+    /// <summary>On the intro page, waits for the start button and taps it.</summary>
+    static void Start(string intro)
+    {
+        UIParentTalkIntro page = AppRun.Screen<UIParentTalkIntro>();
+        AppRun.Until(() => page.startTalkButton.gameObject.activeSelf);
+        Assert.Contains(intro, page.introLabel.text);
+        page.StartTalkButton();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TalkNew, Application.loadedLevelName);
+    }
+
+    /// <summary>On the talk page, waits for the choices, taps the one with that text, then taps the node's first result button; gives what the talk showed.</summary>
+    static string Choose(string text)
+    {
+        AppRun.Until(() => Object.FindObjectsOfType<UIParentTalk_WordItem>().Any(w => w.gameObject.activeInHierarchy && w.lb_Answer.text == text));
+        Object.FindObjectsOfType<UIParentTalk_WordItem>().First(w => w.gameObject.activeInHierarchy && w.lb_Answer.text == text).BtnDown();
+        AppRun.Until(() => Object.FindObjectsOfType<UIParentTalkShowResultItem>().Any(r => r.gameObject.activeInHierarchy));
+        string shown = Shown();
+        Tap(Object.FindObjectsOfType<UIParentTalkShowResultItem>().First(r => r.gameObject.activeInHierarchy).GetComponentsInChildren<UIButton>()[0].gameObject);
+        return shown;
+    }
+
+    [Fact]
+    public void TwoDialoguesPlayedThroughTheirChoicesShowTheirResultPages()
+    {
+        TalkRun.NewUser();
+        UIParentFirstPageManage.isDoPlan = false;
+        TalkRun.OpenMethod("多次对话");
+        Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
+        Start("试着和他聊一聊");
+
+        GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
+        AppRun.Until(() => tip.activeSelf);   // the tip holds the talk until it is closed
+        Assert.Contains("孩子放学回家", Shown());
+        Assert.Contains("妈妈 我今天不开心", Shown());
+        Assert.Contains("先听孩子说完", Shown());
+        Assert.Empty(Object.FindObjectsOfType<UIParentTalk_WordItem>().Where(w => w.gameObject.activeInHierarchy));
+        Tap(tip.transform.Find("lb_OK").gameObject);
+        string talk = Choose("发生什么事了?");
+        Assert.Contains("他愿意说吗", talk);
+        Assert.Contains("同学不和我玩", talk);
+
+        Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
+        AppRun.Until(() => Shown().Contains("孩子需要被倾听"));   // the result of the node chosen
+        Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "下一段").gameObject);
+
+        Start("你会怎么做");
+        Choose("不许买");
+        Assert.Equal(ParentScenesManager.Scene_TalkAllResult, Application.loadedLevelName);
+        AppRun.Until(() => Shown().Contains("孩子想被理解"));
+        Assert.True(UIParentFirstPageManage.isDoPlan);
+        Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
+        Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);   // back to where the method was opened, from its first dialogue again
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void WithoutADownloadTheResultPageReadsTheBundledTalkFile()
+    {
+        TalkRun.NewUser();
+        TalkRun.OpenMethod("多次对话", true);
+        Start("试着和他聊一聊");
+        GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
+        AppRun.Until(() => tip.activeSelf);
+        Tap(tip.transform.Find("lb_OK").gameObject);
+        Choose("别不开心了");
+        Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
+        AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
+        Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Game9DialogueFromTheTalkListEndsOnTheAllResultPage()
+    {
+        TalkRun.NewUser();
+        TalkRun.OpenMethod("情绪陪伴");
+        TalkRun.StartGame("9");
+        Assert.Equal(ParentScenesManager.Scene_TalkListNew, Application.loadedLevelName);
+        Talk.UIParentTalkListItemNew item = Object.FindObjectsOfType<Talk.UIParentTalkListItemNew>().Single(i => i.gameObject.activeInHierarchy);
+        Assert.Contains("孩子不开心", item.lblName.text);
+        item.GotoTalk();
+        AppRun.Settle();
+        Start("试着和他聊一聊");
+        GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
+        AppRun.Until(() => tip.activeSelf);
+        Tap(tip.transform.Find("lb_OK").gameObject);
+        Choose("别不开心了");
+        Assert.Equal(ParentScenesManager.Scene_TalkAllResult, Application.loadedLevelName);
+        AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
+        Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
+        Assert.Equal(ParentScenesManager.Scene_TalkListNew, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
     }
 }
