@@ -17,6 +17,15 @@ static class TalkRun
         AppRun.Settle();
     }
 
+    /// <summary>Logs out on the settings page, so that the next start is a guest's again.</summary>
+    public static void LogOut()
+    {
+        AppRun.Load(ParentScenesManager.Scene_infroSet);
+        AppRun.Screen<UIParentInfroSet>().exitLoginDown(null);
+        AppRun.Settle();
+        Assert.Equal(ParentUser.LoginType.NotLogin, ParentUser.getInstance().loginStatus);
+    }
+
     /// <summary>Opens the method list, taps its Go button (Go1 when the result pages are to read the bundled talk file), then the method with that title.</summary>
     public static void OpenMethod(string title, bool bundled = false)
     {
@@ -100,6 +109,7 @@ public class TalkGsblJobTests
         AppRun.Until(() => hard.goContentResult.activeSelf);
         Assert.NotEqual(recorded, ((ParentGameGsblItemHard)ParentGameGsblManager.getInstance().currentItem).userRecordUrl);
         Assert.Empty(Engine.Exceptions);
+        TalkRun.LogOut();
     }
 
     /// <summary>Presses the record button, speaks for 50 frames and releases it.</summary>
@@ -139,6 +149,7 @@ public class TalkSceneJobTests
         Assert.Contains("你接纳了孩子的感受", AppRun.Screen<UIParentTalkResult>().lblContent.text);
         Assert.Contains("choices=1:2&", AppRun.Log);
         Assert.Empty(Engine.Exceptions);
+        TalkRun.LogOut();
     }
 }
 
@@ -203,6 +214,7 @@ public class TalkDialogueJobTests
         Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);   // back to where the method was opened, from its first dialogue again
         Assert.Empty(Engine.Exceptions);
+        TalkRun.LogOut();
     }
 
     [Fact]
@@ -219,6 +231,7 @@ public class TalkDialogueJobTests
         AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         Assert.Empty(Engine.Exceptions);
+        TalkRun.LogOut();
     }
 
     [Fact]
@@ -242,5 +255,88 @@ public class TalkDialogueJobTests
         Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         Assert.Equal(ParentScenesManager.Scene_TalkListNew, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
+        TalkRun.LogOut();
+    }
+}
+
+/// <summary>The rules of the '######' talk file that the dialogue job rests on (CvsFileUtil and the Talk parsers).</summary>
+public class TalkFileRulesTests
+{
+    const string Intro = "标题\r\n第一行|^第二行\r\n开始\r\n1\r\n2\r\n1\r\n0\r\n下一段:1|返回:2";
+    const string Nodes = "sceneId,nodeId,talkContent,questionContent,choiceContent,handle,handleParam,unused,role\r\n"
+        + "7,1,2:旁白,问题,好::2|不好::3,1,,,m\r\n7,2,1:c:1_嗯,,,看看结果:0|换个角度:2,3,,m\r\n7,3,1:c:1_哼,,,看看结果:0,,,m";
+    const string Results = "sceneId,resultId,unused,分析,建议\r\n7,2,,甲,乙\r\n7,3,,丙,丁";
+    const string Res = "resId,resType,url\r\n1,1,http://h/a.png,extra";
+
+    /// <summary>Reads the text as the cached copy of a download; true when it was taken (event 301).</summary>
+    static bool Load(string text)
+    {
+        string dir = Path.Combine(Application.persistentDataPath, "TalkRules") + "/", url = "http://h/rules.txt";
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(dir + url.GetHashCode(), text);
+        bool sent = false;
+        ParentEventManager.EventCallback done = (n, a) => sent = true;
+        ParentEventManager.Instance.AddEvent("301", done);
+        for (System.Collections.IEnumerator e = CvsFileUtil.LoadFromLocal(url, dir); e.MoveNext();) { }
+        ParentEventManager.Instance.RemoveEvent("301", done);
+        return sent;
+    }
+
+    [Fact]
+    public void FourSectionsWithTheirHeadersFillIntroTreeResultsAndResources()
+    {
+        string sep = "\r\n######\r\n";
+        Assert.True(Load(Intro + sep + Nodes + sep + Results + sep + Res + "\r\n"));
+        Talk.ParentTalkManage talk = Talk.ParentTalkManage.GetInstance();
+        talk.InitIntroData();
+        Talk.ParentTalkInfor intro = Talk.ParentTalkInfor.GetInstance();
+        Assert.Equal(new[] { "标题", "第一行|^第二行", "开始", "1", "2", "1", "0" }, new[] { intro.title, intro.detail, intro.btString, intro.talkType, intro.resultType, intro.isShowIntroPage, intro.isShowResultPage });
+        Assert.Equal("返回", intro.buttonList.getValue("2"));
+        Assert.Equal(new[] { "1", "2", "3" }, talk.talkTree.nodelist.keyList);   // the header row is no node; the first row is the root
+        Assert.Equal("1", talk.talkTree.rootNode.nodeId);
+        Assert.Equal(new[] { "2", "3" }, talk.talkTree.currentNodeChildList.Select(n => n.nodeId));
+        Talk.ParentTalkResultManage results = Talk.ParentTalkResultManage.GetInstance();
+        results.InitResult();
+        Assert.Equal("丁", results.allList.getValue("3").solutionList.getValue("建议"));
+        Assert.Equal("http://h/a.png", talk.allResourceList.getValue("1").resourseUrl);   // cut at its first comma
+
+        talk.introData = "#\r\n#\r\n开始\r\n1\r\n1\r\n1\r\n1\r\n#";   // '#' keeps the title and detail
+        talk.InitIntroData();
+        Assert.Equal("标题", intro.title);
+        Assert.Equal("第一行|^第二行", intro.detail);
+
+        // Not taken: three sections, a section that is empty, LF line ends.
+        Assert.False(Load(Intro + sep + Nodes + sep + Results));
+        Assert.False(Load(Intro + sep + Nodes + sep + Results + sep + "\r\n"));
+        Assert.False(Load((Intro + sep + Nodes + sep + Results + sep + Res).Replace("\r\n", "\n")));
+        Assert.Equal(3, talk.talkTree.nodelist.Length());
+    }
+
+    [Fact]
+    public void NodeRowsParseSpeakNarrationTipAndChoiceItems()
+    {
+        Talk.ParentTalkTreeNode node = new Talk.ParentTalkTreeNode();
+        node.initNodeWithStr("5,1,1:c:2_你好_1_9:想一想_3_4_1|2:旁白:p:s|3|4:提示:2.5|1:m:1_好,问题,去::2|:pic:3,1,,,m");
+        Assert.Equal(new[] { "5", "1", "问题", "m" }, new[] { node.sceneId, node.nodeId, node.questionContent, node.role });
+        Assert.Equal(4, node.contentList.Count);   // type 3 adds nothing
+        Talk.ParentTalkItemSpeak speak = (Talk.ParentTalkItemSpeak)node.contentList[0];
+        Assert.Equal(new[] { "c", "2", "你好", "1", "9" }, new[] { speak.role, speak.talkContent.expression, speak.talkContent.content, speak.talkContent.picUrl, speak.talkContent.soundUrl });
+        Assert.Equal(new[] { "想一想", "3", "4", "1" }, new[] { speak.thinkContent.asideContent, speak.thinkContent.asidePicId, speak.thinkContent.asideSoundId, speak.thinkContent.asideShowType });
+        Talk.ParentTalkItemAside aside = (Talk.ParentTalkItemAside)node.contentList[1];
+        Assert.Equal(new[] { "2", "旁白", "p", "s" }, new[] { aside.type, aside.content, aside.picUrl, aside.soundUrl });
+        Talk.ParentTalkItemTips tip = (Talk.ParentTalkItemTips)node.contentList[2];
+        Assert.Equal(new[] { "4", "提示", "2.5" }, new[] { tip.type, tip.content, tip.showTime });
+        Talk.ParentTalkItemSpeak bare = (Talk.ParentTalkItemSpeak)node.contentList[3];
+        Assert.Equal(new[] { "1", "好", null, null }, new[] { bare.talkContent.expression, bare.talkContent.content, bare.talkContent.picUrl, bare.talkContent.soundUrl });   // the '_' parts fill from the left
+        Assert.Null(bare.thinkContent);
+        Assert.Equal(new[] { "去::2", ":pic:3" }, node.childNodeList.Select(c => c.content + ":" + c.picUrl + ":" + c.nodeId));
+        Assert.Equal(new[] { "1" }, node.handleTypes);
+        Assert.Null(node.buttonNames);
+
+        node.initNodeWithStr("5,2,2:完,,,看看结果:0|换个角度:2,3,,m");
+        Assert.Empty(node.childNodeList);
+        Assert.Equal(new[] { "看看结果", "换个角度" }, node.buttonNames);
+        Assert.Equal(new[] { "0", "2" }, node.handleTypes);
+        Assert.Equal("3", node.handleParam);
     }
 }
