@@ -27,8 +27,9 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
-        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields), in one group calling OnToggleValueChange.
+        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields); each pair a group calling OnToggleValueChange.
         { typeof(UIParentGsblList), c => { foreach (string n in new[] { "EasyMode", "HardMode" }) Toggle(Part(c.gameObject, n, typeof(UIToggle)), c, 7); } },
+        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
         // The hard screen's two speaker arrows in its result panel: the model recording's, then the user's.
         { typeof(UIParentGsblHard), c => { foreach (string n in new[] { "rightSound", "userSound" }) Part(((UIParentGsblHard)c).goContentResult, n, typeof(UISpriteAnimation)).AddComponent<UISprite>(); } },
         // The old talk screen: each answer label sits on its button (with its collider), the confirm window holds its button.
@@ -43,7 +44,6 @@ public static class ParentPlayer
         // The result pages' bottom button textures, one for each button.
         { typeof(Talk.UIParentTalkResultNew), c => ((Talk.UIParentTalkResultNew)c).buttomButtonTextures = Textures(3) },
         { typeof(UIParentAllTalkResilt), c => ((UIParentAllTalkResilt)c).buttomButtonTextures = Textures(3) },
-        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
     };
 
     static GameObject Part(GameObject parent, string name, Type component)

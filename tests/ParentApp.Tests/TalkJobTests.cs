@@ -78,9 +78,12 @@ public class TalkGsblJobTests
         Assert.True(hard.goContentNew.activeSelf);
         Speak(hard.btnRecord);
         AppRun.Until(() => hard.goContentResult.activeSelf);
+        AppRun.Settle();
         Assert.Contains("gameCase/uploadRecordUrl -> 100000", AppRun.Log);
         string recorded = ((ParentGameGsblItemHard)ParentGameGsblManager.getInstance().currentItem).userRecordUrl;
         Assert.StartsWith(AppRun.Backend.Replace("/SDKService/service/", "/files/rec/"), recorded);
+        Assert.Equal(GameState.Over, ParentMethodManager.getInstance().CurrentMethod.learnAndUse.getValue("7").status);
+        Assert.True(ParentApp.getInstance().isYunwaInit);   // the SDK was logged in when the user info came
 
         AppRun.ClearLog();
         hard.PlayUserRecord();   // through the SDK from the url the upload gave
@@ -148,6 +151,10 @@ public class TalkSceneJobTests
         Assert.Equal(ParentScenesManager.Scene_TalkResult, Application.loadedLevelName);
         Assert.Contains("你接纳了孩子的感受", AppRun.Screen<UIParentTalkResult>().lblContent.text);
         Assert.Contains("choices=1:2&", AppRun.Log);
+        Assert.Equal(GameState.Over, ParentMethodManager.getInstance().CurrentMethod.learnAndUse.getValue("8").status);   // the game list asked again
+        AppRun.Screen<UIParentTalkResult>().readClick();
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_TalkList, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
         TalkRun.LogOut();
     }
