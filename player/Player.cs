@@ -27,6 +27,8 @@ public static class ParentPlayer
     {
         // The four tab toggles in tab order, each with its icon sprite.
         { typeof(UIParentBottomTab), c => { for (int i = 0; i < 4; i++) Part(c.gameObject, "tab" + i, typeof(UIToggle)).GetComponent<UIToggle>().transform.Find("icon").gameObject.AddComponent<UISprite>(); } },
+        // A home page plan row's method button: its icon, then its label.
+        { typeof(UIParentsTaskItemList), c => { foreach (string n in new[] { "icon", "Label" }) Part(((UIParentsTaskItemList)c).methodButton.gameObject, n, typeof(UILabel)); } },
         // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields); each pair a group calling OnToggleValueChange.
         { typeof(UIParentGsblList), c => { foreach (string n in new[] { "EasyMode", "HardMode" }) Toggle(Part(c.gameObject, n, typeof(UIToggle)), c, 7); } },
         { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },

@@ -160,8 +160,13 @@ public class TalkSceneJobTests
     }
 }
 
-public class TalkDialogueJobTests
+public class TalkDialogueJobTests : System.IDisposable
 {
+    // The plan a test entered stays the app's current plan; once it is done (or for the next user) the end of any
+    // later method throws looking it up (ParentCourseManage.CurrentPlan), so it is put back after each test.
+    readonly string plan = ParentCourseManage.GetInstance().currentPlanUuid;
+    public void Dispose() { ParentCourseManage.GetInstance().currentPlanUuid = plan; }
+
     /// <summary>The text of every label shown.</summary>
     static string Shown() { return string.Join("|", Object.FindObjectsOfType<UILabel>().Where(l => l.gameObject.activeInHierarchy).Select(l => l.text)); }
 
@@ -193,8 +198,11 @@ public class TalkDialogueJobTests
     public void TwoDialoguesPlayedThroughTheirChoicesShowTheirResultPages()
     {
         TalkRun.NewUser();
-        UIParentFirstPageManage.isDoPlan = false;
-        TalkRun.OpenMethod("多次对话");
+        NetTest.SaveUserScheme("5", "1", "1", "1");   // a plan of one day: the method of two dialogues
+        AppRun.Settle();
+        AppRun.Load(ParentScenesManager.Scene_FirstPage);
+        UIParentsTaskItemList today = Object.FindObjectsOfType<UIParentsTaskItemList>().Single(t => t.gameObject.activeInHierarchy);
+        Tap(today.methodButton.gameObject);
         Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
         Start("试着和他聊一聊");
 
@@ -217,9 +225,14 @@ public class TalkDialogueJobTests
         Choose("不许买");
         Assert.Equal(ParentScenesManager.Scene_TalkAllResult, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("孩子想被理解"));
-        Assert.True(UIParentFirstPageManage.isDoPlan);
+        // The method is done: the plan's day, and so the plan. The reply comes to the talk page's HttpHelper, gone with its scene.
+        for (int i = 0; i < 100 && !AppRun.Log.Contains("scheme/updateUserScheme -> 100000"); i++) System.Threading.Thread.Sleep(20);
+        Assert.Contains("scheme/updateUserScheme -> 100000", AppRun.Log);
         Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
-        Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);   // back to where the method was opened, from its first dialogue again
+        Assert.Equal(ParentScenesManager.Scene_FirstPage, Application.loadedLevelName);
+        Assert.Empty(Object.FindObjectsOfType<UIParentsTaskItemList>().Where(t => t.gameObject.activeInHierarchy));
+        TalkRun.OpenMethod("情绪陪伴");   // the next method page asks for the finished plan's score first
+        Assert.Equal(ParentScenesManager.Scene_PlanScore, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
         TalkRun.LogOut();
     }
@@ -237,6 +250,7 @@ public class TalkDialogueJobTests
         Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
+        AppRun.Screen<UIParentMethod>().Go();   // back on the method page: the result pages read downloads again
         Assert.Empty(Engine.Exceptions);
         TalkRun.LogOut();
     }
