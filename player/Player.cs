@@ -45,8 +45,6 @@ public static class ParentPlayer
         { typeof(UIParentCourseDetailPage), c => Part(((UIParentCourseDetailPage)c).buttonButton, "label", typeof(UILabel)) },
         // The info picture of each of the four trainings, in training order.
         { typeof(UIParentTrainingInfo), c => { for (int i = 0; i < 4; i++) Part(((UIParentTrainingInfo)c).goInfo, "info" + (i + 1), typeof(UITexture)); } },
-        // A star rating's sprite names (full, half, empty), which its scene sets as it sets the fields above.
-        { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "star_full", "star_half", "star_empty" } },
         // Each header style holds its own back button, so a hidden style hides its back button.
         { typeof(UIParentHeader), c => { UIParentHeader h = (UIParentHeader)c; h.btnBack1.transform.SetParent(h.goMode1.transform); h.btnBack2.transform.SetParent(h.goMode2.transform); } },
         // The sex toggles of the profile pages, named as the pages read them, in one group, each calling the page's handler.
@@ -62,13 +60,23 @@ public static class ParentPlayer
         { typeof(UIParentMySubscription), c => Part(((UIParentMySubscription)c).progress, "lb_Percent", typeof(UILabel)) },
         // The score page's five star buttons, named after their rank.
         { typeof(UIParentStarControl), c => { for (int i = 1; i <= 5; i++) Part(c.gameObject, "star" + i, typeof(UISprite)).AddComponent<UIButton>(); } },
-        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields), in one group calling OnToggleValueChange.
+        // The gsbl list's two mode toggles, and the easy screen's two choice toggles (its tglChoise fields); each pair a group calling OnToggleValueChange.
         { typeof(UIParentGsblList), c => { foreach (string n in new[] { "EasyMode", "HardMode" }) Toggle(Part(c.gameObject, n, typeof(UIToggle)), c, 7); } },
+        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
         // The hard screen's two speaker arrows in its result panel: the model recording's, then the user's.
         { typeof(UIParentGsblHard), c => { foreach (string n in new[] { "rightSound", "userSound" }) Part(((UIParentGsblHard)c).goContentResult, n, typeof(UISpriteAnimation)).AddComponent<UISprite>(); } },
         // The old talk screen: each answer label sits on its button (with its collider), the confirm window holds its button.
         { typeof(UIParentTalk), c => { UIParentTalk t = (UIParentTalk)c; for (int i = 0; i < t.answerTalkLblList.Length; i++) { t.answerTalkBtnList[i].gameObject.AddComponent<BoxCollider>(); t.answerTalkLblList[i].transform.SetParent(t.answerTalkBtnList[i].transform); } Part(t.confirmObj, "btnOk", typeof(UIButton)); } },
-        { typeof(UIParentGsblEasy), c => { UIParentGsblEasy e = (UIParentGsblEasy)c; e.tglChoise1.name = "ChoiseItem1"; e.tglChoise2.name = "ChoiseItem2"; Toggle(e.tglChoise1.gameObject, c, 8); Toggle(e.tglChoise2.gameObject, c, 8); } },
+        // A star rating's sprite names (full, half, empty), which its scene sets as it sets the fields above.
+        { typeof(UIValueStar), c => ((UIValueStar)c).starSpriteNames = new[] { "星星-满", "星星-半", "星星-空" } },
+        // The scripted dialogue: the intro's start button with its label; the (hidden) text choice template hides the talk page's choice panel;
+        // a node's result item holds four buttons named Btn1..Btn4, each with its label.
+        { typeof(UIParentTalkIntro), c => Part(((UIParentTalkIntro)c).startTalkButton.gameObject, "Label", typeof(UILabel)) },
+        { typeof(UIParentTalkNew), c => { UIParentTalkNew t = (UIParentTalkNew)c; t.onlyWordItem.AddComponent<UIParentTalk_WordItem>().haveSelect = t.haveSelect; t.onlyWordItem.SetActive(false); } },
+        { typeof(UIParentTalkShowResultItem), c => { for (int i = 1; i <= 4; i++) Part(Part(c.gameObject, "Btn" + i, typeof(UIButton)), "Label", typeof(UILabel)); } },
+        // The result pages' bottom button textures, one for each button.
+        { typeof(Talk.UIParentTalkResultNew), c => ((Talk.UIParentTalkResultNew)c).buttomButtonTextures = Textures(3) },
+        { typeof(UIParentAllTalkResilt), c => ((UIParentAllTalkResilt)c).buttomButtonTextures = Textures(3) },
     };
 
     static void SexToggles(Component page, string handler, UIToggle a, string nameA, UIToggle b, string nameB)
@@ -96,6 +104,13 @@ public static class ParentPlayer
             item.itemID = i + 1;
             item.group = Math.Max(groups[i], 1);
         }
+    }
+
+    static Texture[] Textures(int n)
+    {
+        Texture[] t = new Texture[n];
+        for (int i = 0; i < n; i++) t[i] = new Texture2D(2, 2);
+        return t;
     }
 
     static void Toggle(GameObject go, Component screen, int group)
