@@ -67,8 +67,22 @@ public static class AppRun
         return m.Count == 0 ? null : m[m.Count - 1].Groups[1].Value;
     }
 
+    static int phones = (int)(DateTime.Now.Ticks % 90000000);
     /// <summary>A phone number no test has used in this run.</summary>
-    public static string NewPhone() { return "139" + (DateTime.Now.Ticks % 100000000).ToString("D8"); }
+    public static string NewPhone() { return "139" + (++phones).ToString("D8"); }
+
+    /// <summary>A fresh phone registered through the app's own requests; the app is then logged in as that user.</summary>
+    public static string NewUser()
+    {
+        string tel = NewPhone();
+        NetTest.userSmsSend(tel);
+        Settle();
+        string guest = ParentUser.getInstance().userID;
+        NetTest.userRegist(tel, "abc123", SmsCode(tel));
+        Until(() => ParentUser.getInstance().userID != guest && ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login);
+        Settle();
+        return tel;
+    }
 
     /// <summary>Starts the app from its first scene, as the player does, and waits for the home page; a fresh install has no stored login.</summary>
     public static void StartApp(bool freshInstall = false)

@@ -17,12 +17,7 @@ public class GameJobTests : System.IDisposable
     static void LoggedInOnMethods()
     {
         AppRun.StartApp(true);
-        string tel = AppRun.NewPhone();
-        NetTest.userSmsSend(tel);
-        AppRun.Settle();
-        string guest = ParentUser.getInstance().userID;
-        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
-        AppRun.Until(() => ParentUser.getInstance().userID != guest && ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login);
+        AppRun.NewUser();
         AppRun.Load(ParentScenesManager.Scene_Method);
     }
 

@@ -13,11 +13,7 @@ public class HomeJobTests
     /// <summary>A fresh phone registered through NetTest (the app is then logged in), with plan 1 subscribed for course 1.</summary>
     static void LogInWithPlan()
     {
-        string tel = AppRun.NewPhone();
-        NetTest.userSmsSend(tel);
-        AppRun.Settle();
-        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
-        AppRun.Settle();
+        AppRun.NewUser();
         NetTest.SaveUserScheme("1", "1", "1", "1");
         AppRun.Settle();
     }

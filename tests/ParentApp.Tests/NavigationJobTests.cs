@@ -14,17 +14,6 @@ public class NavigationJobTests
         AppRun.Settle();
     }
 
-    /// <summary>A fresh phone registered through the app's requests, from the home page.</summary>
-    internal static void LogInNewUser()
-    {
-        string tel = AppRun.NewPhone();
-        NetTest.userSmsSend(tel);
-        AppRun.Settle();
-        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
-        AppRun.Until(() => ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login);
-        AppRun.Settle();
-    }
-
     static UIParentComfirm Confirm { get { return UIParentComfirm.instance; } }
     static string ConfirmText { get { return Confirm.comfirmGo.transform.Find("lblContent").GetComponent<UILabel>().text; } }
     static void ConfirmOk() { GameObject ok = Confirm.comfirmGo.transform.Find("lb_OK").gameObject; UIEventListener.Get(ok).onClick(ok); }
@@ -52,8 +41,8 @@ public class NavigationJobTests
     [Fact]
     public void HeaderBackWalksTheStackAndAsksFirstInsideGamesAndTests()
     {
-        AppRun.StartApp();
-        LogInNewUser();
+        AppRun.StartApp(true);
+        AppRun.NewUser();
         // A test: the list's item, the intro's start, then back asks first.
         Goes(() => AppRun.Screen<UIParentBottomTab>().button1Down(), ParentScenesManager.Scene_TestList);
         UIParentTestListItem item = Object.FindObjectsOfType<UIParentTestListItem>().First(i => i.transform.parent != AppRun.Screen<UIParentTestList>().transform);
@@ -138,8 +127,8 @@ public class NavigationTrainingJobTests
     [Fact]
     public void DailyProgressOpensTodaysTrainingAndTheTrainingList()
     {
-        AppRun.StartApp();
-        NavigationJobTests.LogInNewUser();
+        AppRun.StartApp(true);
+        AppRun.NewUser();
         AppRun.Load(ParentScenesManager.Scene_Main);
         UIParentMainNew main = AppRun.Screen<UIParentMainNew>();
         Assert.Equal("[b]亲子沟通训练[/b]", main.lblTraining.text);
@@ -166,8 +155,8 @@ public class NavigationTrainingJobTests
     [Fact]
     public void FinishingATaskCardMarksItDoneOnTheListAndInTheProgress()
     {
-        AppRun.StartApp();
-        NavigationJobTests.LogInNewUser();
+        AppRun.StartApp(true);
+        AppRun.NewUser();
         AppRun.Load(ParentScenesManager.Scene_Main);
         Assert.Equal("[b]0%[/b]", AppRun.Screen<UIParentMainNew>().taskPercent.lblPercent.text);
         Goes(AppRun.Screen<UIParentMainNew>().taskDown, ParentScenesManager.Scene_TaskList);

@@ -16,11 +16,7 @@ public class ServerReplyTests
     public void LoginRepliesReachTheirEvents()
     {
         AppRun.StartApp();
-        string tel = AppRun.NewPhone();
-        NetTest.userSmsSend(tel);
-        AppRun.Settle();
-        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
-        AppRun.Settle();
+        string tel = AppRun.NewUser();
         List<string> heard = Listen("501", "10001");
 
         NetTest.userLogin(tel, "abc999");

@@ -8,13 +8,8 @@ static class TalkRun
 {
     public static void NewUser()
     {
-        AppRun.StartApp();
-        string tel = AppRun.NewPhone();
-        NetTest.userSmsSend(tel);
-        AppRun.Settle();
-        NetTest.userRegist(tel, "abc123", AppRun.SmsCode(tel));
-        AppRun.Until(() => ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login);
-        AppRun.Settle();
+        AppRun.StartApp(true);
+        AppRun.NewUser();
     }
 
     /// <summary>Logs out on the settings page, so that the next start is a guest's again.</summary>
