@@ -148,7 +148,7 @@ public class GameJobTests : System.IDisposable
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
         Assert.Contains("dialogueInfo/listDialogueInfo -> 100000", AppRun.Log);
-        Engine.Exceptions.Clear();   // the talk intro page itself is job 29's (its button label is a scene part not here yet)
+        Assert.Empty(Engine.Exceptions);
 
         AppRun.Load(ParentScenesManager.Scene_Method);
         MethodRow("6").GotoMethodDetail();
