@@ -9,8 +9,7 @@
 // Files:  GET  /files/<any>.png     blank placeholder PNG        GET /files/<any>.mp3  placeholder sound
 //         GET  /files/page.html     page for webview/OpenURL     GET /files/<name>     talk files and
 //                                                                talk-tree CSVs of data.json "files" (CRLF)
-//         POST /files/upload        recording upload: the file's bytes as the raw request body, or as the
-//                                   first file part of a multipart/form-data body (WWWForm.AddBinaryData);
+//         POST /files/upload        recording upload: the file's bytes as the raw request body;
 //                                   the reply is {"url":"http://127.0.0.1:<port>/files/rec/<n>"}, and GET
 //                                   of that url returns the same bytes.
 // Every request is logged to stdout with its reply code. SMS codes (and reset passwords) are printed
@@ -78,8 +77,7 @@ static class Program
         const string api = "/SDKService/service/";
         if (path.StartsWith(api))
         {
-            var f = Form(req.Url.Query.TrimStart('?'));
-            foreach (var kv in Form(Encoding.UTF8.GetString(body))) f[kv.Key] = kv.Value;
+            var f = Form(Encoding.UTF8.GetString(body));
             string route = path[api.Length..].Trim('/');
             R r;
             try { r = Routes.TryGetValue(route, out var h) ? h(f) : Err("100404", "unknown path"); }
@@ -99,7 +97,7 @@ static class Program
     {
         if (name == "upload" && ctx.Request.HttpMethod == "POST")
         {
-            Uploads.Add(FilePart(body, ctx.Request.ContentType));
+            Uploads.Add(body);
             var url = new JsonObject { ["url"] = Base + "/files/rec/" + Uploads.Count };
             return Send(ctx, 200, "application/json", Encoding.UTF8.GetBytes(url.ToJsonString()));
         }
@@ -107,28 +105,11 @@ static class Program
             return Send(ctx, 200, "application/octet-stream", Uploads[n - 1]);
         if (D["files"][name] is JsonArray lines)
             return Send(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(string.Join("\r\n", lines.Select(S)) + "\r\n"));
-        if (name.EndsWith(".png") || name.EndsWith(".jpg")) return Send(ctx, 200, "image/png", PngBytes);
+        if (name.EndsWith(".png")) return Send(ctx, 200, "image/png", PngBytes);
         if (name.EndsWith(".mp3")) return Send(ctx, 200, "audio/mpeg", Mp3Bytes);
         if (name.EndsWith(".html"))
             return Send(ctx, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><head><meta charset=\"utf-8\"></head><body><h3>Stand-in page</h3><p>占位页面</p></body></html>"));
         return Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
-    }
-
-    // The bytes of the first file part of a multipart/form-data body (a WWWForm with binary data);
-    // any other body is the file itself.
-    static byte[] FilePart(byte[] body, string type)
-    {
-        int b = type?.IndexOf("boundary=") ?? -1;
-        if (b < 0 || !type.StartsWith("multipart/")) return body;
-        string text = Encoding.Latin1.GetString(body), boundary = "--" + type[(b + 9)..].Split(';')[0].Trim('"');
-        foreach (var part in text.Split(boundary).Skip(1))
-        {
-            int h = part.IndexOf("\r\n\r\n");
-            if (h < 0 || !part[..h].Contains("filename")) continue;
-            var data = part[(h + 4)..];
-            return Encoding.Latin1.GetBytes(data.EndsWith("\r\n") ? data[..^2] : data);
-        }
-        return body;
     }
 
     static int Send(HttpListenerContext c, int status, string type, byte[] b)
@@ -167,6 +148,10 @@ static class Program
     static List<string[]> Pairs(string s) => s.Split('|', NoEmpty).Select(x => x.Split(':')).ToList();
     static bool IsTel(string t) => t.Length == 11 && t[0] == '1' && t.All(char.IsAsciiDigit);
     static bool IsPwd(string p) => p.Length is >= 6 and <= 12 && p.All(char.IsAsciiLetterOrDigit);
+    static R BadPwd() => Err("100001", "密码需为6-12位字母或数字");
+    // The SMS code that login/smsSend issued for the phone, then the new password's rule; null when both hold.
+    static R CodeAndPwd(F f, string tel, string pwd) =>
+        !Sms.TryGetValue(tel, out var code) || code != G(f, "checkcode").Trim() ? Err("100005", "验证码错误") : IsPwd(pwd) ? null : BadPwd();
     static string Code6() => Random.Shared.Next(100000, 1000000).ToString();
     static string FileUrl(JsonNode x) => Base + "/files/" + S(x["file"]);
 
@@ -296,8 +281,7 @@ static class Program
             string tel = G(f, "tel").Trim(), pwd = G(f, "password");
             if (!IsTel(tel)) return Err("100001", "手机号格式不正确");
             if (ByTel.ContainsKey(tel)) return Err("100010", "该手机号已注册");
-            if (!Sms.TryGetValue(tel, out var code) || code != G(f, "checkcode").Trim()) return Err("100005", "验证码错误");
-            if (!IsPwd(pwd)) return Err("100001", "密码需为6-12位字母或数字");
+            if (CodeAndPwd(f, tel, pwd) is R bad) return bad;
             Sms.Remove(tel);
             return Ok(Token(NewUser(tel, pwd)));
         };
@@ -335,8 +319,7 @@ static class Program
                 Console.WriteLine($"SMS to {tel}: new password {u.Pwd}");
                 return Ok();
             }
-            if (!Sms.TryGetValue(tel, out var code) || code != G(f, "checkcode").Trim()) return Err("100005", "验证码错误");
-            if (!IsPwd(pwd)) return Err("100001", "密码需为6-12位字母或数字");
+            if (CodeAndPwd(f, tel, pwd) is R bad) return bad;
             Sms.Remove(tel);
             u.Pwd = pwd;
             return Ok();
@@ -346,7 +329,7 @@ static class Program
             var u = Usr(f);
             if (u == null || u.Tel == null) return Err("100002", "用户不存在");
             if (u.Pwd != G(f, "oldpwd")) return Err("100004", "原密码不正确");
-            if (!IsPwd(G(f, "newpwd"))) return Err("100001", "密码需为6-12位字母或数字");
+            if (!IsPwd(G(f, "newpwd"))) return BadPwd();
             u.Pwd = G(f, "newpwd");
             return Ok();
         };

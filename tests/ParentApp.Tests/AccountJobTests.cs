@@ -41,6 +41,7 @@ static class Account
     /// <summary>A new run of the app on this device: a fresh user object, while the stored prefs stay.</summary>
     public static void Relaunch()
     {
+        Assert.Empty(Engine.Exceptions);   // a new run starts with a clear console
         typeof(ParentUser).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         AppRun.StartApp();
     }
@@ -55,6 +56,7 @@ public class AccountStartTests
         {
             Application.version = "0.9.5";   // below the backend's version 1.0.0: optional update
             ParentApp.getInstance().isGetUpdate = false;
+            Assert.Empty(Engine.Exceptions);
             Engine.Reset();
             AppRun.Load(ParentPlayer.FirstScene);
             Assert.Equal("发现新版本1.0.0\r\n修复了一些问题", Account.Confirm());
@@ -64,6 +66,7 @@ public class AccountStartTests
 
             Application.version = "0.8.0";   // below its minVersion 0.9.0: forced
             ParentApp.getInstance().isGetUpdate = false;
+            Assert.Empty(Engine.Exceptions);
             Engine.Reset();
             AppRun.Load(ParentPlayer.FirstScene);
             Assert.Equal("发现新版本1.0.0\r\n修复了一些问题", Account.TipBtn());
@@ -74,6 +77,7 @@ public class AccountStartTests
             Assert.Equal(ParentPlayer.FirstScene, Application.loadedLevelName);
 
             Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.Empty(Engine.Exceptions);
             Engine.Reset();
             AppRun.Load(ParentPlayer.FirstScene);
             Assert.Equal("手机没有联网，请设置.", Account.TipBtn());
@@ -84,6 +88,7 @@ public class AccountStartTests
             Application.version = "1.0.0";
             ParentApp.getInstance().isGetUpdate = false;
             AppRun.ClearLog();
+            Assert.Empty(Engine.Exceptions);
             AppRun.StartApp();
             Assert.Contains("client/update -> 100000", AppRun.Log);
             Assert.Null(Account.Confirm());

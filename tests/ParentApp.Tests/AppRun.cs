@@ -35,7 +35,7 @@ public static class AppRun
             for (int i = 0; i < 50 && !Answers(port); i++) Thread.Sleep(100);
         }
         Backend = "http://127.0.0.1:" + port + "/SDKService/service/";
-        Console.SetOut(new Tee(Console.Out));
+        Console.SetOut(new LogWriter());
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "parentapp-tests-" + port);
         ParentPlayer.Register(Backend);
     }
@@ -46,11 +46,10 @@ public static class AppRun
         catch (SocketException) { return false; }
     }
 
-    class Tee : TextWriter
+    /// <summary>Keeps what the app and the backend print, for the tests to read, instead of the console.</summary>
+    class LogWriter : TextWriter
     {
-        readonly TextWriter inner;
-        public Tee(TextWriter inner) { this.inner = inner; }
-        public override Encoding Encoding { get { return inner.Encoding; } }
+        public override Encoding Encoding { get { return Encoding.UTF8; } }
         public override void Write(char value) { lock (log) log.Append(value); }
         public override void Write(string value) { lock (log) log.Append(value); }
         public override void WriteLine(string value) { lock (log) log.Append(value).Append('\n'); }

@@ -4,15 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 19 to 26: methods, the method detail and the six games, played through the player's table.</summary>
-public class GameJobTests : System.IDisposable
+public class GameJobTests
 {
-    /// <summary>Logs out as the settings page does, so that a later test starts as a guest.</summary>
-    public void Dispose()
-    {
-        ParentUser.getInstance().deleteLocalToken();
-        ParentUser.getInstance().loginStatus = ParentUser.LoginType.NotLogin;
-    }
-
     /// <summary>Starts the app as a new install, registers a fresh phone (a user with no game played) and opens the method list.</summary>
     static void LoggedInOnMethods()
     {

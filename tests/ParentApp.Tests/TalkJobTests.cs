@@ -3,22 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Helpers of the talk jobs: a fresh logged-in user, a method opened from the method list.</summary>
+/// <summary>Helpers of the talk jobs: a fresh logged-in user on a new install, a method opened from the method list.</summary>
 static class TalkRun
 {
     public static void NewUser()
     {
         AppRun.StartApp(true);
         AppRun.NewUser();
-    }
-
-    /// <summary>Logs out on the settings page, so that the next start is a guest's again.</summary>
-    public static void LogOut()
-    {
-        AppRun.Load(ParentScenesManager.Scene_infroSet);
-        AppRun.Screen<UIParentInfroSet>().exitLoginDown(null);
-        AppRun.Settle();
-        Assert.Equal(ParentUser.LoginType.NotLogin, ParentUser.getInstance().loginStatus);
     }
 
     /// <summary>Opens the method list, taps its Go button (Go1 when the result pages are to read the bundled talk file), then the method with that title.</summary>
@@ -107,7 +98,6 @@ public class TalkGsblJobTests
         AppRun.Until(() => hard.goContentResult.activeSelf);
         Assert.NotEqual(recorded, ((ParentGameGsblItemHard)ParentGameGsblManager.getInstance().currentItem).userRecordUrl);
         Assert.Empty(Engine.Exceptions);
-        TalkRun.LogOut();
     }
 
     /// <summary>Presses the record button, speaks for 50 frames and releases it.</summary>
@@ -151,17 +141,11 @@ public class TalkSceneJobTests
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_TalkList, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
-        TalkRun.LogOut();
     }
 }
 
-public class TalkDialogueJobTests : System.IDisposable
+public class TalkDialogueJobTests
 {
-    // The plan a test entered stays the app's current plan; once it is done (or for the next user) the end of any
-    // later method throws looking it up (ParentCourseManage.CurrentPlan), so it is put back after each test.
-    readonly string plan = ParentCourseManage.GetInstance().currentPlanUuid;
-    public void Dispose() { ParentCourseManage.GetInstance().currentPlanUuid = plan; }
-
     /// <summary>The text of every label shown.</summary>
     static string Shown() { return string.Join("|", Object.FindObjectsOfType<UILabel>().Where(l => l.gameObject.activeInHierarchy).Select(l => l.text)); }
 
@@ -229,7 +213,6 @@ public class TalkDialogueJobTests : System.IDisposable
         TalkRun.OpenMethod("情绪陪伴");   // the next method page asks for the finished plan's score first
         Assert.Equal(ParentScenesManager.Scene_PlanScore, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
-        TalkRun.LogOut();
     }
 
     [Fact]
@@ -247,7 +230,6 @@ public class TalkDialogueJobTests : System.IDisposable
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         AppRun.Screen<UIParentMethod>().Go();   // back on the method page: the result pages read downloads again
         Assert.Empty(Engine.Exceptions);
-        TalkRun.LogOut();
     }
 
     [Fact]
@@ -271,7 +253,6 @@ public class TalkDialogueJobTests : System.IDisposable
         Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         Assert.Equal(ParentScenesManager.Scene_TalkListNew, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
-        TalkRun.LogOut();
     }
 }
 

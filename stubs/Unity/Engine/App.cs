@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, WindowsPlayer = 2, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -27,14 +26,9 @@ namespace UnityEngine
             }
             set { dataPath = value; Directory.CreateDirectory(value); }
         }
-        public static string temporaryCachePath { get { return persistentDataPath; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string version = "1.0.0";
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool isMobilePlatform { get { return true; } }
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string loadedLevelName { get; internal set; }
-        public static int targetFrameRate = 30;
         public static readonly List<string> OpenedUrls = new List<string>();
 
         /// <summary>The level loads at the end of the frame, dropping every object that was not kept.</summary>
@@ -72,8 +66,6 @@ namespace UnityEngine
             }
         }
         static void Set(string key, string value) { Values[key] = value; Save(); }
-        /// <summary>Forgets the values read, so that the next read comes from the file of the current persistentDataPath.</summary>
-        public static void Reload() { values = null; }
         public static void Save()
         {
             File.WriteAllLines(FilePath, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
@@ -88,8 +80,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int dflt) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : dflt; }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float dflt = 0f) { return Values.TryGetValue(key, out string v) ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : dflt; }
     }
 
     public class TextAsset : Object
@@ -124,7 +114,6 @@ namespace UnityEngine
             if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
             return new TextAsset { name = file, bytes = bytes, text = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') };
         }
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class Caching
@@ -145,7 +134,6 @@ namespace UnityEngine
         internal byte[] data;
         public FilterMode filterMode = FilterMode.Bilinear;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         public bool LoadImage(byte[] bytes)
         {
@@ -162,10 +150,8 @@ namespace UnityEngine
             return true;
         }
         public byte[] EncodeToPNG() { return data; }
-        public void Apply() { }
     }
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureFormat { RGBA32 = 4, RGB24 = 3, ARGB32 = 5 }
 
     public enum AudioType { UNKNOWN = 0, MPEG = 13, WAV = 20, OGGVORBIS = 14 }
 
@@ -193,13 +179,8 @@ namespace UnityEngine
     public sealed class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        internal readonly List<(string field, byte[] data, string file, string mime)> files = new List<(string, byte[], string, string)>();
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = "file.dat", string mimeType = "application/octet-stream")
-        {
-            files.Add((fieldName, contents, fileName, mimeType));
-        }
     }
 
     /// <summary>Real HTTP through HttpClient: a GET, or a POST of a form or of raw bytes with headers.</summary>
@@ -247,15 +228,7 @@ namespace UnityEngine
         static HttpRequestMessage FormRequest(string url, WWWForm form)
         {
             HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Post, url);
-            if (form.files.Count == 0)
-                req.Content = new FormUrlEncodedContent(form.fields);
-            else
-            {
-                MultipartFormDataContent multi = new MultipartFormDataContent();
-                foreach (var f in form.fields) multi.Add(new StringContent(f.Value), f.Key);
-                foreach (var f in form.files) multi.Add(new ByteArrayContent(f.data), f.field, f.file);
-                req.Content = multi;
-            }
+            req.Content = new FormUrlEncodedContent(form.fields);
             return req;
         }
 

@@ -71,14 +71,6 @@ public class EventDelegate
         if (list != null && ev != null && !list.Contains(ev)) list.Add(ev);
     }
 
-    /// <summary>Makes the callback the only entry of the list.</summary>
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        list.Clear();
-        return Add(list, callback);
-    }
-
     public static bool Remove(List<EventDelegate> list, Callback callback)
     {
         if (list == null) return false;

@@ -203,8 +203,6 @@ namespace YunvaIM
             Dictionary<string, string> headers = new Dictionary<string, string>
             {
                 { "Content-Type", "application/octet-stream" },
-                { "X-File-Name", Uri.EscapeDataString(Path.GetFileName(filePath)) },
-                { "X-File-Id", Uri.EscapeDataString(fileId ?? "") },
             };
             WWW www = new WWW(UploadUrl, File.ReadAllBytes(filePath), headers);
             yield return www;
@@ -220,15 +218,13 @@ namespace YunvaIM
             Answer(response, new ImUploadFileResp { result = 0, msg = "", fileurl = url });
         }
 
-        /// <summary>The file URL in the upload reply: {"url": ...} as the stand-in backend answers, or the bare text.</summary>
+        /// <summary>The file URL in the upload reply, {"url": ...} as the stand-in backend answers.</summary>
         static string UrlOf(string reply)
         {
-            string text = (reply ?? "").Trim();
-            if (!text.StartsWith("{")) return text;
             try
             {
-                using (JsonDocument doc = JsonDocument.Parse(text))
-                    return Text(doc.RootElement, "url") ?? Text(doc.RootElement, "fileurl") ?? "";
+                using (JsonDocument doc = JsonDocument.Parse(reply))
+                    return Text(doc.RootElement, "url") ?? "";
             }
             catch (JsonException) { return ""; }
         }
