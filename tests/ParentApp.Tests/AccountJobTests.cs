@@ -7,10 +7,9 @@ using S = ParentScenesManager;
 static class Account
 {
     public static ParentUser User { get { return ParentUser.getInstance(); } }
-    static string Text(GameObject popup) { return popup.activeSelf ? popup.transform.Find("lblContent").GetComponent<UILabel>().text : null; }
-    public static string Tip() { return Text(UIParentComfirm.instance.tipsGo); }
-    public static string TipBtn() { return Text(UIParentComfirm.instance.tipsWithBtnGo); }
-    public static string Confirm() { return Text(UIParentComfirm.instance.comfirmGo); }
+    public static string Tip() { return AppRun.Popup(UIParentComfirm.instance.tipsGo); }
+    public static string TipBtn() { return AppRun.Popup(UIParentComfirm.instance.tipsWithBtnGo); }
+    public static string Confirm() { return AppRun.Popup(UIParentComfirm.instance.comfirmGo); }
     public static void Tap(GameObject popup, string button) { GameObject b = popup.transform.Find(button).gameObject; UIEventListener.Get(b).onClick(b); }
 
     /// <summary>Runs a handler and waits for its replies; returns the tip it showed (also when a scene change followed it), else null.</summary>

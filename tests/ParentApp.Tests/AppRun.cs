@@ -124,5 +124,8 @@ public static class AppRun
         Engine.RunFrames(2);
     }
 
+    /// <summary>The text of a UIParentComfirm popup (tips, tips with a button, confirm), or null while it isn't shown.</summary>
+    public static string Popup(GameObject popup) { return popup.activeSelf ? popup.transform.Find("lblContent").GetComponent<UILabel>().text : null; }
+
     public static string Tail() { string l = Log; return l.Length > 4000 ? l.Substring(l.Length - 4000) : l; }
 }

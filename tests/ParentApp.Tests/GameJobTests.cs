@@ -106,7 +106,7 @@ public class GameJobTests
         Assert.Equal(scene, Application.loadedLevelName);
     }
 
-    static string Tip() => UIParentComfirm.instance.tipsGo.transform.Find("lblContent").GetComponent<UILabel>().text;
+    static string Tip() => AppRun.Popup(UIParentComfirm.instance.tipsGo);
 
     [Fact]
     public void Job19_BrowseMethodsAndOpenEachType()
@@ -115,7 +115,7 @@ public class GameJobTests
         AppRun.Load(ParentScenesManager.Scene_Method);
         MethodRow("5").GotoMethodDetail();
         AppRun.Settle();
-        Assert.StartsWith("获得更专业的内容服务需先登录", UIParentComfirm.instance.comfirmGo.transform.Find("lblContent").GetComponent<UILabel>().text);
+        Assert.StartsWith("获得更专业的内容服务需先登录", AppRun.Popup(UIParentComfirm.instance.comfirmGo));
         Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);
 
         LoggedInOnMethods();

@@ -15,7 +15,7 @@ public class NavigationJobTests
     }
 
     static UIParentComfirm Confirm { get { return UIParentComfirm.instance; } }
-    static string ConfirmText { get { return Confirm.comfirmGo.transform.Find("lblContent").GetComponent<UILabel>().text; } }
+    static string ConfirmText { get { return AppRun.Popup(Confirm.comfirmGo); } }
     static void ConfirmOk() { GameObject ok = Confirm.comfirmGo.transform.Find("lb_OK").gameObject; UIEventListener.Get(ok).onClick(ok); }
 
     [Fact]

@@ -7,7 +7,6 @@ using Xunit;
 public class PlanJobTests
 {
     static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); }
-    static UILabel Label(GameObject popup) { return popup.transform.Find("lblContent").GetComponent<UILabel>(); }
     static GameObject TipsBtn { get { return UIParentComfirm.instance.tipsWithBtnGo; } }
     static GameObject Confirm { get { return UIParentComfirm.instance.comfirmGo; } }
 
@@ -86,7 +85,7 @@ public class PlanJobTests
         TakeTest(courseId, answers);
         ResultFromCourse(courseId).SubscriptionDown();
         AppRun.Settle();
-        Assert.Equal("订阅成功！", Label(TipsBtn).text);
+        Assert.Equal("订阅成功！", AppRun.Popup(TipsBtn));
     }
 
     static string[] TaskRows()
@@ -122,7 +121,7 @@ public class PlanJobTests
         Assert.Equal("点亮星星", star.GetComponent<UISprite>().spriteName);
         score.BtnSubmitDown();
         AppRun.Settle();
-        Assert.Equal("恭喜您，评分完毕！", Label(TipsBtn).text);
+        Assert.Equal("恭喜您，评分完毕！", AppRun.Popup(TipsBtn));
         Tap(TipsBtn.transform.Find("lb_OK").gameObject);
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
@@ -159,7 +158,7 @@ public class PlanJobTests
         Assert.Equal(ParentUser.LoginType.AutoLogin, ParentUser.getInstance().loginStatus);
         OpenIntro("1").StartDown();
         AppRun.Settle();
-        Assert.StartsWith("为保证精确性，测评需要登录", Label(Confirm).text);
+        Assert.StartsWith("为保证精确性，测评需要登录", AppRun.Popup(Confirm));
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
 
         Register();
@@ -207,10 +206,10 @@ public class PlanJobTests
         Assert.Contains("倾听七日方案", result.lb_AdviceDes.text);
         result.SubscriptionDown();
         AppRun.Settle();
-        Assert.Equal("订阅成功！", Label(TipsBtn).text);
+        Assert.Equal("订阅成功！", AppRun.Popup(TipsBtn));
         result.SubscriptionDown();   // the same plan again
         AppRun.Settle();
-        Assert.StartsWith("您已订阅过该方案", Label(Confirm).text);
+        Assert.StartsWith("您已订阅过该方案", AppRun.Popup(Confirm));
         Tap(TipsBtn.transform.Find("lb_OK").gameObject);
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);
@@ -224,7 +223,7 @@ public class PlanJobTests
         OpenedIntroAnswer(new[] { 1, 1, 1 });   // the good band offers 表达提升方案, a fourth plan
         AppRun.Screen<UIParentTestResult>().SubscriptionDown();
         AppRun.Settle();
-        Assert.Contains("同时订阅的方案不能超过3个", Label(Confirm).text);
+        Assert.Contains("同时订阅的方案不能超过3个", AppRun.Popup(Confirm));
         AppRun.Load(ParentScenesManager.Scene_My);
         Assert.Equal(3, ParentCourseManage.GetInstance().allPlans.Length());
         Assert.Empty(Engine.Exceptions);
@@ -282,10 +281,10 @@ public class PlanJobTests
         Subscribe("1", 0, 0, 0);   // 倾听七日方案
         OpenPlan("倾听七日方案");
         AppRun.Screen<UIParentPlan>().BtnDeleteDown();
-        Assert.StartsWith("删除后将不会保留", Label(Confirm).text);
+        Assert.StartsWith("删除后将不会保留", AppRun.Popup(Confirm));
         Tap(Confirm.transform.Find("lb_OK").gameObject);
         AppRun.Settle();
-        Assert.Equal("删除成功", Label(TipsBtn).text);
+        Assert.Equal("删除成功", AppRun.Popup(TipsBtn));
         Tap(TipsBtn.transform.Find("lb_OK").gameObject);
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_My, Application.loadedLevelName);

@@ -28,7 +28,7 @@ static class TalkRun
         AppRun.Settle();
     }
 
-    public static string Tip() { return UIParentComfirm.instance.tipsGo.transform.Find("lblContent").GetComponent<UILabel>().text; }
+    public static string Tip() { return AppRun.Popup(UIParentComfirm.instance.tipsGo); }
 
     public static void Tap(UIToggle toggle) { toggle.value = true; AppRun.Settle(); }
 }
