@@ -365,8 +365,8 @@ public class GameJobTests
         Assert.Empty(Engine.Exceptions);
     }
 
-    [Fact]
-    public void Job25_RnlTypesAndWordsThenScore()
+    /// <summary>A fresh user plays txy (game 4) of method 2, whose next game is rnl.</summary>
+    static void ToRnl()
     {
         LoggedInOnMethods();
         OpenMethod("2");
@@ -374,6 +374,12 @@ public class GameJobTests
         PlayTxy(1);
         AppRun.Screen<UIParentTxyResult>().btnNextDown();
         AppRun.Settle();
+    }
+
+    [Fact]
+    public void Job25_RnlTypesAndWordsThenScore()
+    {
+        ToRnl();
         Assert.Equal(ParentScenesManager.Scene_GameRnl, Application.loadedLevelName);
         UIParentRnl r = AppRun.Screen<UIParentRnl>();
         GameObject t = r.emotionTypeRoot, w = r.emotionWordsRoot;
@@ -406,12 +412,7 @@ public class GameJobTests
     [Fact]
     public void Job26_WxxThreeChoicesThenResultAndLearn()
     {
-        LoggedInOnMethods();
-        OpenMethod("2");
-        StartGame("4", ParentScenesManager.Scene_GameTxy);
-        PlayTxy(1);
-        AppRun.Screen<UIParentTxyResult>().btnNextDown();
-        AppRun.Settle();
+        ToRnl();
         UIParentRnl r = AppRun.Screen<UIParentRnl>();
         for (int i = 0; i < 4; i++) Answer(r, r.emotionTypeRoot, r.emotionWordsRoot, 1);
         AppRun.Screen<UIParentRnlResult>().btnNextDown();    // back to the method detail

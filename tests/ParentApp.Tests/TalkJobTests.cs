@@ -215,16 +215,22 @@ public class TalkDialogueJobTests
         Assert.Empty(Engine.Exceptions);
     }
 
-    [Fact]
-    public void WithoutADownloadTheResultPageReadsTheBundledTalkFile()
+    /// <summary>Starts the talk "试着和他聊一聊", closes its tip and chooses "别不开心了".</summary>
+    static void StartAndCheerUp()
     {
-        TalkRun.NewUser();
-        TalkRun.OpenMethod("多次对话", true);
         Start("试着和他聊一聊");
         GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
         AppRun.Until(() => tip.activeSelf);
         Tap(tip.transform.Find("lb_OK").gameObject);
         Choose("别不开心了");
+    }
+
+    [Fact]
+    public void WithoutADownloadTheResultPageReadsTheBundledTalkFile()
+    {
+        TalkRun.NewUser();
+        TalkRun.OpenMethod("多次对话", true);
+        StartAndCheerUp();
         Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
@@ -243,11 +249,7 @@ public class TalkDialogueJobTests
         Assert.Contains("孩子不开心", item.lblName.text);
         item.GotoTalk();
         AppRun.Settle();
-        Start("试着和他聊一聊");
-        GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
-        AppRun.Until(() => tip.activeSelf);
-        Tap(tip.transform.Find("lb_OK").gameObject);
-        Choose("别不开心了");
+        StartAndCheerUp();
         Assert.Equal(ParentScenesManager.Scene_TalkAllResult, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
         Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
