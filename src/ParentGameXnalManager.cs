@@ -250,6 +250,11 @@ public class ParentGameXnalManager
         string result = string.Empty;
         foreach (ParentGameXnalItem item in itemList_show)
         {
+            // An item never answered (the game ended early) is left out.
+            if (item.emotionWordsSelectedIndex == null)
+            {
+                continue;
+            }
             string c = string.Empty;
             foreach (int s in item.emotionWordsSelectedIndex)
             {
@@ -259,8 +264,7 @@ public class ParentGameXnalManager
             {
                 c = c.Substring(0, c.Length - 1);
             }
-            // Each item is saved as "id:type@w1_w2", e.g. "12:3@2_5"; emotionWordsSelectedIndex
-            // must be set on every shown item.
+            // Each item is saved as "id:type@w1_w2", e.g. "12:3@2_5".
             result += item.itemId + ":" + item.emotionTypeSelectedIndex + "@" + c + "|";
         }
         if (result.Length >= 1)

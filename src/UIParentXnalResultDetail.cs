@@ -57,6 +57,9 @@ public class UIParentXnalResultDetail : MonoBehaviour
 		for(int i=0;i<ParentGameXnalManager.getInstance().itemList_show.Count;i++)
 		{
 			item = ParentGameXnalManager.getInstance().itemList_show[i];
+			// Items after an early end were never answered and are not shown.
+			if(item.emotionWordsSelected == null)
+				continue;
 			itemGo = NGUITools.AddChild(listContentGo,listItemPrefab).GetComponent<UIParentXnalResultDetailItem>();
 			itemGo.setData(item,i+1);
 			

@@ -315,6 +315,23 @@ public class GameJobTests
         Review("3", ParentScenesManager.Scene_GameXnalResult);
         Assert.Equal("2", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
         Assert.Equal(new[] { "委屈", "生气" }, ParentGameXnalManager.getInstance().itemList_show[2].emotionWordsSelected.OrderBy(s => s));
+
+        // Played again: three right in a row end the game early; only the answered items are sent and shown.
+        ReopenMethod("1");
+        StartGame("3", ParentScenesManager.Scene_GameXnal);
+        x = AppRun.Screen<UIParentXnal>();
+        t = x.emotionTypeRoot; w = x.emotionWordsRoot;
+        Answer(x, t, w, 1, 1);           // 开心
+        Answer(x, t, w, 3, 6);           // 难过
+        x.nextDifficult();
+        Answer(x, t, w, 3, 5, 8);        // 生气 委屈: the third right
+        Assert.Equal(ParentScenesManager.Scene_GameXnalResult, Application.loadedLevelName);
+        Assert.Equal("1:1@1|2:3@6|3:3@5_8", ParentGameXnalManager.getInstance().progressStr);
+        Assert.Equal("3", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
+        AppRun.Screen<UIParentXnalResult>().btnDetailDown();
+        AppRun.Settle();
+        Assert.Equal(new[] { "正确", "正确" }, Object.FindObjectsOfType<UIParentXnalResultDetailItem>().Where(r => r.goEasy.activeSelf).Select(r => r.sptRight_easy.spriteName));
+        Assert.Equal("正确", Object.FindObjectsOfType<UIParentXnalResultDetailItem>().Single(r => r.goHard.activeSelf).sptRight_hard.spriteName);
         Assert.Empty(Engine.Exceptions);
     }
 
