@@ -319,24 +319,12 @@ public class ParentMethodManager
 
     }
     /// <summary>
-    /// Callback for "立即登录". In the multi-script case it opens the intro page directly, and does
-    /// nothing if isShowDialogue is not "0"; otherwise it records the current scene as the return
-    /// point and opens login.
+    /// Callback for "立即登录": records the current scene as the return point and opens login.
     /// </summary>
     private void GoLogin()
     {
-        if (method.talkIds.Length > 1)
-        {
-            if (method.isShowDialogue == "0")
-            {
-                ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_TalkIntroPage);
-            }
-        }
-        else
-        {
-            ParentScenesManager.getInstance().setKeyScene(Application.loadedLevelName);
-            ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_Login);
-        }
+        ParentScenesManager.getInstance().setKeyScene(Application.loadedLevelName);
+        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_Login);
     }
 
 }

@@ -115,7 +115,7 @@ public class UIParentLogin : MonoBehaviour
 
     /// <summary>
     /// After login it returns to the saved key scene, or else the top of the stack. Top-level
-    /// scenes send the user to the My page instead.
+    /// scenes send a logged-in user to the My page instead; a guest goes back.
     /// </summary>
     void userInfoReturn(string strEvent, string args)
     {
@@ -127,7 +127,7 @@ public class UIParentLogin : MonoBehaviour
         // The key scene is read before backToKeyScene, because that call may clear it.
         ParentScenesManager.getInstance().backToKeyScene();
         string toScene = tempKey != string.Empty ? tempKey : ParentScenesManager.getInstance().getTopScene();
-        if (ParentScenesManager.getInstance().topSceneList.Contains(toScene))
+        if (ParentScenesManager.getInstance().topSceneList.Contains(toScene) && ParentUser.getInstance().loginStatus == ParentUser.LoginType.Login)
         {
             ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_My);
         }

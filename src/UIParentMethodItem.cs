@@ -171,22 +171,8 @@ public class UIParentMethodItem : MonoBehaviour
    
     private void GoLogin()
     {
-        // With several talks this opens the talk intro rather than the login page; with
-        // isShowDialogue not "0" it does nothing.
-        if (methodData.talkIds.Length > 1)
-        {
-            if (methodData.isShowDialogue == "0")
-            {
-              
-                ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_TalkIntroPage);
-            }
-         
-        }
-        else
-        {
-            ParentScenesManager.getInstance().setKeyScene(Application.loadedLevelName);
-            ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_Login);  
-        }
+        ParentScenesManager.getInstance().setKeyScene(Application.loadedLevelName);
+        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_Login);  
     }
 
     public void SetImageFromURL(string url, UITexture texture, string path)

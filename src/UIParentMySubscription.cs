@@ -129,6 +129,7 @@ public class UIParentMySubscription : MonoBehaviour
         ParentMethodManager.getInstance().methodEnter = 1;
         ParentCourseManage.GetInstance().currentPlanUuid = plan.uuid;
         ParentMethodManager.getInstance().currentMethodID = plan.currentMethod.id;
+        UIParentPlanItem.touchIndex = plan.currentDayIndex - 1;
         // A method with a url goes through CurrentMethodIsFinish instead of opening the detail
         // scene.
         if (plan.currentMethod.url != string.Empty)

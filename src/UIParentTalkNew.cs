@@ -142,6 +142,7 @@ public class UIParentTalkNew : MonoBehaviour
         peiJueItem.gameObject.SetActive(false);
 
         UIParentTalkNew.talkIndex = 0;
+        ParentTalkManage.GetInstance().userSelectList.Clear();
         RefreshUI();
     }
 

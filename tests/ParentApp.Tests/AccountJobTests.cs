@@ -107,6 +107,12 @@ public class AccountStartTests
         Assert.Equal(ParentUser.LoginType.AutoLogin, Account.User.loginStatus);
         string guest = Account.User.userID;
         Assert.NotEqual("", guest);
+        AppRun.Screen<UIParentBottomTab>().button3Down();   // 我的: a guest gets the login page, whose visitor button goes back
+        AppRun.Settle();
+        Assert.Equal(S.Scene_Login, Application.loadedLevelName);
+        AppRun.Screen<UIParentLogin>().vistorDown();
+        AppRun.Until(() => Application.loadedLevelName != S.Scene_Login);
+        Assert.Equal(S.Scene_FirstPage, Application.loadedLevelName);
 
         string tel = Account.NewUser();
         string id = Account.User.userID;

@@ -117,6 +117,11 @@ public class GameJobTests
         AppRun.Settle();
         Assert.StartsWith("获得更专业的内容服务需先登录", AppRun.Popup(UIParentComfirm.instance.comfirmGo));
         Assert.Equal(ParentScenesManager.Scene_Method, Application.loadedLevelName);
+        GameObject login = UIParentComfirm.instance.comfirmGo.transform.Find("lb_Cancel").gameObject;   // 立即登录
+        UIEventListener.Get(login).onClick(login);
+        AppRun.Settle();
+        Assert.Equal(ParentScenesManager.Scene_Login, Application.loadedLevelName);
+        Assert.Equal(ParentScenesManager.Scene_Method, ParentScenesManager.getInstance().getKeyScene());
 
         LoggedInOnMethods();
         ParentMethodManager.getInstance().currentMethodID = null;   // no method opened yet: the page asks for the list

@@ -246,10 +246,15 @@ public class PlanJobTests
         Assert.Equal("育儿小文章", steps[0].lb_MethodName1.text);
         Assert.True(steps[1].spr_Step_Lock.gameObject.activeSelf);
         Assert.Equal("沟通小测评", steps[1].lb_MethodName2.text);
-        steps[0].GotoMethodDetailDown();   // today's method: read the article
+        AppRun.Load(ParentScenesManager.Scene_My);
+        UIParentPlanItem.touchIndex = -1;   // as in a new run: no plan step tapped yet
+        AppRun.ClearLog();
+        Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf).GotoMethodDown();   // today's method from the card: read the article
         AppRun.Settle();
         Assert.Contains("scheme/updateUserScheme -> 100000", AppRun.Log);
         Assert.Equal("parentWebView", Application.loadedLevelName);
+        AppRun.Load(ParentScenesManager.Scene_My);
+        Assert.Equal("已完成 50%", Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf).progress.GetComponentInChildren<UILabel>().text);
 
         steps = OpenPlan("习惯养成方案");
         Assert.True(steps[0].spr_Step_Finish.gameObject.activeSelf);

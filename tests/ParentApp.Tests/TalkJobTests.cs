@@ -235,6 +235,16 @@ public class TalkDialogueJobTests
         AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         AppRun.Screen<UIParentMethod>().Go();   // back on the method page: the result pages read downloads again
+
+        // Played again with the other choice: the result holds this play's choice only.
+        TalkRun.OpenMethod("多次对话");
+        Start("试着和他聊一聊");
+        GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
+        AppRun.Until(() => tip.activeSelf);
+        Tap(tip.transform.Find("lb_OK").gameObject);
+        Choose("发生什么事了?");
+        AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
+        Assert.DoesNotContain("急于安慰", Shown());
         Assert.Empty(Engine.Exceptions);
     }
 
