@@ -170,8 +170,8 @@ public class UIParentHighQualityCourse : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds one demo lesson item per entry of demoClassList. Items are added on each call, so
-    /// calling this again after expand or collapse adds another set.
+    /// Adds one demo lesson item per entry of demoClassList. The items of an earlier call are
+    /// removed first, so expand or collapse shows one set.
     /// </summary>
     private void SetSimulateClass()
     {
@@ -187,6 +187,10 @@ public class UIParentHighQualityCourse : MonoBehaviour
         
         float height_SimulateContentToItem = SimulateContent_Lb.transform.localPosition.y - simulateClassItem.transform.localPosition.y;
         simulateClassItem.SetActive(false);
+        foreach (UIParentSimulateClassItem item in simulateClassItemList.GetComponentsInChildren<UIParentSimulateClassItem>())
+        {
+            DestroyImmediate(item.gameObject);
+        }
         
         SimulateContent_Lb.text = goodCourse.demoClass;
         // Extra height beyond one line; a one-line description gives 0 or less, and items then
@@ -237,6 +241,10 @@ public class UIParentHighQualityCourse : MonoBehaviour
         UILabel SimulateContent_Lb = content_texture.transform.FindChild("lb_StrategyContent").GetComponent<UILabel>();
         strategyWidgetY = goMethodItem.transform.localPosition.y;
         goMethodItem.SetActive(false);
+        foreach (UIParentGoMethodItem item in goMethodItemList.GetComponentsInChildren<UIParentGoMethodItem>())
+        {
+            DestroyImmediate(item.gameObject);
+        }
         if (string.IsNullOrEmpty(goodCourse.copingStrategies))
         {
             content_texture.gameObject.SetActive(false);

@@ -74,11 +74,13 @@ public class UIParentVipInfo : MonoBehaviour {
     }
 	public void SetBabyBorth()
     {
-
+        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_ChildPage);
+        UIParentBabyInfro.type = 2;
     }
     public void SetBabySex()
     {
-
+        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_ChildPage);
+        UIParentBabyInfro.type = 2;
     }
     public void SetMyIdentity()
     {
@@ -87,7 +89,8 @@ public class UIParentVipInfo : MonoBehaviour {
     }
     public void SetMyNickName()
     {
-
+        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_ParentPage);
+        UIParentInforManage.typeForparent = 2;
     }
 
     public void GetInfro(string mm, string ss)

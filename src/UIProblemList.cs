@@ -33,8 +33,6 @@ public class UIProblemList : MonoBehaviour
     }
 
     private void refreshUI() {
-        // Adds new children on every call without removing the old ones, so each refresh adds
-        // another full set of items.
         refreshList();
         print("UIProblem testResult:" + ParentAppStartTest.getInstance().testResult);
 
@@ -60,6 +58,11 @@ public class UIProblemList : MonoBehaviour
     {
         print("refreshList..");
         int count = ParentHallData.getInstance().ProblemList.Length();
+        // The items of an earlier refresh are removed first, so each refresh shows one set.
+        foreach (UIProblemItem old in DragPanel.GetComponentsInChildren<UIProblemItem>())
+        {
+            DestroyImmediate(old.gameObject);
+        }
         for (int i = 0; i < ParentHallData.getInstance().ProblemList.Length(); i++)
         {
             UIProblemItem item = NGUITools.AddChild(DragPanel, ProblemItemPrefab).GetComponent<UIProblemItem>();

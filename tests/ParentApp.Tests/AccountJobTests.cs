@@ -441,6 +441,7 @@ public class AccountProfileTests
 
         UIProblemList list = AppRun.Screen<UIProblemList>();
         UIProblemItem[] rows = list.DragPanel.GetComponentsInChildren<UIProblemItem>();
+        Assert.Equal(3, rows.Length);   // one row a problem, though the list is built at start and again on the reply
         Assert.Contains(rows, r => r.ProblemID == 3 && r.uiSprite.spriteName == "学习习惯测评");
         Assert.True(list.IntroPanel.activeSelf);
         Assert.Equal("蒙版-3", list.spriteIntroPanelBg.spriteName);
@@ -461,10 +462,15 @@ public class AccountProfileTests
     {
         AppRun.StartApp();
         Account.NewUser();
-        AppRun.Load(S.Scene_VipInfo);
-        AppRun.Screen<UIParentVipInfo>().SetBabyNickName();
-        AppRun.Settle();
-        Assert.Equal(2, UIParentBabyInfro.type);
+        foreach (System.Action<UIParentVipInfo> row in new System.Action<UIParentVipInfo>[] { v => v.SetBabyBorth(), v => v.SetBabySex(), v => v.SetBabyNickName() })
+        {   // the birthday, sex and nickname rows each open the baby page
+            AppRun.Load(S.Scene_VipInfo);
+            UIParentBabyInfro.type = 0;
+            row(AppRun.Screen<UIParentVipInfo>());
+            AppRun.Settle();
+            Assert.Equal(S.Scene_ChildPage, Application.loadedLevelName);
+            Assert.Equal(2, UIParentBabyInfro.type);
+        }
         UIParentBabyInfro baby = AppRun.Screen<UIParentBabyInfro>();
         baby.ageInput.value = "20160101";
         baby.nameInput.value = "小明";
@@ -492,9 +498,13 @@ public class AccountProfileTests
     {
         AppRun.StartApp();
         Account.NewUser();
-        AppRun.Load(S.Scene_VipInfo);
-        AppRun.Screen<UIParentVipInfo>().SetMyIdentity();
-        AppRun.Settle();
+        foreach (System.Action<UIParentVipInfo> row in new System.Action<UIParentVipInfo>[] { v => v.SetMyNickName(), v => v.SetMyIdentity() })
+        {   // the nickname and identity rows each open the parent page
+            AppRun.Load(S.Scene_VipInfo);
+            row(AppRun.Screen<UIParentVipInfo>());
+            AppRun.Settle();
+            Assert.Equal(S.Scene_ParentPage, Application.loadedLevelName);
+        }
         UIParentInforManage page = AppRun.Screen<UIParentInforManage>();
         page.nameInput.value = "小明妈妈";
         Assert.Equal("请选择性别", Account.Do(page.NextButton));

@@ -46,7 +46,7 @@ public class HomeJobTests
         Assert.Equal("如何倾听孩子", task.courseLabel.text);
         Assert.Equal("倾听三步法", task.methodButton.transform.GetChild(1).GetComponent<UILabel>().text);
         Assert.True(home.taskSprite.gameObject.activeSelf);
-        Assert.Equal(new[] { "倾听三步法", "情景对话练习", "多次对话", "亲子沟通测评", "情绪管理测评" },
+        Assert.Equal(new[] { "倾听三步法", "情景对话练习", "情绪陪伴", "亲子沟通测评", "情绪管理测评" },
             Under<UIParentTodayCommand>(home.commandContent).Select(c => c.GetComponent<UILabel>().text.TrimStart('\u3000')));
         Assert.Equal(new[] { "如何倾听孩子", "管理孩子的情绪", "培养学习习惯" }, Titles(home.courseListContent));
         Assert.Equal(new[] { "孩子不愿上学", "孩子爱发脾气" }, Titles(home.goodsCourseContent.gameObject));
@@ -126,6 +126,14 @@ public class HomeJobTests
         Assert.Equal(2, Under<UIParentSimulateClassItem>(goods.simulateClassItemList).Count(s => s.gameObject.activeSelf));
         Assert.Equal("先了解原因, 再一起想办法", goods.strategy.transform.Find("Texture_Bg2_White/lb_StrategyContent").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "倾听三步法", "情景对话练习" }, Under<UIParentGoMethodItem>(goods.goMethodItemList).Where(m => m.gameObject.activeSelf).Select(m => m.lb_MethodName.text));
+        Assert.True(goods.scene.transform.Find("Texture_Bg2_White/btn_More").gameObject.activeSelf);   // four lines of scene text
+        foreach (System.Action tap in new System.Action[] { goods.btn_MoreDown, goods.btn_PackUp })
+        {   // more and pack up lay the rows out again, one set of each
+            tap();
+            AppRun.Settle();
+            Assert.Equal(2, Under<UIParentSimulateClassItem>(goods.simulateClassItemList).Length);
+            Assert.Equal(2, Under<UIParentGoMethodItem>(goods.goMethodItemList).Length);
+        }
         AssertCached(goods.texture_Head, AppRun.Backend.Replace("/SDKService/service/", "/files/g1b.png"));
         Under<UIParentGoMethodItem>(goods.goMethodItemList).First(m => m.gameObject.activeSelf).Btn_GoMethodDown();
         AppRun.Settle();
@@ -142,10 +150,17 @@ public class HomeJobTests
     public void TodayRecommendationOpensMethodOrTest()
     {
         AppRun.StartApp();
-        UIParentTodayCommand method = Under<UIParentTodayCommand>(Home().commandContent)[0];
-        Tap(method);
-        Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
-        Assert.Equal("1", ParentMethodManager.getInstance().currentMethodID);
+        UIParentTodayCommand[] methods = Under<UIParentTodayCommand>(Home().commandContent).Where(c => c.type == 1).ToArray();
+        foreach (string id in new[] { methods.First().methodData.id, methods.Last().methodData.id })   // the methods the rotation shows open their detail with their three games
+        {
+            UIParentTodayCommand method = Under<UIParentTodayCommand>(Home().commandContent).First(c => c.type == 1 && c.methodData.id == id);
+            AppRun.Until(() => method.gameObject.activeSelf, 1000);   // the rotation shows it
+            AppRun.Settle();
+            Tap(method);
+            Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
+            Assert.Equal(id, ParentMethodManager.getInstance().currentMethodID);
+            Assert.Equal(3, Object.FindObjectsOfType<UIParentGameItem>().Count(g => g.gameInfo != null));
+        }
 
         UIParentTodayCommand test = Under<UIParentTodayCommand>(Home().commandContent).First(c => c.type == 2);
         AppRun.Until(() => test.gameObject.activeSelf, 1000);   // the rotation shows it

@@ -137,6 +137,7 @@ public class NavigationTrainingJobTests
         Goes(main.dayLessionDown, ParentScenesManager.Scene_TrainingInfo);
         UIParentTrainingInfo info = AppRun.Screen<UIParentTrainingInfo>();
         Assert.Equal("课程文字-1", info.spriteTrainingText.spriteName);
+        Assert.NotNull(info.infoPicBg.mainTexture);
         Assert.Equal(new[] { "父母类型", "问题抛给谁" }, ParentTrainingManager.getInstance().CurrentTraining.gameList.dictionary.Values.Select(g => g.info.gameName));
         Assert.Equal(2, info.panelGames.GetComponentsInChildren<UIParentGameItem>().Length);
         Assert.Equal(new[] { true, false, false, false }, info.goInfo.GetComponentsInChildren<UITexture>(true).Select(t => t.gameObject.activeSelf));
@@ -163,6 +164,7 @@ public class NavigationTrainingJobTests
         UIParentTaskListItem[] cards = AppRun.Screen<UIParentTaskList>().taskItemContainer.GetComponentsInChildren<UIParentTaskListItem>();
         Assert.Equal(new[] { "[b]拥抱孩子[/b]", "[b]睡前故事[/b]", "[b]一起吃饭[/b]", "[b]夸奖孩子[/b]" }, cards.Select(c => c.lblTitle.text));
         Assert.False(cards[0].goFinish.activeSelf);
+        Assert.All(cards, c => Assert.NotNull(c.textureCard.mainTexture));   // a held card's picture, else its grey one
 
         Goes(() => cards[0].onClick(cards[0].gameObject), ParentScenesManager.Scene_TaskCard);
         UIParentTaskCard card = AppRun.Screen<UIParentTaskCard>();
