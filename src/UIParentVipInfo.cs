@@ -74,13 +74,11 @@ public class UIParentVipInfo : MonoBehaviour {
     }
 	public void SetBabyBorth()
     {
-        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_ChildPage);
-        UIParentBabyInfro.type = 2;
+        SetBabyNickName();
     }
     public void SetBabySex()
     {
-        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_ChildPage);
-        UIParentBabyInfro.type = 2;
+        SetBabyNickName();
     }
     public void SetMyIdentity()
     {
@@ -89,8 +87,7 @@ public class UIParentVipInfo : MonoBehaviour {
     }
     public void SetMyNickName()
     {
-        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_ParentPage);
-        UIParentInforManage.typeForparent = 2;
+        SetMyIdentity();
     }
 
     public void GetInfro(string mm, string ss)

@@ -237,8 +237,8 @@ public class PlanJobTests
         Assert.Equal(new[] { "育儿小文章" }, TaskRows());
         AppRun.Load(ParentScenesManager.Scene_My);
         Assert.Contains("******", AppRun.Screen<UIParentMy>().lb_Hello.text);   // the masked phone
-        UIParentMySubscription card = Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf);
-        Assert.Equal("已完成 0%", card.progress.GetComponentInChildren<UILabel>().text);
+        System.Func<UIParentMySubscription> card = () => Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf);
+        Assert.Equal("已完成 0%", card().progress.GetComponentInChildren<UILabel>().text);
 
         UIParentPlanItem[] steps = OpenPlan("习惯养成方案");
         Assert.Equal(2, steps.Length);
@@ -249,12 +249,12 @@ public class PlanJobTests
         AppRun.Load(ParentScenesManager.Scene_My);
         UIParentPlanItem.touchIndex = -1;   // as in a new run: no plan step tapped yet
         AppRun.ClearLog();
-        Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf).GotoMethodDown();   // today's method from the card: read the article
+        card().GotoMethodDown();   // today's method from the card: read the article
         AppRun.Settle();
         Assert.Contains("scheme/updateUserScheme -> 100000", AppRun.Log);
         Assert.Equal("parentWebView", Application.loadedLevelName);
         AppRun.Load(ParentScenesManager.Scene_My);
-        Assert.Equal("已完成 50%", Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf).progress.GetComponentInChildren<UILabel>().text);
+        Assert.Equal("已完成 50%", card().progress.GetComponentInChildren<UILabel>().text);
 
         steps = OpenPlan("习惯养成方案");
         Assert.True(steps[0].spr_Step_Finish.gameObject.activeSelf);

@@ -215,14 +215,14 @@ public class TalkDialogueJobTests
         Assert.Empty(Engine.Exceptions);
     }
 
-    /// <summary>Starts the talk "试着和他聊一聊", closes its tip and chooses "别不开心了".</summary>
-    static void StartAndCheerUp()
+    /// <summary>Starts the talk "试着和他聊一聊", closes its tip and takes that choice.</summary>
+    static void StartAndChoose(string choice)
     {
         Start("试着和他聊一聊");
         GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
         AppRun.Until(() => tip.activeSelf);
         Tap(tip.transform.Find("lb_OK").gameObject);
-        Choose("别不开心了");
+        Choose(choice);
     }
 
     [Fact]
@@ -230,7 +230,7 @@ public class TalkDialogueJobTests
     {
         TalkRun.NewUser();
         TalkRun.OpenMethod("多次对话", true);
-        StartAndCheerUp();
+        StartAndChoose("别不开心了");
         Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
@@ -238,11 +238,7 @@ public class TalkDialogueJobTests
 
         // Played again with the other choice: the result holds this play's choice only.
         TalkRun.OpenMethod("多次对话");
-        Start("试着和他聊一聊");
-        GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
-        AppRun.Until(() => tip.activeSelf);
-        Tap(tip.transform.Find("lb_OK").gameObject);
-        Choose("发生什么事了?");
+        StartAndChoose("发生什么事了?");
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
         Assert.DoesNotContain("急于安慰", Shown());
         Assert.Empty(Engine.Exceptions);
@@ -259,7 +255,7 @@ public class TalkDialogueJobTests
         Assert.Contains("孩子不开心", item.lblName.text);
         item.GotoTalk();
         AppRun.Settle();
-        StartAndCheerUp();
+        StartAndChoose("别不开心了");
         Assert.Equal(ParentScenesManager.Scene_TalkAllResult, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
         Tap(Object.FindObjectsOfType<UIParentAllTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
