@@ -40,11 +40,11 @@ namespace Talk
         }
 
         /// <summary>
-        /// Every id must exist in allList; contentList is never cleared, so a second call adds
-        /// entries again.
+        /// Every id must exist in allList; contentList holds only this call's entries.
         /// </summary>
         public void HandleResult(List<string> dataStr)
         {
+            contentList.Clear();
 
             for (int j = 0; j < dataStr.Count; j++)
             {

@@ -236,7 +236,11 @@ public class TalkDialogueJobTests
         Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         AppRun.Screen<UIParentMethod>().Go();   // back on the method page: the result pages read downloads again
 
-        // Played again with the other choice: the result holds this play's choice only.
+        // Played from the downloads, then again with the other choice: the result holds this play's choice only.
+        TalkRun.OpenMethod("多次对话");
+        StartAndChoose("别不开心了");
+        AppRun.Until(() => Shown().Contains("急于安慰"));
+        Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
         TalkRun.OpenMethod("多次对话");
         StartAndChoose("发生什么事了?");
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
