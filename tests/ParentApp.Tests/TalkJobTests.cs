@@ -151,6 +151,9 @@ public class TalkDialogueJobTests
 
     static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); AppRun.Settle(); }
 
+    /// <summary>On the result page, taps the button with that label.</summary>
+    static void TapResult(string label) { Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == label).gameObject); }
+
     /// <summary>On the intro page, waits for the start button and taps it.</summary>
     static void Start(string intro)
     {
@@ -198,7 +201,7 @@ public class TalkDialogueJobTests
 
         Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));   // the result of the node chosen
-        Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "下一段").gameObject);
+        TapResult("下一段");
 
         Start("你会怎么做");
         Choose("不许买");
@@ -233,14 +236,14 @@ public class TalkDialogueJobTests
         StartAndChoose("别不开心了");
         Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("先关心再提要求"));   // 对话文件's result for node 3
-        Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
+        TapResult("返回");
         AppRun.Screen<UIParentMethod>().Go();   // back on the method page: the result pages read downloads again
 
         // Played from the downloads, then again with the other choice: the result holds this play's choice only.
         TalkRun.OpenMethod("多次对话");
         StartAndChoose("别不开心了");
         AppRun.Until(() => Shown().Contains("急于安慰"));
-        Tap(Object.FindObjectsOfType<UIParentTalkResultButton>().First(b => b.buttonLabel.text == "返回").gameObject);
+        TapResult("返回");
         TalkRun.OpenMethod("多次对话");
         StartAndChoose("发生什么事了?");
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));
