@@ -119,10 +119,10 @@ public class UIParentStartInfo : MonoBehaviour
             }
             else
             {
-                // Without bAlone the parameters are built but not sent, so nothing happens after
-                // the sex change.
+                // Without bAlone the sex is sent, and the "3" reply returns to oriScene.
                 DictionaryList<string, string> p = new DictionaryList<string, string>();
                 p.Add("sex", "" + ParentUser.getInstance().Sex);
+                NetTest.userInfoUpdate(p);
             }
         }
 

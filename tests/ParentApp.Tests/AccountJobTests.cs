@@ -409,6 +409,15 @@ public class AccountProfileTests
         Assert.Equal("公主", AppRun.Screen<UIParentVipInfo>().lb_BabySex.text);
         Assert.Equal("小学", Account.User.Age1Str);
         Assert.Equal("三年级", Account.User.Age2Str);
+
+        UIParentStartInfo.pageMode = UIParentStartInfo.PageMode.ModifyInfo;   // the sex alone, changed later
+        UIParentStartInfo.panelName = UIParentStartInfo.PanelName.ChildSex;
+        UIParentStartInfo.oriScene = S.Scene_VipInfo;
+        AppRun.Load(S.Scene_StartInfo);
+        Click(AppRun.Screen<UIParentStartInfo>().PanelChildSex, "ButtonSexBoy");
+        AppRun.Settle();
+        Assert.Equal(S.Scene_VipInfo, Application.loadedLevelName);
+        Assert.Equal("王子", AppRun.Screen<UIParentVipInfo>().lb_BabySex.text);
         Assert.Empty(Engine.Exceptions);
     }
 
