@@ -1097,11 +1097,10 @@ public class GameNetService
         UIParentLoading.instance.hide();
         if (resultCode == "100000")
         {
-            // The event is sent before the content is loaded. Listeners that read the manager
-            // synchronously on event 1007 will see the previous or empty data.
-            ParentEventManager.Instance.SendEvent("1007", null);
-
+            // The content is loaded before the event, so listeners on event 1007 read it.
             ParentGameWxxManager.getInstance().InitGameSixContentFromJson(  args);
+
+            ParentEventManager.Instance.SendEvent("1007", null);
             
             
         }

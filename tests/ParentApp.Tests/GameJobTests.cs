@@ -440,8 +440,11 @@ public class GameJobTests
         AppRun.Screen<UIParentRnlResult>().btnNextDown();    // back to the method detail
         AppRun.Settle();
         StartGame("6", ParentScenesManager.Scene_GameWxxIntro);
+        string heard = null;   // what a listener of the content's event reads
+        ParentEventManager.Instance.AddEvent("1007", (name, args) => heard = ParentGameWxxManager.getInstance().wxxBehavior2);
         AppRun.Screen<UIParentWxxIntro>().NextBtnDown();
         AppRun.Settle();
+        Assert.Equal("我看到玩具在地上", heard);
         Assert.Equal(ParentScenesManager.Scene_GameWxx, Application.loadedLevelName);
         UIParentWxx wxx = AppRun.Screen<UIParentWxx>();
         Assert.Equal("我看到玩具在地上", wxx.lb_Behavior2.text);
