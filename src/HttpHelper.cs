@@ -133,7 +133,7 @@ public class HttpHelper : MonoBehaviour
                 Debug.Log(tt + "++++++++++++++++++");
                 Debug.Log(string.Format("收到返回消息:{0}", www.text));
                 // Expects resultCode and msg at the top level, and passes the data field to the
-                // callback.
+                // callback, or null when the reply has none or can't be read.
                 returnJson = JsonMapper.ToObject(www.text);
                 resultCode = returnJson["resultCode"].ToString();
                 resultMsg = returnJson["msg"].ToString();
@@ -147,7 +147,7 @@ public class HttpHelper : MonoBehaviour
             if (callback != null)
             {
                 Debug.Log(strApi + "......callback.....");
-                callback(param, body == null ? null : body.JsonData, resultCode, resultMsg, returnJson["data"]);
+                callback(param, body == null ? null : body.JsonData, resultCode, resultMsg, returnJson.IsObject && returnJson.Keys.Contains("data") ? returnJson["data"] : null);
                 Debug.Log(strApi + "......callback1.....");
             }
         }
