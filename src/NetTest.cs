@@ -66,12 +66,17 @@ public class NetTest
     }
 
     /// <summary>
-    /// There is no resultCode check here, so args must contain userId and token or the indexer
-    /// access throws. userID is stored first because advList and userInfoGet both read it when they
-    /// build their parameters.
+    /// A failed reply hides the loading view and shows its msg. userID is stored first because
+    /// advList and userInfoGet both read it when they build their parameters.
     /// </summary>
     private static void OnAutoUserLoginResponse(DictionaryList<string, string> param, JsonData body, string resultCode, string resultMsg, JsonData args)
     {
+        if (resultCode != "100000")
+        {
+            UIParentLoading.instance.hide();
+            UIParentComfirm.instance.ShowTips(resultMsg);
+            return;
+        }
         Debug.Log("uid:" + args["userId"].ToString());
         ParentUser.getInstance().userID = args["userId"].ToString();
         ParentUser.getInstance().Token = args["token"].ToString();
@@ -103,7 +108,7 @@ public class NetTest
     }
 
     /// <summary>
-    /// Like the device path, this reads userId and token without checking resultCode. The server's
+    /// Unlike the device path, this reads userId and token without checking resultCode. The server's
     /// reply replaces the token, so later calls use the fresh one rather than LocalToken.
     /// </summary>
     private static void OnAutoTokenLoginResponse(DictionaryList<string, string> param, JsonData body, string resultCode, string resultMsg, JsonData args)
@@ -918,7 +923,7 @@ public class NetTest
         UIParentLoading.instance.hide();
         if (resultCode == "100000")
         {
-            string result = args["isFinish"] == null ? string.Empty : args["isFinish"].ToString();
+            string result = !args.Keys.Contains("isFinish") || args["isFinish"] == null ? string.Empty : args["isFinish"].ToString();
 
             ParentEventManager.Instance.SendEvent("1010", null);
 
