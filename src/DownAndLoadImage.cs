@@ -17,7 +17,7 @@ public class DownAndLoadImage : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new DownAndLoadImage();
+            instance = new GameObject("DownAndLoadImage").AddComponent<DownAndLoadImage>();
         }
         return instance;
     }
@@ -57,6 +57,8 @@ public class DownAndLoadImage : MonoBehaviour
     /// <returns></returns>
     private IEnumerator DownloadImage(string url, UITexture texture)
     {
+        // The path is read before the first yield, as a later request on this instance replaces filePath.
+        string path = filePath;
         WWW www = new WWW(url);
         yield return www;
         Texture2D image = www.texture;
@@ -84,7 +86,7 @@ public class DownAndLoadImage : MonoBehaviour
         else
         {
             // Only an image that passed the size check is written to the cache.
-            System.IO.File.WriteAllBytes(filePath + url.GetHashCode(), pngData);
+            System.IO.File.WriteAllBytes(path + url.GetHashCode(), pngData);
             texture.mainTexture = image;
         }
     }
