@@ -25,8 +25,7 @@ public class ParentBannerItem
      }
 
      /// <summary>
-     /// Swaps the bracketed placeholders in the banner URL for query values. The appversion value
-     /// uses ':' where the others use '='.
+     /// Swaps the bracketed placeholders in the banner URL for query values.
      /// </summary>
      public void handleUrl()
      {
@@ -35,7 +34,7 @@ public class ParentBannerItem
              // The replacements run after url is assigned, so initFromJson must come after the
              // user token and static data are set.
              url = url.Replace("[channel]", "channel=" + ParentStaticData.getInstance().APP_CHANEL);
-             url = url.Replace("[appversion]", "appversion:" + Application.version);
+             url = url.Replace("[appversion]", "appversion=" + Application.version);
              url = url.Replace("[apptype]", "apptype=" + ParentStaticData.getInstance().App_Type);
              url = url.Replace("[ostype]", "ostype=" + ParentStaticData.getInstance().OS_Type);
              url = url.Replace("[token]", "token=" + ParentUser.getInstance().Token);

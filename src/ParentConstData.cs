@@ -36,7 +36,7 @@ public  class ParentConstData
 
          /// <summary>
          /// The code-to-text table is parsed lazily on first use. A code not listed in CODE_DES
-         /// throws from the dictionary lookup.
+         /// gets the text of 999999.
          /// </summary>
          public static string GetErrorDesByCode(string code)
          {
@@ -53,7 +53,7 @@ public  class ParentConstData
                  }
 
              }
-             return CodeDesPair[code];
+             return CodeDesPair.ContainsKey(code) ? CodeDesPair[code] : CodeDesPair["999999"];
 
          }
 
@@ -61,8 +61,7 @@ public  class ParentConstData
      }
 
      /// <summary>
-     /// Event identifiers are compared as strings. Some values repeat, such as SUBSCRIPTIONLIST and
-     /// COURSEPAGE, both "20", so listeners keyed on one also match the other.
+     /// Event identifiers are compared as strings, so each needs a value of its own.
      /// </summary>
      public class EventNames
      {
@@ -129,7 +128,7 @@ public  class ParentConstData
          public const string GAME_XNAL_ITEM_CLICK = "901";
          /***************************************************GameID*********************************************************************/
 
-         public const string COURSEPAGE = "20";                                     //训练列表点击课程图标后的
+         public const string COURSEPAGE = "22";                                     //训练列表点击课程图标后的
          public const string DETAILCOURSEPAGE = "21";                           //训练列表点击更多课程后的课程列表里的点击事件
 
 

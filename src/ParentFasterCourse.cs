@@ -26,14 +26,14 @@ public class ParentFasterCourse : CourseParent
     /// </summary>
     public void InitDataFromJson(JsonData json) 
     {
-        id = json["id"] == null ? String.Empty : json["id"].ToString();
-        title = json["title"] == null ? String.Empty : json["title"].ToString();
-        titlePic = json["titlePic"] == null ? String.Empty : json["titlePic"].ToString();
-        url = json["url"] == null ? String.Empty : json["url"].ToString();
-        status = json["status"] == null ? String.Empty : json["status"].ToString();
+        id = !json.Keys.Contains("id") || json["id"] == null ? String.Empty : json["id"].ToString();
+        title = !json.Keys.Contains("title") || json["title"] == null ? String.Empty : json["title"].ToString();
+        titlePic = !json.Keys.Contains("titlePic") || json["titlePic"] == null ? String.Empty : json["titlePic"].ToString();
+        url = !json.Keys.Contains("url") || json["url"] == null ? String.Empty : json["url"].ToString();
+        status = !json.Keys.Contains("status") || json["status"] == null ? String.Empty : json["status"].ToString();
         type = json["type"].ToString();
-        showStatus = json["showStatus"] == null ? String.Empty : json["showStatus"].ToString();
-        urlPic = json["urlPic"] == null ? String.Empty : json["urlPic"].ToString();
+        showStatus = !json.Keys.Contains("showStatus") || json["showStatus"] == null ? String.Empty : json["showStatus"].ToString();
+        urlPic = !json.Keys.Contains("urlPic") || json["urlPic"] == null ? String.Empty : json["urlPic"].ToString();
     }
     
 

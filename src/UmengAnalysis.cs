@@ -10,6 +10,7 @@ public class UmengAnalysis : MonoBehaviour
     public static UmengAnalysis instance;
 
     static bool IsAppFirstStart = true;
+    private string page;
 
     void Awake()
     {
@@ -30,7 +31,8 @@ public class UmengAnalysis : MonoBehaviour
     void Start()
     {
         print("......start:" + Application.loadedLevelName);
-        pageEnter(Application.loadedLevelName);
+        page = Application.loadedLevelName;
+        pageEnter(page);
     }
 
     void Update()
@@ -45,7 +47,7 @@ public class UmengAnalysis : MonoBehaviour
     void OnDestroy()
     {
         print("......end:" + Application.loadedLevelName);
-        pageExit(Application.loadedLevelName);
+        pageExit(page);
     }
 
     /// <summary>
