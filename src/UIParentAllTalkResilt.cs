@@ -64,9 +64,9 @@ public class UIParentAllTalkResilt : MonoBehaviour {
             UILabel titleLabel = temObject.transform.FindChild("TitleLabel").GetComponent<UILabel>();
 
             titleLabel.text = Talk.ParentTalkResultManage.GetInstance().title[i];
-            // Each box moves down by 160 plus the running label height, which is a class field. If
-            // the refresh runs twice, it keeps growing from its earlier total.
-            temObject.transform.localPosition = new Vector3(0, -45 - (i - 3) * (heght1 + 160), 0);
+            // Each box sits 160 below the one before, plus the running label height, which is a
+            // class field. If the refresh runs twice, it keeps growing from its earlier total.
+            temObject.transform.localPosition = new Vector3(0, -45 - (i - 3) * 160 - heght1, 0);
             temObject.SetActive(true);
             UILabel detailLabel = temObject.transform.FindChild("detailLabel").GetComponent<UILabel>();
             detailLabel.text += UIUtil.LineFeedDeal(Talk.ParentTalkResultManage.GetInstance().allList.getValueByIndex(0).solutionList.getValue(Talk.ParentTalkResultManage.GetInstance().title[i])) + "\r\n";

@@ -278,6 +278,8 @@ public class UIParentTalk : MonoBehaviour {
 		// visit loads it from disk.
 		WWW www = new WWW (url);
 		yield return www;
+		if (www.error != null)
+			yield break;
 		Texture2D image = www.texture;
 		byte[] pngData = image.EncodeToPNG();
 		File.WriteAllBytes (filePath + url.GetHashCode(), pngData);

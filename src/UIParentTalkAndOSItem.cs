@@ -142,7 +142,7 @@ public class UIParentTalkAndOSItem : MonoBehaviour
             index = 1;
         }
         zhuJueTalk.SetActive(true);
-        zhuJueOS.SetActive(false);
+        zhuJueOS.SetActive(true);
 
 
         if (index < 4)
@@ -307,6 +307,8 @@ IEnumerator DownloadImage(string url,UITexture texture)
 {
     WWW www=new WWW(url);
     yield return www;
+    if (www.error != null)
+        yield break;
 
     // The downloaded image is re-encoded to PNG for the cache whatever its original format.
     Texture2D image= www.texture;

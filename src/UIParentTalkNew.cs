@@ -255,7 +255,7 @@ public class UIParentTalkNew : MonoBehaviour
                     else if (itemSpeak.thinkContent != null)
                     {
                         SetOs(itemSpeak);
-                        SetWaitTime(itemSpeak.talkContent.content);
+                        SetWaitTime(itemSpeak.thinkContent.asideContent);
                     }
                     else
                     {

@@ -114,9 +114,10 @@ public class UIParentTalkShowResultItem : MonoBehaviour {
         switch (btnTypes[buttonIndex - 1])
         {
             case "0":
+                bool isLastTalk = ParentTalkManage.GetInstance().curentTalkIndex == ParentTalkManage.GetInstance().talkList.Length() - 1;
                 OverTalkDeal();
                 // Only the last talk in the list marks the current method finished.
-                if (ParentTalkManage.GetInstance().curentTalkIndex == ParentTalkManage.GetInstance().talkList.Length() - 1)
+                if (isLastTalk)
                 {
                     ParentMethodManager.getInstance().CurrentMethodIsFinish();
                     
@@ -175,6 +176,7 @@ public class UIParentTalkShowResultItem : MonoBehaviour {
   private void DoAgainDeal()
   {
       ParentTalkManage.GetInstance().curentTalkIndex = 0;
+      ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_TalkIntroPage);
   }
   /// <summary>
   /// Moves the talk tree to the node given by the current node's handleParam and restarts the talk

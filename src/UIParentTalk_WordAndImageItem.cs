@@ -58,6 +58,8 @@ public class UIParentTalk_WordAndImageItem : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
+        if (www.error != null)
+            yield break;
 
         Texture2D image = www.texture;
         byte[] pngData = image.EncodeToPNG();

@@ -40,10 +40,11 @@ public class UIParentTalk_WordItem : MonoBehaviour
         // "-1" as the next node id marks the end of this conversation.
         if (nextNodeID == "-1")
         {
+            bool isLastTalk = ParentTalkManage.GetInstance().curentTalkIndex == ParentTalkManage.GetInstance().talkList.Length() - 1;
             OverTalkDeal();
             // Only when the last talk in the list ends is the whole method marked finished and the
             // plan flags set for the first page and course page.
-            if (ParentTalkManage.GetInstance().curentTalkIndex == ParentTalkManage.GetInstance().talkList.Length() - 1)
+            if (isLastTalk)
             {
                 ParentMethodManager.getInstance().CurrentMethodIsFinish();
                 UIParentFirstPageManage.isDoPlan = true;

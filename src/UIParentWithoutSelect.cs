@@ -136,6 +136,7 @@ public class UIParentWithoutSelect : MonoBehaviour
     {
         //对话刷新第0个
         ParentTalkManage.GetInstance().curentTalkIndex = 0;
+        ParentScenesManager.getInstance().gotoScene(ParentScenesManager.Scene_TalkIntroPage);
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ namespace Talk
                     contPre.transform.FindChild("TitleLabel").GetComponent<UILabel>().text = ParentTalkResultManage.GetInstance().title[i];
 
                     ///栏目框排序输出
-                    contPre.transform.localPosition = new Vector3(0, -45 - ((i - 3) * (heght1 + 200)), 0);
+                    contPre.transform.localPosition = new Vector3(0, -45 - (i - 3) * 200 - heght1, 0);
                     contPre.gameObject.SetActive(true);
 
                     ///将List中的所有选择节点的解决方案列表，依次添加到栏目上。
@@ -165,7 +165,7 @@ namespace Talk
                     contPre.transform.FindChild("TitleLabel").GetComponent<UILabel>().text = ParentTalkResultManage.GetInstance().title[i];
 
                     ///栏目框排序输出
-                    contPre.transform.localPosition = new Vector3(0, -45 - ((i - 3) * (heght1 + 200)), 0);
+                    contPre.transform.localPosition = new Vector3(0, -45 - (i - 3) * 200 - heght1, 0);
                     contPre.gameObject.SetActive(true);
 
                     ///将List中的所有选择节点的解决方案列表，依次添加到栏目上。

@@ -31,6 +31,9 @@ static class TalkRun
     public static string Tip() { return AppRun.Popup(UIParentComfirm.instance.tipsGo); }
 
     public static void Tap(UIToggle toggle) { toggle.value = true; AppRun.Settle(); }
+
+    /// <summary>The app's cached copy of that talk file of the backend, which the talk pages read instead of downloading it.</summary>
+    public static string Cached(string file) { return Application.persistentDataPath + "/TalkContentNewTxt/" + AppRun.Backend.Replace("/SDKService/service/", "/files/" + file).GetHashCode(); }
 }
 
 public class TalkGsblJobTests
@@ -121,6 +124,7 @@ public class TalkSceneJobTests
         Assert.Equal(ParentScenesManager.Scene_TalkList, Application.loadedLevelName);
         UIParentTalkListItem[] items = Object.FindObjectsOfType<UIParentTalkListItem>();
         Assert.Equal(2, items.Length);
+        ParentTalkManager.getInstance().talkTitleList.getValue(1).talkBg = AppRun.Backend.Replace("/SDKService/service/", "/files/s1.jpg");   // not there: its error page is not kept as the picture
         items.First(i => i.talkName == "不想写作业").gotoTalk();
         AppRun.Settle();
 
@@ -165,14 +169,14 @@ public class TalkDialogueJobTests
         Assert.Equal(ParentScenesManager.Scene_TalkNew, Application.loadedLevelName);
     }
 
-    /// <summary>On the talk page, waits for the choices, taps the one with that text, then taps the node's first result button; gives what the talk showed.</summary>
-    static string Choose(string text)
+    /// <summary>On the talk page, waits for the choices, taps the one with that text, then taps the node's result button of that index; gives what the talk showed.</summary>
+    static string Choose(string text, int button = 0)
     {
         AppRun.Until(() => Object.FindObjectsOfType<UIParentTalk_WordItem>().Any(w => w.gameObject.activeInHierarchy && w.lb_Answer.text == text));
         Object.FindObjectsOfType<UIParentTalk_WordItem>().First(w => w.gameObject.activeInHierarchy && w.lb_Answer.text == text).BtnDown();
         AppRun.Until(() => Object.FindObjectsOfType<UIParentTalkShowResultItem>().Any(r => r.gameObject.activeInHierarchy));
         string shown = Shown();
-        Tap(Object.FindObjectsOfType<UIParentTalkShowResultItem>().First(r => r.gameObject.activeInHierarchy).GetComponentsInChildren<UIButton>()[0].gameObject);
+        Tap(Object.FindObjectsOfType<UIParentTalkShowResultItem>().First(r => r.gameObject.activeInHierarchy).GetComponentsInChildren<UIButton>()[button].gameObject);
         return shown;
     }
 
@@ -187,6 +191,7 @@ public class TalkDialogueJobTests
         Tap(today.methodButton.gameObject);
         Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
         Start("试着和他聊一聊");
+        ThirdColumn("talk1.txt");
 
         GameObject tip = UIParentComfirm.instance.talkTipsWithBtnGo;
         AppRun.Until(() => tip.activeSelf);   // the tip holds the talk until it is closed
@@ -201,12 +206,17 @@ public class TalkDialogueJobTests
 
         Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("孩子需要被倾听"));   // the result of the node chosen
+        Stacked(200);
         TapResult("下一段");
 
         Start("你会怎么做");
+        ThirdColumn("talk2.txt");
         Choose("不许买");
         Assert.Equal(ParentScenesManager.Scene_TalkAllResult, Application.loadedLevelName);
         AppRun.Until(() => Shown().Contains("孩子想被理解"));
+        Stacked(160);
+        File.Delete(TalkRun.Cached("talk1.txt"));
+        File.Delete(TalkRun.Cached("talk2.txt"));
         // The method is done: the plan's day, and so the plan. The reply comes to the talk page's HttpHelper, gone with its scene.
         for (int i = 0; i < 100 && !AppRun.Log.Contains("scheme/updateUserScheme -> 100000"); i++) System.Threading.Thread.Sleep(20);
         Assert.Contains("scheme/updateUserScheme -> 100000", AppRun.Log);
@@ -216,6 +226,81 @@ public class TalkDialogueJobTests
         TalkRun.OpenMethod("情绪陪伴");   // the next method page asks for the finished plan's score first
         Assert.Equal(ParentScenesManager.Scene_PlanScore, Application.loadedLevelName);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    /// <summary>Gives the results of the cached talk file a third column, which reads 多陪伴.</summary>
+    static void ThirdColumn(string file)
+    {
+        string[] s = File.ReadAllText(TalkRun.Cached(file)).Split("\r\n######\r\n");
+        s[2] = s[2].Replace("\r\n", ",多陪伴\r\n") + ",多陪伴";
+        File.WriteAllText(TalkRun.Cached(file), string.Join("\r\n######\r\n", s));
+    }
+
+    /// <summary>The result page's three sections stand one under the other, each that gap below the text of the one above.</summary>
+    static void Stacked(int gap)
+    {
+        Transform[] boxes = Object.FindObjectsOfType<UILabel>().Where(l => l.name == "TitleLabel" && l.gameObject.activeInHierarchy).Select(l => l.transform.parent).OrderByDescending(b => b.localPosition.y).ToArray();
+        Assert.Equal(3, boxes.Length);
+        for (int i = 1; i < boxes.Length; i++)
+            Assert.Equal(boxes[i - 1].localPosition.y - boxes[i - 1].Find("detailLabel").GetComponent<UILabel>().height - gap, boxes[i].localPosition.y);
+    }
+
+    /// <summary>The first talk of the plan's method: a thought alone, then a line; its one choice leads to the buttons 看看结果 and 重来, or to two pictures.</summary>
+    const string Thinking = "孩子不开心\r\n试着和他聊一聊\r\n开始对话\r\n1\r\n1\r\n1\r\n1\r\n下一段:1|返回:2\r\n######\r\n"
+        + "sceneId,nodeId,talkContent,questionContent,choiceContent,handle,handleParam,unused,role\r\n"
+        + "1,1,1:c:1_:他怎么不说话 是不是在学校受了委屈|1:c:1_妈妈,你会怎么说?,发生什么事了?::2|看看他画的::3,1,,,m\r\n"
+        + "1,2,1:m:1_发生什么事了?,,,看看结果:0|重来:3,,,m\r\n1,3,1:m:1_画的是什么?,,:p1.png:2|:p2.png:2,1,,,m\r\n######\r\n"
+        + "sceneId,resultId,unused,分析,建议,做法\r\n1,2,,孩子需要被倾听,先问原因再给建议,多陪伴\r\n######\r\nresId,resType,url";
+
+    /// <summary>On the home page, taps the method of today's plan task.</summary>
+    static void OpenToday() { Tap(Object.FindObjectsOfType<UIParentsTaskItemList>().Single(t => t.gameObject.activeInHierarchy).methodButton.gameObject); }
+
+    [Fact]
+    public void AThoughtIsReadThreeSectionsStackAndTheNodeButtonsRedoOrGoOnToTheNextTalk()
+    {
+        TalkRun.NewUser();
+        NetTest.SaveUserScheme("6", "1", "1", "1");
+        AppRun.Settle();
+        Directory.CreateDirectory(Path.GetDirectoryName(TalkRun.Cached("talk1.txt")));
+        File.WriteAllText(TalkRun.Cached("talk1.txt"), Thinking);
+        try
+        {
+            AppRun.Load(ParentScenesManager.Scene_FirstPage);
+            OpenToday();
+            UIParentTalkIntro intro = AppRun.Screen<UIParentTalkIntro>();
+            AppRun.Until(() => intro.startTalkButton.gameObject.activeSelf);
+            intro.StartTalkButton();
+            float started = Time.time;
+            AppRun.Until(() => Object.FindObjectsOfType<UIParentPeiJueItem>().Any(p => p.gameObject.activeInHierarchy));
+            Assert.True(Time.time - started > 2, "the thought alone stays as long as it takes to read");
+            Choose("发生什么事了?");
+            Assert.Equal(ParentScenesManager.Scene_TalkResultNew, Application.loadedLevelName);   // a result of type 1
+            AppRun.Until(() => Shown().Contains("多陪伴"));
+            Stacked(200);
+            TapResult("返回");
+
+            File.WriteAllText(TalkRun.Cached("talk1.txt"), Thinking.Replace("\r\n1\r\n下一段", "\r\n0\r\n下一段"));   // no result page
+            OpenToday();
+            Start("试着和他聊一聊");
+            Choose("发生什么事了?", 1);   // 重来
+            Assert.Equal(ParentScenesManager.Scene_TalkIntroPage, Application.loadedLevelName);
+            Start("试着和他聊一聊");
+            AppRun.Until(() => Object.FindObjectsOfType<UIParentTalk_WordItem>().Any(w => w.gameObject.activeInHierarchy));
+            Object.FindObjectsOfType<UIParentTalk_WordItem>().First(w => w.gameObject.activeInHierarchy && w.lb_Answer.text == "看看他画的").BtnDown();
+            AppRun.Until(() => Object.FindObjectsOfType<UIParentTalk_ImageItem>().Count(i => i.gameObject.activeInHierarchy) == 2);
+            AppRun.Settle();
+            Assert.Empty(Engine.Exceptions);   // the pictures that can't be had are not kept as pictures
+            Assert.False(File.Exists(Application.persistentDataPath + "/ImageCache/" + "p1.png".GetHashCode()));
+
+            AppRun.Load(ParentScenesManager.Scene_FirstPage);
+            OpenToday();
+            Start("试着和他聊一聊");
+            Choose("发生什么事了?");   // 看看结果: on to the second talk, the method not done yet
+            Start("你会怎么做");
+            Assert.False(ParentCourseManage.GetInstance().currentPlanIsFinish);
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally { File.Delete(TalkRun.Cached("talk1.txt")); }
     }
 
     /// <summary>Starts the talk "试着和他聊一聊", closes its tip and takes that choice.</summary>
