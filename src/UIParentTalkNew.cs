@@ -354,6 +354,9 @@ public class UIParentTalkNew : MonoBehaviour
                 break;
             case 2:
                 haveSelect.SetActive(true);
+                // The text choices of an earlier node would show again with the panel.
+                foreach (UIParentTalk_WordItem item in selectList.GetComponentsInChildren<UIParentTalk_WordItem>())
+                    DestroyImmediate(item.gameObject);
                 for (int i = 0; i < talkNode.childNodeList.Count; i++)
                 {
                     choiceTemp = talkNode.childNodeList[i];
@@ -375,6 +378,8 @@ public class UIParentTalkNew : MonoBehaviour
                 break;
             case 3:
                 haveSelect.SetActive(true);
+                foreach (UIParentTalk_WordItem item in selectList.GetComponentsInChildren<UIParentTalk_WordItem>())
+                    DestroyImmediate(item.gameObject);
                 for (int i = 0; i < talkNode.childNodeList.Count; i++)
                 {
                     choiceTemp = talkNode.childNodeList[i];
@@ -396,6 +401,8 @@ public class UIParentTalkNew : MonoBehaviour
                 break;
             case 4:
                 haveSelect.SetActive(true);
+                foreach (UIParentTalk_WordItem item in selectList.GetComponentsInChildren<UIParentTalk_WordItem>())
+                    DestroyImmediate(item.gameObject);
                 for (int i = 0; i < talkNode.childNodeList.Count; i++)
                 {
                     choiceTemp = talkNode.childNodeList[i];

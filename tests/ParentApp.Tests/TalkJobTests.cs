@@ -289,6 +289,7 @@ public class TalkDialogueJobTests
             Object.FindObjectsOfType<UIParentTalk_WordItem>().First(w => w.gameObject.activeInHierarchy && w.lb_Answer.text == "看看他画的").BtnDown();
             AppRun.Until(() => Object.FindObjectsOfType<UIParentTalk_ImageItem>().Count(i => i.gameObject.activeInHierarchy) == 2);
             AppRun.Settle();
+            Assert.DoesNotContain(Object.FindObjectsOfType<UIParentTalk_WordItem>(), w => w.gameObject.activeInHierarchy);   // the first node's choices are gone
             Assert.Empty(Engine.Exceptions);   // the pictures that can't be had are not kept as pictures
             Assert.False(File.Exists(Application.persistentDataPath + "/ImageCache/" + "p1.png".GetHashCode()));
 
