@@ -123,9 +123,10 @@ public class UIParentUserCenter:MonoBehaviour
 		int id = ParentTaskCardManager.getInstance().currentTaskCard.ID;
 		print("OnConfirmComplete  id:" + id);
 		ParentTaskCardManager.getInstance().currentTaskCard = null;//重置为空
-		// The card is removed from the dictionary only; its id stays in the to-do or finished list
-		// used by refreshUI.
+		// The card is removed from the dictionary and from the to-do and finished lists used by refreshUI.
 		ParentTaskCardManager.getInstance().taskCardList.Remove(id);
+		ParentTaskCardManager.getInstance().taskCardIDList_todo.Remove(id);
+		ParentTaskCardManager.getInstance().taskCardIDList_finish.Remove(id);
 
 		refreshUI();
 	}

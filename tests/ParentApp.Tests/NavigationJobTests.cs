@@ -180,6 +180,16 @@ public class NavigationTrainingJobTests
         Assert.Equal(1, ParentTaskCardManager.getInstance().taskCardList.getValue(1).completeDays);
         AppRun.Load(ParentScenesManager.Scene_Main);
         Assert.Equal("[b]33%[/b]", AppRun.Screen<UIParentMainNew>().taskPercent.lblPercent.text);
+
+        // The user centre: a card opened from the list and confirmed done leaves the to-do rows.
+        Goes(AppRun.Screen<UIParentMainNew>().taskDown, ParentScenesManager.Scene_TaskList);
+        UIParentTaskListItem story = AppRun.Screen<UIParentTaskList>().taskItemContainer.GetComponentsInChildren<UIParentTaskListItem>()[1];
+        Goes(() => story.onClick(story.gameObject), ParentScenesManager.Scene_TaskCard);
+        AppRun.Load(ParentScenesManager.Scene_UserCenter);
+        UIParentUserCenter center = AppRun.Screen<UIParentUserCenter>();
+        center.OnConfirmComplete();
+        AppRun.Settle();
+        Assert.Equal(new[] { "一起吃饭" }, center.taskItemContainer.GetComponentsInChildren<UITaskItem>().Select(i => i.lblTaskName.text));
         Assert.Empty(Engine.Exceptions);
     }
 }
