@@ -40,9 +40,9 @@ public class UIParentXnal : MonoBehaviour {
         ParentEventManager.Instance.AddEvent("203", gameContentReturn);
 		ParentEventManager.Instance. AddEvent("204", gameWordListReturn);
 
-        // The word list is requested unless EMOTION_WORDS is a non-null empty array; in that case
+        // The word list is requested while EMOTION_WORDS is null or empty; once it is loaded,
         // "204" is raised locally and content is asked for directly.
-        if (ParentGameXnalManager.EMOTION_WORDS == null || ParentGameXnalManager.EMOTION_WORDS.Length > 0)
+        if (ParentGameXnalManager.EMOTION_WORDS == null || ParentGameXnalManager.EMOTION_WORDS.Length == 0)
         {
             GameNetService.game3WordList(ParentMethodManager.getInstance().CurrentMethod.CurrentGameInfo.id);
         }

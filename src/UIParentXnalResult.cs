@@ -38,9 +38,9 @@ public class UIParentXnalResult : MonoBehaviour
 		}
 		else
 		{
-			// An empty word array sends "204" at once, and that handler requests the content
+			// A loaded word array sends "204" at once, and that handler requests the content
 			// directly.
-			if(ParentGameXnalManager.EMOTION_WORDS == null || ParentGameXnalManager.EMOTION_WORDS.Length > 0)
+			if(ParentGameXnalManager.EMOTION_WORDS == null || ParentGameXnalManager.EMOTION_WORDS.Length == 0)
 			{
 				GameNetService.game3WordList(ParentMethodManager.getInstance().CurrentMethod.CurrentGameInfo.id);
 			}

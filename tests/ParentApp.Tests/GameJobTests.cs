@@ -278,6 +278,7 @@ public class GameJobTests
         AppRun.Screen<UIParentFmlxResult>().btnNextDown();
         AppRun.Settle();
         PlayWtpgs();
+        ParentGameXnalManager.EMOTION_WORDS = new string[0];   // an empty word list is fetched again
         AppRun.Screen<UIParentWtpgsResult>().nextBtnDown();
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_GameXnal, Application.loadedLevelName);
@@ -317,6 +318,7 @@ public class GameJobTests
         Assert.Equal("负性 生气 委屈", UIUtilPlain(rows[2].lblYourContent_hard.text));
 
         ReopenMethod("1");
+        ParentGameXnalManager.EMOTION_WORDS = new string[0];
         Review("3", ParentScenesManager.Scene_GameXnalResult);
         Assert.Equal("2", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
         Assert.Equal(new[] { "委屈", "生气" }, ParentGameXnalManager.getInstance().itemList_show[2].emotionWordsSelected.OrderBy(s => s));
