@@ -169,6 +169,12 @@ public class UIParentGsblHard : MonoBehaviour {
         WWW www = new WWW(audioPath);
         yield return www;
 
+        // A failed download caches no clip and frees playback, so the next tap loads it again.
+        if (!string.IsNullOrEmpty(www.error)) {
+            stopPlayAni();
+            yield break;
+        }
+
         // Loaded as streamed MPEG audio.
         audioClip = www.GetAudioClip(false, true, AudioType.MPEG);
         AudioSource.PlayClipAtPoint(audioClip, transform.localPosition);

@@ -76,6 +76,14 @@ public class TalkGsblJobTests
         AppRun.Until(() => !UIParentGsblHard.isPlaying);
         Assert.Contains("GET /files/rec/", AppRun.Log);
         Assert.Contains("play success", AppRun.Log);
+        // A model recording that fails to download is not kept: the next tap loads it again.
+        System.Reflection.FieldInfo path = typeof(UIParentGsblHard).GetField("audioPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        string sample = (string)path.GetValue(hard);
+        path.SetValue(hard, AppRun.Backend.Replace("/SDKService/service/", "/files/rec/99"));
+        hard.PlayRightRecord();
+        AppRun.Until(() => !UIParentGsblHard.isPlaying);
+        Assert.Null(hard.audioClip);
+        path.SetValue(hard, sample);
         hard.PlayRightRecord();   // the model recording through WWW
         AppRun.Until(() => !UIParentGsblHard.isPlaying);
         Assert.Matches("Play sound .*/files/case3[mf].mp3", AppRun.Log);
