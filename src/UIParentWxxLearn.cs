@@ -117,7 +117,15 @@ public class UIParentWxxLearn : MonoBehaviour {
     {
         www = new WWW(audioPath);
         yield return www;
+        // A failed download caches no clip and frees playback, so the next press loads it again.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            isPlaying = false;
+            yield break;
+        }
         audioClip = www.GetAudioClip(false, true, AudioType.MPEG);
+        // The cached clip belongs to the button it was loaded for, even if another was pressed meanwhile.
+        preBtn = transform.gameObject;
         AudioSource.PlayClipAtPoint(audioClip, this.transform.localPosition);
         // The parameter hides the component's own transform, so the animation is looked up under
         // the pressed button while the clip plays at this object's position.

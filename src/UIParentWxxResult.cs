@@ -169,6 +169,12 @@ public class UIParentWxxResult : MonoBehaviour {
         // path is set in Start, so the clip cannot load before Start has run.
         www = new WWW(path);
         yield return www;
+        // A failed download caches no clip and frees playback, so the next press loads it again.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            stopPlayAni();
+            yield break;
+        }
         audioClip = www.GetAudioClip(false, true, AudioType.MPEG);
         audioSourse.clip = audioClip;
         audioSourse.Play();
@@ -183,7 +189,7 @@ public class UIParentWxxResult : MonoBehaviour {
     public void playRightSoundDown()
     {
         // isPlaying blocks overlapping playback; it is cleared only by stopPlayAni once the clip's
-        // length has passed.
+        // length has passed or its download has failed.
         if (isPlaying)
         {
             return;

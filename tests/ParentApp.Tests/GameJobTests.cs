@@ -473,10 +473,15 @@ public class GameJobTests
         Assert.Equal(ParentScenesManager.Scene_GameWxxLearn, Application.loadedLevelName);
         Assert.Equal(new[] { "什么是我信息", "描述行为", "说出感受", "说出影响", "完整的我信息", "常见错误" },
             Enumerable.Range(1, 6).Select(i => UIUtilPlain(GameObject.Find("Label_content_" + i).GetComponent<UILabel>().text)));
-        GameObject play = GameObject.Find("Button_play_3");
+        GameObject play = GameObject.Find("Button_play_3"), four = GameObject.Find("Button_play_4");
         UIEventListener.Get(play).onClick(play);
+        UIEventListener.Get(four).onClick(four);   // ignored while 3 still loads
         AppRun.Settle();
         Assert.Contains(AudioSource.Played, c => c.name.EndsWith("/files/l3.mp3"));
+        AppRun.Until(() => !Field<bool>(AppRun.Screen<UIParentWxxLearn>(), "isPlaying"));
+        UIEventListener.Get(four).onClick(four);
+        AppRun.Settle();
+        Assert.EndsWith("/files/l4.mp3", AudioSource.Played.Last().name);
         AppRun.Screen<UIParentWxxLearn>().nextDown();   // the method's last game: back to its detail
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
