@@ -82,6 +82,7 @@ public class UIParentTrainingInfo : MonoBehaviour {
         {
             ParentTrainingGame data = gameList.getValueByIndex(i);
             UIParentGameItem itemConponent = NGUITools.AddChild(panelGames.gameObject, gameItemPrefab).GetComponent<UIParentGameItem>();
+            itemConponent.setContent(new ParentGameInfo { id = data.gameId, name = data.info.gameName, description = data.info.gameDes, status = data.gameState });
 
             Vector3 y = itemConponent.transform.localPosition;
             // Game rows sit at x 68, stacked one sprite height plus 15 apart, starting at y 0.

@@ -139,7 +139,7 @@ public class NavigationTrainingJobTests
         Assert.Equal("课程文字-1", info.spriteTrainingText.spriteName);
         Assert.NotNull(info.infoPicBg.mainTexture);
         Assert.Equal(new[] { "父母类型", "问题抛给谁" }, ParentTrainingManager.getInstance().CurrentTraining.gameList.dictionary.Values.Select(g => g.info.gameName));
-        Assert.Equal(2, info.panelGames.GetComponentsInChildren<UIParentGameItem>().Length);
+        Assert.Equal(new[] { "父母类型", "问题抛给谁" }, info.panelGames.GetComponentsInChildren<UIParentGameItem>().Select(r => r.lbName.text));
         Assert.Equal(new[] { true, false, false, false }, info.goInfo.GetComponentsInChildren<UITexture>(true).Select(t => t.gameObject.activeSelf));
 
         Goes(() => UIParentHeader.getInstance().BackBtnDown(), ParentScenesManager.Scene_Main);
