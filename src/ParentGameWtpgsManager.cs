@@ -189,14 +189,16 @@ public class ParentGameWtpgsManager
             itemAllList.Add(string.Empty + item.itemId, item);
         }
 
+        // The last round is judged before its show list is replaced.
+        bool roundPass = roundNum > 0 && isRoundPass();
         itemShowList = new List<ParentGameWtpgsItem>();
 
-        // The first round is always easy; later rounds go hard only when isRoundPass holds.
+        // The first round is always easy; later rounds go hard only when the last round passed.
         if (roundNum == 0)
         {
             generateListBy(1, ROUND_ITEM_COUNT);
         }
-        else if (isRoundPass())
+        else if (roundPass)
         {
             generateListBy(2, ROUND_ITEM_COUNT);
         }
@@ -235,9 +237,8 @@ public class ParentGameWtpgsManager
     public bool isRoundPass()
     {
         int c = 0;
-        // Counts the right answers among list indices 2 to 5, which needs at least 6 items; two
-        // right answers is a pass.
-        for (int i = ROUND_ITEM_COUNT - 1; i <= ROUND_ITEM_COUNT * 2 - 1; i++)
+        // Counts the right answers of the round in the show list; two right answers is a pass.
+        for (int i = 0; i < itemShowList.Count; i++)
         {
             if (itemShowList[i].isChoiseRight)
                 c++;

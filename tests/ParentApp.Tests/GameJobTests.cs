@@ -528,6 +528,8 @@ public class GameManagerRulesTests
         m.itemShowList[0].choiseAnswer = 1;
         m.itemShowList[1].choiseAnswer = 1;
         Assert.Equal("3:1:1|8:1:2", m.getProgressContent());
+        m.itemShowList[1].choiseAnswer = 2;
+        Assert.True(m.isRoundPass());   // both of the round's answers right
 
         ParentGameWtpgsManager past = new ParentGameWtpgsManager { progressStr = "8:2:2|3:2:1" };
         past.init();
