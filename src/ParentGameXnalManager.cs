@@ -285,9 +285,9 @@ public class ParentGameXnalManager
             int type = int.Parse(list[1].Split('@')[0]);//选中的类型
             string str = list[1].Split('@')[1];
 
-            string[] selectWords = str.Split('_');
+            // An entry with no words gives "", which is skipped and leaves the word list empty.
+            string[] selectWords = str.Split(new char[] { '_' }, System.StringSplitOptions.RemoveEmptyEntries);
             List<int> wordList = new List<int>();
-            // An entry with no words gives "", and int.Parse throws on it.
             foreach (string num in selectWords)
             {
                 wordList.Add(int.Parse(num));

@@ -567,6 +567,9 @@ public class GameManagerRulesTests
         Assert.Equal(new[] { "中性", "负性", "" }, past.itemList_show.Select(i => i.emotionTypeSelected));
         Assert.Equal(new[] { "生气", "委屈" }, past.itemList_show[1].emotionWordsSelected);
         Assert.Equal(new[] { false, true, true }, past.itemList_show.Select(i => i.isSelectedRight));
+        past.progressStr = "6:3@";   // a type with no word, as the save writes it
+        past.initProgressFromStr();
+        Assert.Empty(past.itemList_show[2].emotionWordsSelected);
     }
 
     [Fact]
