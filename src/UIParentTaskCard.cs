@@ -54,7 +54,7 @@ public class UIParentTaskCard : MonoBehaviour {
 		ParentTaskCard data = null;
 		if(showMode == 0 ){
 			data =ParentTaskCardManager.getInstance().currentTaskCard;
-		}else if(showMode == 0){
+		}else if(showMode == 1){
 			//没有临时操作，而是使用new的服务器数据现实在ui上
 			data =	ParentTaskCardManager.getInstance().newRecevieList.getValueByIndex(showCardIndex);
 		}else{
@@ -76,8 +76,8 @@ public class UIParentTaskCard : MonoBehaviour {
 		
         lblLastDays.text = string.Empty+ data.insistDays;
 		lblCompleteDays.text = string.Empty+data.completeDays;
-		// The finished state always comes from currentTaskCard, whatever the mode.
-		if(ParentTaskCardManager.getInstance().currentTaskCard.isCompleteToday){//显示完成
+		// The finished state comes from the card shown.
+		if(data.isCompleteToday){//显示完成
 			sptFinishIcon.gameObject.SetActive(true);
 			btnBack.gameObject.SetActive(true);
 			btnFinish.gameObject.SetActive(false);
