@@ -278,6 +278,7 @@ public class GameJobTests
         AppRun.Screen<UIParentFmlxResult>().btnNextDown();
         AppRun.Settle();
         PlayWtpgs();
+        ParentGameXnalManager.EMOTION_WORDS = new string[0];   // an empty word list is fetched again
         AppRun.Screen<UIParentWtpgsResult>().nextBtnDown();
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_GameXnal, Application.loadedLevelName);
@@ -317,6 +318,7 @@ public class GameJobTests
         Assert.Equal("负性 生气 委屈", UIUtilPlain(rows[2].lblYourContent_hard.text));
 
         ReopenMethod("1");
+        ParentGameXnalManager.EMOTION_WORDS = new string[0];
         Review("3", ParentScenesManager.Scene_GameXnalResult);
         Assert.Equal("2", UIUtilPlain(AppRun.Screen<UIParentXnalResult>().lblScore.text));
         Assert.Equal(new[] { "委屈", "生气" }, ParentGameXnalManager.getInstance().itemList_show[2].emotionWordsSelected.OrderBy(s => s));
@@ -474,10 +476,15 @@ public class GameJobTests
         Assert.Equal(ParentScenesManager.Scene_GameWxxLearn, Application.loadedLevelName);
         Assert.Equal(new[] { "什么是我信息", "描述行为", "说出感受", "说出影响", "完整的我信息", "常见错误" },
             Enumerable.Range(1, 6).Select(i => UIUtilPlain(GameObject.Find("Label_content_" + i).GetComponent<UILabel>().text)));
-        GameObject play = GameObject.Find("Button_play_3");
+        GameObject play = GameObject.Find("Button_play_3"), four = GameObject.Find("Button_play_4");
         UIEventListener.Get(play).onClick(play);
+        UIEventListener.Get(four).onClick(four);   // ignored while 3 still loads
         AppRun.Settle();
         Assert.Contains(AudioSource.Played, c => c.name.EndsWith("/files/l3.mp3"));
+        AppRun.Until(() => !Field<bool>(AppRun.Screen<UIParentWxxLearn>(), "isPlaying"));
+        UIEventListener.Get(four).onClick(four);
+        AppRun.Settle();
+        Assert.EndsWith("/files/l4.mp3", AudioSource.Played.Last().name);
         AppRun.Screen<UIParentWxxLearn>().nextDown();   // the method's last game: back to its detail
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
@@ -524,6 +531,8 @@ public class GameManagerRulesTests
         m.itemShowList[0].choiseAnswer = 1;
         m.itemShowList[1].choiseAnswer = 1;
         Assert.Equal("3:1:1|8:1:2", m.getProgressContent());
+        m.itemShowList[1].choiseAnswer = 2;
+        Assert.True(m.isRoundPass());   // both of the round's answers right
 
         ParentGameWtpgsManager past = new ParentGameWtpgsManager { progressStr = "8:2:2|3:2:1" };
         past.init();
@@ -561,6 +570,9 @@ public class GameManagerRulesTests
         Assert.Equal(new[] { "中性", "负性", "" }, past.itemList_show.Select(i => i.emotionTypeSelected));
         Assert.Equal(new[] { "生气", "委屈" }, past.itemList_show[1].emotionWordsSelected);
         Assert.Equal(new[] { false, true, true }, past.itemList_show.Select(i => i.isSelectedRight));
+        past.progressStr = "6:3@";   // a type with no word, as the save writes it
+        past.initProgressFromStr();
+        Assert.Empty(past.itemList_show[2].emotionWordsSelected);
     }
 
     [Fact]

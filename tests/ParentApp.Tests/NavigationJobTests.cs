@@ -139,7 +139,7 @@ public class NavigationTrainingJobTests
         Assert.Equal("课程文字-1", info.spriteTrainingText.spriteName);
         Assert.NotNull(info.infoPicBg.mainTexture);
         Assert.Equal(new[] { "父母类型", "问题抛给谁" }, ParentTrainingManager.getInstance().CurrentTraining.gameList.dictionary.Values.Select(g => g.info.gameName));
-        Assert.Equal(2, info.panelGames.GetComponentsInChildren<UIParentGameItem>().Length);
+        Assert.Equal(new[] { "父母类型", "问题抛给谁" }, info.panelGames.GetComponentsInChildren<UIParentGameItem>().Select(r => r.lbName.text));
         Assert.Equal(new[] { true, false, false, false }, info.goInfo.GetComponentsInChildren<UITexture>(true).Select(t => t.gameObject.activeSelf));
 
         Goes(() => UIParentHeader.getInstance().BackBtnDown(), ParentScenesManager.Scene_Main);
@@ -180,6 +180,16 @@ public class NavigationTrainingJobTests
         Assert.Equal(1, ParentTaskCardManager.getInstance().taskCardList.getValue(1).completeDays);
         AppRun.Load(ParentScenesManager.Scene_Main);
         Assert.Equal("[b]33%[/b]", AppRun.Screen<UIParentMainNew>().taskPercent.lblPercent.text);
+
+        // The user centre: a card opened from the list and confirmed done leaves the to-do rows.
+        Goes(AppRun.Screen<UIParentMainNew>().taskDown, ParentScenesManager.Scene_TaskList);
+        UIParentTaskListItem story = AppRun.Screen<UIParentTaskList>().taskItemContainer.GetComponentsInChildren<UIParentTaskListItem>()[1];
+        Goes(() => story.onClick(story.gameObject), ParentScenesManager.Scene_TaskCard);
+        AppRun.Load(ParentScenesManager.Scene_UserCenter);
+        UIParentUserCenter center = AppRun.Screen<UIParentUserCenter>();
+        center.OnConfirmComplete();
+        AppRun.Settle();
+        Assert.Equal(new[] { "一起吃饭" }, center.taskItemContainer.GetComponentsInChildren<UITaskItem>().Select(i => i.lblTaskName.text));
         Assert.Empty(Engine.Exceptions);
     }
 }
