@@ -24,6 +24,9 @@ public class UIParentHighQualityCourse : MonoBehaviour
     public GameObject simulateClassItemList,simulateClassItem;
     public static float itemY;
     public GameObject goMethodItemList,goMethodItem;
+    // Set once the sections are first laid out; more and pack up lay them out again without
+    // growing their backgrounds or moving their contents a second time.
+    private bool laidOut;
 
 
     void Start ()
@@ -71,6 +74,7 @@ public class UIParentHighQualityCourse : MonoBehaviour
         SetScene();
         SetSimulateClass();
         SetStrategy();
+        laidOut = true;
     }
 
     private void SetScene()
@@ -196,7 +200,7 @@ public class UIParentHighQualityCourse : MonoBehaviour
         // Extra height beyond one line; a one-line description gives 0 or less, and items then
         // start at the template's own Y.
         float demoClass_content_dis = SimulateContent_Lb.localSize.y - 1 * (SimulateContent_Lb.fontSize + SimulateContent_Lb.spacingY);
-        if (demoClass_content_dis > 0)
+        if (demoClass_content_dis > 0 && !laidOut)
         {
             Vector3 SimulateContent_Lb_vec = SimulateContent_Lb.transform.localPosition;
             SimulateContent_Lb.transform.localPosition = new Vector3(SimulateContent_Lb_vec.x, SimulateContent_Lb_vec.y - demoClass_content_dis / 2, SimulateContent_Lb_vec.z);
@@ -221,9 +225,9 @@ public class UIParentHighQualityCourse : MonoBehaviour
         // pitches of 162.4), so up to four items fit the authored background; e.g. six items with
         // one-line text grow it by 324.8.
         float simulateTextureHeightDis = simulateClassItem.transform.localPosition.y - 649.6f - itemY;
-        content_texture.height = content_texture.height + (int)simulateTextureHeightDis;
+        if (!laidOut) content_texture.height = content_texture.height + (int)simulateTextureHeightDis;
         Vector3 spriteSanJiaoVec = spriteSanJiao.transform.localPosition;
-        spriteSanJiao.transform.localPosition = new Vector3(spriteSanJiaoVec.x, spriteSanJiaoVec.y - simulateTextureHeightDis, spriteSanJiaoVec.z);
+        if (!laidOut) spriteSanJiao.transform.localPosition = new Vector3(spriteSanJiaoVec.x, spriteSanJiaoVec.y - simulateTextureHeightDis, spriteSanJiaoVec.z);
         widgetY = widgetY - simulateTextureHeightDis - height_SimulateToStrategy;
         
     }
@@ -260,8 +264,8 @@ public class UIParentHighQualityCourse : MonoBehaviour
             if (copingStrategies_content_dis > 0)
             {
                 Vector3 SimulateContent_Lb_vec = content_texture.transform.localPosition;
-                content_texture.height = content_texture.height + (int)copingStrategies_content_dis;
-                content_texture.transform.localPosition = new Vector3(SimulateContent_Lb_vec.x, SimulateContent_Lb_vec.y - copingStrategies_content_dis / 2, SimulateContent_Lb_vec.z);
+                if (!laidOut) content_texture.height = content_texture.height + (int)copingStrategies_content_dis;
+                if (!laidOut) content_texture.transform.localPosition = new Vector3(SimulateContent_Lb_vec.x, SimulateContent_Lb_vec.y - copingStrategies_content_dis / 2, SimulateContent_Lb_vec.z);
                 strategyWidgetY = strategyWidgetY - copingStrategies_content_dis;
             }
         }

@@ -127,12 +127,15 @@ public class HomeJobTests
         Assert.Equal("先了解原因, 再一起想办法", goods.strategy.transform.Find("Texture_Bg2_White/lb_StrategyContent").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "倾听三步法", "情景对话练习" }, Under<UIParentGoMethodItem>(goods.goMethodItemList).Where(m => m.gameObject.activeSelf).Select(m => m.lb_MethodName.text));
         Assert.True(goods.scene.transform.Find("Texture_Bg2_White/btn_More").gameObject.activeSelf);   // four lines of scene text
+        Transform demoArrow = goods.simulateClass.transform.Find("Texture_Bg2_White/spr_SanJiao");
+        float arrowY = demoArrow.localPosition.y;
         foreach (System.Action tap in new System.Action[] { goods.btn_MoreDown, goods.btn_PackUp })
-        {   // more and pack up lay the rows out again, one set of each
+        {   // more and pack up lay the rows out again, one set of each, the demo lessons' arrow where it was
             tap();
             AppRun.Settle();
             Assert.Equal(2, Under<UIParentSimulateClassItem>(goods.simulateClassItemList).Length);
             Assert.Equal(2, Under<UIParentGoMethodItem>(goods.goMethodItemList).Length);
+            Assert.Equal(arrowY, demoArrow.localPosition.y);
         }
         AssertCached(goods.texture_Head, AppRun.Backend.Replace("/SDKService/service/", "/files/g1b.png"));
         Under<UIParentGoMethodItem>(goods.goMethodItemList).First(m => m.gameObject.activeSelf).Btn_GoMethodDown();
