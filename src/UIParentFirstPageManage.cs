@@ -210,9 +210,10 @@ public class UIParentFirstPageManage : MonoBehaviour {
 			label.gameObject.SetActive(false);
 		}
 
-		// An empty list leaves its slots null, and SetActive on them throws, both here and in
+		// A list with fewer than two titles leaves its slots null; they are skipped here and in
 		// ShowIndexLabel.
 		for (int i=0;i<todayCommandLabels.Length;i++) {
+			if(todayCommandLabels[i]==null) continue;
 			if(i==0)
 			{
 				todayCommandLabels[i].gameObject.SetActive(true);
@@ -396,8 +397,11 @@ public class UIParentFirstPageManage : MonoBehaviour {
 				index=0;
 				delay=0;
 			}
+			// An empty slot keeps the label shown now for this step.
+			if(todayCommandLabels[index]==null) return;
 			for (int i=0;i<4;i++) {
 
+				if(todayCommandLabels[i]==null) continue;
 				if(index==i)
 				{
 					todayCommandLabels[i].gameObject.SetActive(true);

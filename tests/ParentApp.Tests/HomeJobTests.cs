@@ -172,6 +172,14 @@ public class HomeJobTests
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
         Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
         Assert.Equal(2, ParentTestManager.getInstance().testEnter);
+
+        ParentTodayCommand today = ParentTodayCommand.GetInstance();   // a reply with one method and one test
+        today.todayCommandMethod.RemoveRange(1, today.todayCommandMethod.Count - 1);
+        today.todayCommandTest.RemoveRange(1, today.todayCommandTest.Count - 1);
+        UIParentTodayCommand[] shown = Under<UIParentTodayCommand>(Home().commandContent);
+        ParentTodayCommand.instance = null;   // the next home page asks for the whole list again
+        Assert.True(shown[0].gameObject.activeSelf);
+        AppRun.Until(() => shown[1].gameObject.activeSelf, 1000);   // the rotation goes on to the test
         Assert.Empty(Engine.Exceptions);
     }
 }
