@@ -72,12 +72,11 @@ public class UIParentBannerItem : MonoBehaviour
 			else
 			{
 				UIParentBanner.list_currentIndex = 0;
-				// This also sets isRight, so the check below runs in the same call.
 				isRight = true;
 			}
 		}
 
-		if (isRight)
+		else if (isRight)
 		{
 			if (UIParentBanner.list_currentIndex > 0)
 			{

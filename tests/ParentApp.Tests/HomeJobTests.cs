@@ -41,6 +41,10 @@ public class HomeJobTests
 
         UIParentBannerItem[] banners = Under<UIParentBannerItem>(AppRun.Screen<UIParentBanner>().gameObject);
         Assert.Equal(4, banners.Length);
+        UIParentBanner.list_currentIndex = 3;   // a left drag on the last page wraps to the first
+        banners[3].SendMessage("OnDrag", new Vector2(-20, 0));
+        banners[3].SendMessage("OnPress");
+        Assert.Equal(0, UIParentBanner.list_currentIndex);
         AssertCached(banners[0].GetComponent<UITexture>(), ParentApp.getInstance().bannerList[0].picUrl);
         UIParentsTaskItemList task = Under<UIParentsTaskItemList>(home.taskContent).Single();
         Assert.Equal("如何倾听孩子", task.courseLabel.text);
