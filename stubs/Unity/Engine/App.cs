@@ -149,7 +149,8 @@ namespace UnityEngine
             }
             return true;
         }
-        public byte[] EncodeToPNG() { return data; }
+        // A texture with no image loaded (as WWW.texture's 8x8 error image) still encodes, as in Unity: a small PNG of its size.
+        public byte[] EncodeToPNG() { return data ?? new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, (byte)width, 0, 0, 0, (byte)height }; }
     }
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 
