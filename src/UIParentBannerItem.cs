@@ -235,6 +235,11 @@ public class UIParentBannerItem : MonoBehaviour
 	{
 		WWW www = new WWW(url);
 		yield return www;
+		// A failed download is neither cached nor shown, so the next visit downloads it again.
+		if (www.error != null)
+		{
+			yield break;
+		}
 		Texture2D image = www.texture;
 		// Point filtering is set on both the downloaded and the cached texture.
 		image.filterMode = FilterMode.Point;

@@ -37,6 +37,8 @@ public class HomeJobTests
     {
         AppRun.StartApp();
         LogInWithPlan();
+        string lostPic = AppRun.Backend.Replace("/SDKService/service/", "/files/banner.jpg");   // a picture the backend doesn't serve
+        ParentApp.getInstance().bannerList[3].picUrl = lostPic;
         UIParentFirstPageManage home = Home();
 
         UIParentBannerItem[] banners = Under<UIParentBannerItem>(AppRun.Screen<UIParentBanner>().gameObject);
@@ -46,6 +48,7 @@ public class HomeJobTests
         banners[3].SendMessage("OnPress");
         Assert.Equal(0, UIParentBanner.list_currentIndex);
         AssertCached(banners[0].GetComponent<UITexture>(), ParentApp.getInstance().bannerList[0].picUrl);
+        Assert.False(File.Exists(Application.persistentDataPath + "/ImageCache/" + lostPic.GetHashCode()));   // a failed download isn't kept
         UIParentsTaskItemList task = Under<UIParentsTaskItemList>(home.taskContent).Single();
         Assert.Equal("如何倾听孩子", task.courseLabel.text);
         Assert.Equal("倾听三步法", task.methodButton.transform.GetChild(1).GetComponent<UILabel>().text);
