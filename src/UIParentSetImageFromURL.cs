@@ -11,6 +11,7 @@ public class UIParentSetImageFromURL : MonoBehaviour
 	{
 		// Cached files live under persistentDataPath/path/, named by the URL's hash code.
 		filePath=Application.persistentDataPath + "/" + path+"/";
+		System.IO.Directory.CreateDirectory (filePath);
 		SetAsyncImage (url, texture);
 	}
 
@@ -31,6 +32,11 @@ public class UIParentSetImageFromURL : MonoBehaviour
 	{
 		WWW www = new WWW (url);
 		yield return www;
+		// A failed download is neither cached nor shown, so the next load downloads it again.
+		if (www.error != null)
+		{
+			yield break;
+		}
 		Texture2D image = www.texture;
 		// The download is written back as PNG whatever its source format, so later loads read PNG
 		// data.
