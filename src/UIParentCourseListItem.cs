@@ -41,6 +41,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 				{
 					if (this.transform.localPosition.y + this.transform.parent.localPosition.y + thisGameObject.transform.localPosition.y < 2000)
 					{
+						flag = 1;
 						loadImageUrl(courseParentData.titlePic, iteamTetxure,"ImageCache");
 					}
 				}
@@ -223,6 +224,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 
                 yield return www;
 
+                image = www.texture;
                 pngData = image.EncodeToPNG();
 
                 count--;
@@ -279,6 +281,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 				
 				yield return www;
 				
+				image = www.texture;
 				pngData = image.EncodeToPNG();
 				
 				count --;
