@@ -214,6 +214,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 				
 				yield return www;
 				
+				image = www.texture;
 				pngData = image.EncodeToPNG();
 				
 				count --;
@@ -269,6 +270,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 				
 				yield return www;
 				
+				image = www.texture;
 				pngData = image.EncodeToPNG();
 				
 				count --;
