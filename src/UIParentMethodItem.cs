@@ -14,7 +14,7 @@ public class UIParentMethodItem : MonoBehaviour
     public UILabel lbDes ; //简介
     ParentMethod methodData;
     /// <summary>
-    /// flag becomes 1 after a load attempt ends, so the image is fetched at most once per row.
+    /// flag becomes 1 when a load starts, so the image is fetched at most once per row.
     /// </summary>
     int flag = 0;//0不显示，1显示
     float updateTime = 0f;
@@ -52,6 +52,7 @@ public class UIParentMethodItem : MonoBehaviour
                 if (transform.localPosition.y + parent.transform.localPosition.y > -1035 &&
                     transform.localPosition.y + parent.transform.localPosition.y < 1060)
                 {
+                    flag = 1;
                     SetImageFromURL(methodData.bgPic, itemBg, "/ImageCache/");
                 }
             }
