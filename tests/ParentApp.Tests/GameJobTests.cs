@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -112,7 +113,11 @@ public class GameJobTests
     public void Job19_BrowseMethodsAndOpenEachType()
     {
         AppRun.StartApp(true);   // a guest is asked to log in before the dialogues
+        File.Delete(Application.persistentDataPath + "/ImageCache/" + AppRun.Backend.Replace("/SDKService/service/", "/files/m5.png").GetHashCode());
+        AppRun.ClearLog();
         AppRun.Load(ParentScenesManager.Scene_Method);
+        AppRun.Until(() => AppRun.Log.Contains("GET /files/m5.png "));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(AppRun.Log, "GET /files/m5.png "));   // a row downloads its picture once
         MethodRow("5").GotoMethodDetail();
         AppRun.Settle();
         Assert.StartsWith("获得更专业的内容服务需先登录", AppRun.Popup(UIParentComfirm.instance.comfirmGo));

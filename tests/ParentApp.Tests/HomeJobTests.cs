@@ -32,6 +32,9 @@ public class HomeJobTests
         Assert.True(File.Exists(Application.persistentDataPath + "/ImageCache/" + url.GetHashCode()));
     }
 
+    static string Pic(string name) { return AppRun.Backend.Replace("/SDKService/service/", "/files/" + name); }
+    static string Cached(string url) { return Application.persistentDataPath + "/ImageCache/" + url.GetHashCode(); }
+
     [Fact]
     public void HomePageShowsBannerTasksRecommendationsAndCourses()
     {
@@ -39,6 +42,9 @@ public class HomeJobTests
         LogInWithPlan();
         string lostPic = AppRun.Backend.Replace("/SDKService/service/", "/files/banner.jpg");   // a picture the backend doesn't serve
         ParentApp.getInstance().bannerList[3].picUrl = lostPic;
+        File.Delete(Cached(Pic("c1.png")));   // the first course's picture is downloaded anew
+        File.WriteAllBytes(Cached(Pic("c2.png")), new Texture2D(8, 8).EncodeToPNG());   // the second's cache holds a small, broken image
+        AppRun.ClearLog();
         UIParentFirstPageManage home = Home();
 
         UIParentBannerItem[] banners = Under<UIParentBannerItem>(AppRun.Screen<UIParentBanner>().gameObject);
@@ -60,6 +66,9 @@ public class HomeJobTests
         Assert.Equal(new[] { "三分钟读懂孩子", "五句话化解冲突" }, Titles(home.fasterCourseContent.gameObject));
         UIParentCourseListItem first = Under<UIParentCourseListItem>(home.courseListContent)[0];
         AssertCached(first.iteamTetxure, AppRun.Backend.Replace("/SDKService/service/", "/files/c1.png"));
+        AppRun.Until(() => AppRun.Log.Contains("GET /files/c1.png "));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(AppRun.Log, "GET /files/c1.png "));   // once, not again while it downloads
+        AssertCached(Course(home.courseListContent, "管理孩子的情绪").iteamTetxure, Pic("c2.png"));   // downloaded again over the broken cache
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -112,6 +121,7 @@ public class HomeJobTests
     {
         AppRun.StartApp();
         LogInWithPlan();
+        File.WriteAllBytes(Cached(Pic("c1b.png")), new Texture2D(8, 8).EncodeToPNG());   // a small, broken image in the cache
         Tap(Course(Home().courseListContent, "如何倾听孩子"));
         UIParentCourseDetailPage page = AppRun.Screen<UIParentCourseDetailPage>();
         Assert.Equal("倾听是沟通的第一步\r\n\r\n学会听孩子说", page.detailLabel.text);
