@@ -225,7 +225,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 			}
 		}
 		
-		if(count <= 0)
+		if(pngData.Length < 1024)
 		{
 			texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
 		}
@@ -281,7 +281,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 			}
 		}
 		
-		if(count <= 0)
+		if(pngData.Length < 1024)
 		{
 			texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
 		}

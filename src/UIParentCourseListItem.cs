@@ -235,7 +235,7 @@ public class UIParentCourseListItem : MonoBehaviour {
             }
         }
 
-        if (count <= 0)
+        if (pngData.Length < 1024)
         {
             texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
         }
@@ -293,7 +293,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 			}
 		}
 		
-		if(count <= 0)
+		if(pngData.Length < 1024)
 		{
 			texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
 		}

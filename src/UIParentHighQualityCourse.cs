@@ -325,7 +325,7 @@ public class UIParentHighQualityCourse : MonoBehaviour
         if (www.error != null)
         {
             int count = 3;
-            while (count > 0)
+            while (count > 0 || www.error == null)
             {
                 if (www.error != null)
                 {
@@ -342,7 +342,7 @@ public class UIParentHighQualityCourse : MonoBehaviour
                     break;
                 }
             }
-            if (count <= 0)
+            if (www.error != null)
             {
                 texture_Head.gameObject.SetActive(false);
             }
@@ -385,7 +385,7 @@ public class UIParentHighQualityCourse : MonoBehaviour
                 break; 
             }    
         }          
-        if (count<=0)
+        if (pngData.Length < 1024)
         {
             texture_Head.gameObject.SetActive(false);
         }

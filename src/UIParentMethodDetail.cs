@@ -215,7 +215,7 @@ public class UIParentMethodDetail : MonoBehaviour
         {
             int count = 3;
 
-            while (count > 0)
+            while (count > 0 || www.error == null)
             {
                 if (www.error != null)
                 {
@@ -232,7 +232,7 @@ public class UIParentMethodDetail : MonoBehaviour
                     break;
                 }
             }
-            if (count <= 0)
+            if (www.error != null)
             {
                 texture_Bg.gameObject.SetActive(false);
             }
@@ -275,7 +275,7 @@ public class UIParentMethodDetail : MonoBehaviour
                 break;
             }
         }
-        if (count <= 0)
+        if (pngData.Length < 1024)
         {
             texture_Bg.gameObject.SetActive(false);
         }

@@ -209,7 +209,7 @@ public class UIParentMethodItem : MonoBehaviour
         {
             int count = 3;
 
-            while (count > 0)
+            while (count > 0 || www.error == null)
             {
                 if (www.error != null)
                 {
@@ -226,7 +226,7 @@ public class UIParentMethodItem : MonoBehaviour
                     break;
                 }
             }
-            if (count <= 0)
+            if (www.error != null)
             {
                 itemBg.gameObject.SetActive(false);
             }
@@ -267,7 +267,7 @@ public class UIParentMethodItem : MonoBehaviour
                 break;
             }
         }
-        if (count <= 0)
+        if (pngData.Length < 1024)
         {
             itemBg.gameObject.SetActive(false);
         }
