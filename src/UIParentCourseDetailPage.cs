@@ -63,6 +63,9 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 		UIParentHeader.getInstance ().setHeader( 2, null, true, null, null);
 		originOffset = mainPanel.clipOffset.y;
 		originPostion = mainPanel.gameObject.transform.localPosition;
+		// The scroll panel's rect as laid out: ReturnMoreContent sets the panel from it.
+		normalY = (int)scrollViewPanel.baseClipRegion.y;
+		normalW = (int)scrollViewPanel.baseClipRegion.w;
 		mainPanel.GetComponent<UIScrollView> ().enabled = false;
 		if(ParentApp.getInstance().isFisrtUse1==0){
 			mainPanel.GetComponent<UIScrollView> ().enabled = false;
