@@ -40,8 +40,7 @@ public class UIParentTestListItem:MonoBehaviour
 				// do not all load in the same frame.
 				updateTime = (0.05f) * ((testIndex + 1) % 7);
 
-				// flag becomes 1 once a load coroutine finishes, so each row loads its image only
-				// once; until then a new coroutine may start on every tick.
+				// flag becomes 1 when a load starts, so each row loads its image only once.
 				if(testData.imageUrl != null && flag == 0)
 				{
 					// Loads only when the row's position plus the panel offset lies between -959
@@ -50,6 +49,7 @@ public class UIParentTestListItem:MonoBehaviour
 					{
 						if(transform.localPosition.y + parent.transform.localPosition.y < 960 + 17)//底部
 						{
+							flag = 1;
 							SetImageFromURL(testData.imageUrl, texture_Bg, "/ImageCache/");
 						}
 					}
