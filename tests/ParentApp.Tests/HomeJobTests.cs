@@ -40,7 +40,7 @@ public class HomeJobTests
     {
         AppRun.StartApp();
         LogInWithPlan();
-        string lostPic = AppRun.Backend.Replace("/SDKService/service/", "/files/banner.jpg");   // a picture the backend doesn't serve
+        string lostPic = Pic("banner.jpg");   // a picture the backend doesn't serve
         ParentApp.getInstance().bannerList[3].picUrl = lostPic;
         File.Delete(Cached(Pic("c1.png")));   // the first course's picture is downloaded anew
         File.WriteAllBytes(Cached(Pic("c2.png")), new Texture2D(8, 8).EncodeToPNG());   // the second's cache holds a small, broken image
@@ -54,7 +54,7 @@ public class HomeJobTests
         banners[3].SendMessage("OnPress");
         Assert.Equal(0, UIParentBanner.list_currentIndex);
         AssertCached(banners[0].GetComponent<UITexture>(), ParentApp.getInstance().bannerList[0].picUrl);
-        Assert.False(File.Exists(Application.persistentDataPath + "/ImageCache/" + lostPic.GetHashCode()));   // a failed download isn't kept
+        Assert.False(File.Exists(Cached(lostPic)));   // a failed download isn't kept
         UIParentsTaskItemList task = Under<UIParentsTaskItemList>(home.taskContent).Single();
         Assert.Equal("如何倾听孩子", task.courseLabel.text);
         Assert.Equal("倾听三步法", task.methodButton.transform.GetChild(1).GetComponent<UILabel>().text);
