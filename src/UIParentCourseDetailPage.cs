@@ -63,6 +63,9 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 		UIParentHeader.getInstance ().setHeader( 2, null, true, null, null);
 		originOffset = mainPanel.clipOffset.y;
 		originPostion = mainPanel.gameObject.transform.localPosition;
+		// The scroll panel's rect as laid out: ReturnMoreContent sets the panel from it.
+		normalY = (int)scrollViewPanel.baseClipRegion.y;
+		normalW = (int)scrollViewPanel.baseClipRegion.w;
 		mainPanel.GetComponent<UIScrollView> ().enabled = false;
 		if(ParentApp.getInstance().isFisrtUse1==0){
 			mainPanel.GetComponent<UIScrollView> ().enabled = false;
@@ -214,6 +217,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 				
 				yield return www;
 				
+				image = www.texture;
 				pngData = image.EncodeToPNG();
 				
 				count --;
@@ -224,7 +228,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 			}
 		}
 		
-		if(count <= 0)
+		if(pngData.Length < 1024)
 		{
 			texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
 		}
@@ -269,6 +273,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 				
 				yield return www;
 				
+				image = www.texture;
 				pngData = image.EncodeToPNG();
 				
 				count --;
@@ -279,7 +284,7 @@ public class UIParentCourseDetailPage : MonoBehaviour {
 			}
 		}
 		
-		if(count <= 0)
+		if(pngData.Length < 1024)
 		{
 			texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
 		}

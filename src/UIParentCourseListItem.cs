@@ -41,6 +41,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 				{
 					if (this.transform.localPosition.y + this.transform.parent.localPosition.y + thisGameObject.transform.localPosition.y < 2000)
 					{
+						flag = 1;
 						loadImageUrl(courseParentData.titlePic, iteamTetxure,"ImageCache");
 					}
 				}
@@ -223,6 +224,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 
                 yield return www;
 
+                image = www.texture;
                 pngData = image.EncodeToPNG();
 
                 count--;
@@ -233,7 +235,7 @@ public class UIParentCourseListItem : MonoBehaviour {
             }
         }
 
-        if (count <= 0)
+        if (pngData.Length < 1024)
         {
             texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
         }
@@ -279,6 +281,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 				
 				yield return www;
 				
+				image = www.texture;
 				pngData = image.EncodeToPNG();
 				
 				count --;
@@ -290,7 +293,7 @@ public class UIParentCourseListItem : MonoBehaviour {
 			}
 		}
 		
-		if(count <= 0)
+		if(pngData.Length < 1024)
 		{
 			texture_Bg.gameObject.SetActive(true);	//加载失败显示默认图片
 		}

@@ -14,7 +14,7 @@ public class UIParentMethodItem : MonoBehaviour
     public UILabel lbDes ; //简介
     ParentMethod methodData;
     /// <summary>
-    /// flag becomes 1 after a load attempt ends, so the image is fetched at most once per row.
+    /// flag becomes 1 when a load starts, so the image is fetched at most once per row.
     /// </summary>
     int flag = 0;//0不显示，1显示
     float updateTime = 0f;
@@ -52,6 +52,7 @@ public class UIParentMethodItem : MonoBehaviour
                 if (transform.localPosition.y + parent.transform.localPosition.y > -1035 &&
                     transform.localPosition.y + parent.transform.localPosition.y < 1060)
                 {
+                    flag = 1;
                     SetImageFromURL(methodData.bgPic, itemBg, "/ImageCache/");
                 }
             }
@@ -208,7 +209,7 @@ public class UIParentMethodItem : MonoBehaviour
         {
             int count = 3;
 
-            while (count > 0)
+            while (count > 0 || www.error == null)
             {
                 if (www.error != null)
                 {
@@ -225,7 +226,7 @@ public class UIParentMethodItem : MonoBehaviour
                     break;
                 }
             }
-            if (count <= 0)
+            if (www.error != null)
             {
                 itemBg.gameObject.SetActive(false);
             }
@@ -266,7 +267,7 @@ public class UIParentMethodItem : MonoBehaviour
                 break;
             }
         }
-        if (count <= 0)
+        if (pngData.Length < 1024)
         {
             itemBg.gameObject.SetActive(false);
         }

@@ -32,16 +32,29 @@ public class HomeJobTests
         Assert.True(File.Exists(Application.persistentDataPath + "/ImageCache/" + url.GetHashCode()));
     }
 
+    static string Pic(string name) { return AppRun.Backend.Replace("/SDKService/service/", "/files/" + name); }
+    static string Cached(string url) { return Application.persistentDataPath + "/ImageCache/" + url.GetHashCode(); }
+
     [Fact]
     public void HomePageShowsBannerTasksRecommendationsAndCourses()
     {
         AppRun.StartApp();
         LogInWithPlan();
+        string lostPic = Pic("banner.jpg");   // a picture the backend doesn't serve
+        ParentApp.getInstance().bannerList[3].picUrl = lostPic;
+        File.Delete(Cached(Pic("c1.png")));   // the first course's picture is downloaded anew
+        File.WriteAllBytes(Cached(Pic("c2.png")), new Texture2D(8, 8).EncodeToPNG());   // the second's cache holds a small, broken image
+        AppRun.ClearLog();
         UIParentFirstPageManage home = Home();
 
         UIParentBannerItem[] banners = Under<UIParentBannerItem>(AppRun.Screen<UIParentBanner>().gameObject);
         Assert.Equal(4, banners.Length);
+        UIParentBanner.list_currentIndex = 3;   // a left drag on the last page wraps to the first
+        banners[3].SendMessage("OnDrag", new Vector2(-20, 0));
+        banners[3].SendMessage("OnPress");
+        Assert.Equal(0, UIParentBanner.list_currentIndex);
         AssertCached(banners[0].GetComponent<UITexture>(), ParentApp.getInstance().bannerList[0].picUrl);
+        Assert.False(File.Exists(Cached(lostPic)));   // a failed download isn't kept
         UIParentsTaskItemList task = Under<UIParentsTaskItemList>(home.taskContent).Single();
         Assert.Equal("如何倾听孩子", task.courseLabel.text);
         Assert.Equal("倾听三步法", task.methodButton.transform.GetChild(1).GetComponent<UILabel>().text);
@@ -53,6 +66,9 @@ public class HomeJobTests
         Assert.Equal(new[] { "三分钟读懂孩子", "五句话化解冲突" }, Titles(home.fasterCourseContent.gameObject));
         UIParentCourseListItem first = Under<UIParentCourseListItem>(home.courseListContent)[0];
         AssertCached(first.iteamTetxure, AppRun.Backend.Replace("/SDKService/service/", "/files/c1.png"));
+        AppRun.Until(() => AppRun.Log.Contains("GET /files/c1.png "));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(AppRun.Log, "GET /files/c1.png "));   // once, not again while it downloads
+        AssertCached(Course(home.courseListContent, "管理孩子的情绪").iteamTetxure, Pic("c2.png"));   // downloaded again over the broken cache
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -105,6 +121,7 @@ public class HomeJobTests
     {
         AppRun.StartApp();
         LogInWithPlan();
+        File.WriteAllBytes(Cached(Pic("c1b.png")), new Texture2D(8, 8).EncodeToPNG());   // a small, broken image in the cache
         Tap(Course(Home().courseListContent, "如何倾听孩子"));
         UIParentCourseDetailPage page = AppRun.Screen<UIParentCourseDetailPage>();
         Assert.Equal("倾听是沟通的第一步\r\n\r\n学会听孩子说", page.detailLabel.text);
@@ -127,12 +144,15 @@ public class HomeJobTests
         Assert.Equal("先了解原因, 再一起想办法", goods.strategy.transform.Find("Texture_Bg2_White/lb_StrategyContent").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "倾听三步法", "情景对话练习" }, Under<UIParentGoMethodItem>(goods.goMethodItemList).Where(m => m.gameObject.activeSelf).Select(m => m.lb_MethodName.text));
         Assert.True(goods.scene.transform.Find("Texture_Bg2_White/btn_More").gameObject.activeSelf);   // four lines of scene text
+        Transform demoArrow = goods.simulateClass.transform.Find("Texture_Bg2_White/spr_SanJiao");
+        float arrowY = demoArrow.localPosition.y;
         foreach (System.Action tap in new System.Action[] { goods.btn_MoreDown, goods.btn_PackUp })
-        {   // more and pack up lay the rows out again, one set of each
+        {   // more and pack up lay the rows out again, one set of each, the demo lessons' arrow where it was
             tap();
             AppRun.Settle();
             Assert.Equal(2, Under<UIParentSimulateClassItem>(goods.simulateClassItemList).Length);
             Assert.Equal(2, Under<UIParentGoMethodItem>(goods.goMethodItemList).Length);
+            Assert.Equal(arrowY, demoArrow.localPosition.y);
         }
         AssertCached(goods.texture_Head, AppRun.Backend.Replace("/SDKService/service/", "/files/g1b.png"));
         Under<UIParentGoMethodItem>(goods.goMethodItemList).First(m => m.gameObject.activeSelf).Btn_GoMethodDown();
@@ -169,6 +189,14 @@ public class HomeJobTests
         Assert.Equal(ParentScenesManager.Scene_TestIntro, Application.loadedLevelName);
         Assert.Equal("1", ParentTestManager.getInstance().currentTestId);
         Assert.Equal(2, ParentTestManager.getInstance().testEnter);
+
+        ParentTodayCommand today = ParentTodayCommand.GetInstance();   // a reply with one method and one test
+        today.todayCommandMethod.RemoveRange(1, today.todayCommandMethod.Count - 1);
+        today.todayCommandTest.RemoveRange(1, today.todayCommandTest.Count - 1);
+        UIParentTodayCommand[] shown = Under<UIParentTodayCommand>(Home().commandContent);
+        ParentTodayCommand.instance = null;   // the next home page asks for the whole list again
+        Assert.True(shown[0].gameObject.activeSelf);
+        AppRun.Until(() => shown[1].gameObject.activeSelf, 1000);   // the rotation goes on to the test
         Assert.Empty(Engine.Exceptions);
     }
 }
