@@ -132,13 +132,15 @@ public class TalkSceneJobTests
         Assert.Equal(ParentScenesManager.Scene_TalkList, Application.loadedLevelName);
         UIParentTalkListItem[] items = Object.FindObjectsOfType<UIParentTalkListItem>();
         Assert.Equal(2, items.Length);
-        ParentTalkManager.getInstance().talkTitleList.getValue(1).talkBg = AppRun.Backend.Replace("/SDKService/service/", "/files/s1.jpg");   // not there: its error page is not kept as the picture
+        string lost = AppRun.Backend.Replace("/SDKService/service/", "/files/s1.jpg");
+        ParentTalkManager.getInstance().talkTitleList.getValue(1).talkBg = lost;   // not there: its error page is not kept as the picture
         items.First(i => i.talkName == "不想写作业").gotoTalk();
         AppRun.Settle();
 
         UIParentTalk talk = AppRun.Screen<UIParentTalk>();
         AppRun.Until(() => talk.answerListGo.activeSelf);
         Assert.Empty(Engine.Exceptions);
+        Assert.False(File.Exists(Application.persistentDataPath + "/TalkImage/" + lost.GetHashCode()));
         Assert.Contains("今天很累吧", talk.answerTalkLblList[0].text);
         talk.answerTalkBtnList[0].gameObject.GetComponent<UIEventListener>().onClick(talk.answerTalkBtnList[0].gameObject);
         AppRun.Until(() => talk.btnResult.activeSelf);
