@@ -56,6 +56,8 @@ public static class ParentPlayer
         { typeof(UIThroughPhonePsw), c => Part(((UIThroughPhonePsw)c).secondShowLabel.gameObject, "lblSecond", typeof(UILabel)) },
         // A problem item's sprite and button are its own, as the prefab links them.
         { typeof(UIProblemItem), c => { ((UIProblemItem)c).uiSprite = c.GetComponent<UISprite>(); ((UIProblemItem)c).uiButton = c.GetComponent<UIButton>(); } },
+        // The plan page's step list is the panel named as a step reads its scroll position from it.
+        { typeof(UIParentPlan), c => ((UIParentPlan)c).linkList.name = "Panel_ScuscriptionList" },
         // A plan card's progress bar with its percent label.
         { typeof(UIParentMySubscription), c => Part(((UIParentMySubscription)c).progress, "lb_Percent", typeof(UILabel)) },
         // The score page's five star buttons, named after their rank.

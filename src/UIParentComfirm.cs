@@ -24,6 +24,14 @@ public class UIParentComfirm : MonoBehaviour
     CallBack tipsBtnCallBack;
     CallBack comfirmOKCallBack;
     CallBack comfirmCancelCallBack;
+    /// <summary>
+    /// The plain tip's running close timer, and the growth that the button tip, the confirm dialog
+    /// and the talk tip currently carry beyond their one-line layout.
+    /// </summary>
+    Coroutine tipsVanish;
+    float tipsBtnGrowth;
+    float comfirmGrowth;
+    float talkTipsGrowth;
 
     public GameObject talkTipsWithBtnGo;
 
@@ -58,9 +66,13 @@ public class UIParentComfirm : MonoBehaviour
     {
         tipsClickCallBack = clickCallBack;
         GameObject go = tipsGo.gameObject;
-        // A new timer starts on every call, so an older timer can close a newer tip early and run
-        // its callback.
-        StartCoroutine(TipsAutoVanish(go));
+        // A new call stops the timer of the tip still open, so an older timer cannot close a newer
+        // tip early.
+        if (tipsVanish != null)
+        {
+            StopCoroutine(tipsVanish);
+        }
+        tipsVanish = StartCoroutine(TipsAutoVanish(go));
         go.SetActive(true);
         var lbl = go.transform.Find("lblContent").GetComponent<UILabel>();
 
@@ -77,13 +89,14 @@ public class UIParentComfirm : MonoBehaviour
     IEnumerator TipsAutoVanish(GameObject currentGo)
     {
         yield return new WaitForSeconds(2.5f);
-        // The callback fires whether the tip closes by timeout or by click; a click before the
-        // timeout means it fires twice.
+        // The callback fires whether the tip closes by timeout or by click; a click stops this
+        // timer, so it fires once.
         OnTipsClick(currentGo);
     }
 
     public void OnTipsClick(GameObject go)
     {
+        StopCoroutine(tipsVanish);
         go.SetActive(false);
         if (tipsClickCallBack != null)
         {
@@ -110,11 +123,10 @@ public class UIParentComfirm : MonoBehaviour
 
         // 56 is treated as the one-line label height, so only the extra height grows the panel.
         // Example: a label 140 high gives 84, the panel grows by 84 and the button moves down by
-        // 84.
-        float tempHeight = lbl.height - 56;
+        // 84. A repeated show moves only by the difference from the growth already applied.
+        float tempHeight = lbl.height - 56 - tipsBtnGrowth;
+        tipsBtnGrowth += tempHeight;
         UISprite si = go.transform.Find("panel").GetComponent<UISprite>();
-        // The height is added to the current value, so each repeated show on the same object keeps
-        // growing the panel.
         si.height += (int)tempHeight;
         GameObject ok_go = go.transform.Find("lb_OK").GetComponent<UIButton>().gameObject;
         UIEventListener.Get(ok_go).onClick = OnTipsBtnClick;
@@ -128,11 +140,12 @@ public class UIParentComfirm : MonoBehaviour
     IEnumerator TipsBtnAutoVanish(GameObject currentGo, float closeTime)
     {
         yield return new WaitForSeconds(closeTime);
-        // The auto-close only fires while the popup's parent is still visible, so a popup already
-        // dismissed does not run its callback a second time.
+        // The check reads the popup's parent, the host, which stays visible, so a popup already
+        // dismissed runs its callback and event 2015 a second time; the talk page's choices after a
+        // closing tip wait for that second event. The close presses the popup's button.
         if (currentGo.transform.parent.gameObject.activeInHierarchy)
         {
-            OnTipsBtnClick(currentGo);
+            OnTipsBtnClick(currentGo.transform.Find("lb_OK").gameObject);
         }
     }
 
@@ -161,8 +174,9 @@ public class UIParentComfirm : MonoBehaviour
 
         lbl.text = msg;
         // Same 56 baseline as the button tip; the panel, both buttons and the divider lines all
-        // move down by the extra height.
-        float tempHeight = lbl.height - 56;
+        // move down by the extra height not yet applied.
+        float tempHeight = lbl.height - 56 - comfirmGrowth;
+        comfirmGrowth += tempHeight;
 
         UISprite si = go.transform.Find("panel").GetComponent<UISprite>();
         si.height += (int)tempHeight;
@@ -215,8 +229,8 @@ public class UIParentComfirm : MonoBehaviour
         GameObject go1 = go.transform.FindChild("PanelTips").gameObject;
         if (closeTime != -1)
         {
-            // The timer gets the root object, so TipsBtnAutoVanish checks the root's parent and
-            // calls OnTipsBtnClick with it.
+            // The timer gets the root object, so TipsBtnAutoVanish checks the root and calls
+            // OnTipsBtnClick with its button.
             StartCoroutine(TipsBtnAutoVanish(go, closeTime));
         }
         go.SetActive(true);
@@ -224,7 +238,7 @@ public class UIParentComfirm : MonoBehaviour
 
         lbl.text = msg;
 
-        float tempHeight = lbl.height - 56;
+        float tempHeight = lbl.height - 56 - talkTipsGrowth;
         float tempHeight1;
         UISprite si = go.transform.Find("panel").GetComponent<UISprite>();
         // Clamp: tempHeight1 keeps the growth actually applied. Example: panel 900 and extra 300
@@ -239,6 +253,7 @@ public class UIParentComfirm : MonoBehaviour
             tempHeight1 = (int)tempHeight;
             si.height += (int)tempHeight;
         }
+        talkTipsGrowth += tempHeight1;
         // Scrolling is only turned on when the cap was reached; ResetPosition moves the content
         // back to its start.
         if (si.height == 1000)

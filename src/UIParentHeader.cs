@@ -89,13 +89,17 @@ public class UIParentHeader : MonoBehaviour
     void Update()
     {
         // While a back button is visible, Escape acts as Back. isBackDown makes it fire only once
-        // for this header's lifetime.
+        // while the key is held; releasing it lets the next press fire again.
         if ((btnBack1.activeInHierarchy || btnBack2.activeInHierarchy))
         {
             if (Input.GetKey(KeyCode.Escape) && !isBackDown)
             {
                 isBackDown = true;
                 BackBtnDown();
+            }
+            else if (!Input.GetKey(KeyCode.Escape))
+            {
+                isBackDown = false;
             }
         }
         else if (Application.loadedLevelName == ParentScenesManager.Scene_FirstPage ||

@@ -53,14 +53,14 @@ public class UIParentHistoryPlanItem : MonoBehaviour
         itemDateX = vecDate.x;
         itemDateY = vecDate.y;
         // Chips are laid left to right 124 units apart; once a chip is placed past itemDateRight,
-        // the next one goes to a new row 65 units lower, starting at itemDateLeft.
+        // the next one, if any, goes to a new row 65 units lower, starting at itemDateLeft.
         for (int i = 0; i < strList.Count; i++)
         {
             UIParentDateItem jScript = NGUITools.AddChild(transform.FindChild("lb_PlanDate").gameObject, dateItem).GetComponent<UIParentDateItem>();
             jScript.gameObject.SetActive(true);
             jScript.SetContent(strList[i] );
             jScript.transform.localPosition = new Vector3(itemDateX, itemDateY, vecDate.z);
-            if (itemDateX > itemDateRight.transform.localPosition.x)
+            if (itemDateX > itemDateRight.transform.localPosition.x && i < strList.Count - 1)
             {
                 itemDateY = itemDateY - itemDateYChange;
                 itemDateX = itemDateLeft.transform.localPosition.x;

@@ -155,7 +155,6 @@ public class UIParentMy : MonoBehaviour
         GetComponent<UIPanel>().clipOffset = new Vector2(offset.x, offset.y - ParentCourseManage.GetInstance().myListPositionChange);
 
         float starY = 2.7f;//开始的高度
-        float item_FinishY = 292f;
         DictionaryList<string, ParentsPlan> allPlans = ParentCourseManage.GetInstance().allPlans;
         if (allPlans.Length() == 0)
         {
@@ -186,9 +185,10 @@ public class UIParentMy : MonoBehaviour
 
                     ParentsPlan p = allPlans.getValueByIndex(i);
 
-                    itemObj.SetContent(p);
                     Vector3 objPosition = itemObj.transform.localPosition;
                     itemObj.transform.localPosition = new Vector3(objPosition.x, itemY, objPosition.z);
+                    // Placed before SetContent lowers itemY by this item's own extra text height.
+                    itemObj.SetContent(p);
                     itemY -= (height_ItemToItem + itemHeight);
                 }
                 else
@@ -200,11 +200,11 @@ public class UIParentMy : MonoBehaviour
 
                         ParentsPlan p = allPlans.getValueByIndex(i);
 
-                        itemObj.SetContent(p);
                         // Takes x and z from the template rather than from the new item, unlike
                         // the in-progress branch.
                         Vector3 objPosition = subscriptionItem.transform.localPosition;
                         itemObj.transform.localPosition = new Vector3(objPosition.x, itemY, objPosition.z);
+                        itemObj.SetContent(p);
                         itemY -= (height_ItemToItem + itemHeight);
                     }
                     else
@@ -214,12 +214,12 @@ public class UIParentMy : MonoBehaviour
 
                         ParentsPlan p = allPlans.getValueByIndex(i);
                         itemObj.SetContent(p);
-                        itemObj.transform.localPosition = new Vector3(0, item_FinishY, 0); ;
+                        itemObj.transform.localPosition = new Vector3(0, itemY, 0); ;
 
                         itemObj.gameObject.SetActive(true);
-                        // Old-style items have their own column of y values, starting at 292 and
-                        // stepping 421.
-                        item_FinishY -= 421;
+                        // Old-style items follow the same running y as the other items, stepping
+                        // 421.
+                        itemY -= 421;
                     }
                 }
             }

@@ -264,10 +264,11 @@ public class UIParentPlan : MonoBehaviour
 	private void RefreshList ()
 	{
 		// Restores the scroll offset saved when a step's detail page was opened, moving the clip
-		// by the same amount so content stays in view.
+		// by the same amount as the panel moves so content stays in view.
+		float panelY = linkList.transform.localPosition.y;
 		linkList.GetComponent<UIPanel>().transform.localPosition = new Vector3 (0f, ParentCourseManage.GetInstance().planListPositionChange, 0f);
 		Vector2 clipIndex = linkList.GetComponent<UIPanel> ().clipOffset;
-		linkList.GetComponent<UIPanel> ().clipOffset = new Vector2 (clipIndex.x, clipIndex.y - ParentCourseManage.GetInstance().planListPositionChange);
+		linkList.GetComponent<UIPanel> ().clipOffset = new Vector2 (clipIndex.x, clipIndex.y + panelY - ParentCourseManage.GetInstance().planListPositionChange);
 
 		// stepIndex turns each stage's local method index into a plan-wide index; it must be reset
 		// before every rebuild.
@@ -306,6 +307,9 @@ public class UIParentPlan : MonoBehaviour
 					}
 					UIParentPlanTagItem item_New = NGUITools.AddChild (lb.gameObject, tagItem).GetComponent<UIParentPlanTagItem> ();
 					item_New.gameObject.SetActive (true);
+					// SetContent moves itemTagX past a widened tag, so the tag itself is placed from
+					// the x before it, keeping the shift SetContent gave it.
+					float tagX = itemTagX;
 					item_New.SetContent (methodWithTagInfo.tagList.getValueByIndex(k).color, methodWithTagInfo.tagList.getValueByIndex(k).word);
 
 					// dis is the label height beyond one line; the tag moves down by half of it,
@@ -313,9 +317,9 @@ public class UIParentPlan : MonoBehaviour
 					float dis = lb.localSize.y - (1* (lb.fontSize + lb.spacingY));
 
 					if (dis > 0) {
-						item_New.transform.localPosition = new Vector3 (itemTagX, vecTag.y - dis/2f, vecTag.z);
+						item_New.transform.localPosition = new Vector3 (tagX + item_New.transform.localPosition.x, vecTag.y - dis/2f, vecTag.z);
 					} else {
-						item_New.transform.localPosition = new Vector3 (itemTagX, vecTag.y, vecTag.z);
+						item_New.transform.localPosition = new Vector3 (tagX + item_New.transform.localPosition.x, vecTag.y, vecTag.z);
 					}
 					// Tags run left to right with a 5-unit gap.
 					itemTagX += 5 + UIParentPlanTagItem.width1;

@@ -10,7 +10,7 @@ public class UIParentPlanTagManager : MonoBehaviour
 {
 
     private static string[] tags = { "早", "晚", "高低", "你好" };
-    private static string[] colors = new string[] { "1_橙色", "1_粉色", "1_湖蓝色", "1_黄绿色", "1_蓝紫色", "1_绿色", "1_青色", "1_紫红色", "1_紫色", "1_棕色" };
+    private static string[] colors = new string[] { "橙色", "粉色", "湖蓝色", "黄绿色", "蓝紫色", "绿色", "青色", "紫红色", "紫色", "棕色" };
 
     public GameObject tagList;
     public GameObject tagItem;
@@ -49,12 +49,14 @@ public class UIParentPlanTagManager : MonoBehaviour
                 break;
             }
             
-            // Positions are fixed steps of 57.6 from the template x, e.g. the third tag sits at
-            // itemX + 115.2.
+            // Steps of 57.6 from the template x, e.g. the third of three one-character tags sits at
+            // itemX + 115.2; a tag that SetContent widened keeps its shift and adds its extra width.
             Vector3 temp = tag.transform.localPosition;
-            tag.transform.localPosition = new Vector3(itemX, temp.y, temp.z);
+            tag.transform.localPosition = new Vector3(itemX + temp.x, temp.y, temp.z);
 
             itemX += width_ItemToItem;
+            if (tags[i].Length > 1)
+                itemX += UIParentPlanTagItem.width2 - UIParentPlanTagItem.width1;
 
         }
     }

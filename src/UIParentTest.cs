@@ -34,12 +34,12 @@ public class UIParentTest : MonoBehaviour {
 		BTN_GROUP_Y = goBtnGroup.transform.localPosition.y;
 		vecBg = goContent.GetComponent<UITexture>().transform.localPosition;
 		vecButton = goBtnGroup.transform.localPosition;
+		//标记是返回前景还是后景，前景直接调整
+		sceneIsChange = false;
         refreshUI();
 		
 		ParentEventManager.Instance.AddEvent ("8",new ParentEventManager.EventCallback(testResultReturn));
 		
-		//标记是返回前景还是后景，前景直接调整
-		sceneIsChange = false;
 	}
 	
 	void OnDestroy()
@@ -51,6 +51,10 @@ public class UIParentTest : MonoBehaviour {
 	
 	private void refreshUI(){
 
+		// A tall question's layout is undone first, whichever way the next question is reached.
+		if(sceneIsChange){
+			InitTextureBgAndButton();
+		}
 		if(isNeedFromResult){
 			ParentTestManager.getInstance().currentTest.GetCurrentQuestionList(ParentTestManager.getInstance().currentTest.dimension);
 		}else{

@@ -27,6 +27,7 @@ public class UIParentUserScoreItem : MonoBehaviour {
         if(int.TryParse(score, out scoreInt))
         {
             SetStars(scoreInt);
+            stars.SetActive(true);
             contentNull.SetActive(false);
         }else
         {

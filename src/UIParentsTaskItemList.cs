@@ -30,7 +30,11 @@ public class UIParentsTaskItemList : MonoBehaviour
     /// <param name="args"></param>
     void MethodIsFinishReturn(string strEvent, string args)
     {
-        CommonUtil.gotoWebView(planData.currentMethod.url);
+        // Only the row whose plan's method was finished opens its page.
+        if (planData.uuid == ParentCourseManage.GetInstance().currentPlanUuid)
+        {
+            CommonUtil.gotoWebView(planData.currentMethod.url);
+        }
     }
     /// <summary>
     /// 根据拿到的数据刷新界面

@@ -48,9 +48,8 @@ public class UIValueStar : MonoBehaviour {
 			starSprites [i].enabled = true;
 			starSprites [i].spriteName = starSpriteNames [0];
 		}
-		// The half sprite is applied only when the fraction is above 0.3 and num is below length -
-		// 1.
-		if (showType == 0 && (num - ((int)num) > 0.3) && num < starSprites.Length - 1) {
+		// The half sprite is applied only when the fraction is above 0.3 and num is below length.
+		if (showType == 0 && (num - ((int)num) > 0.3) && num < starSprites.Length) {
 			starSprites [(int)num].spriteName = starSpriteNames [1];
 		}
 	}

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+using UnityEngine;
 using Xunit;
 
 public class EventManagerRulesTests
@@ -91,5 +94,41 @@ public class SceneStackRulesTests
         Assert.False(scenes.hasKeyScene());
         scenes.backToKeyScene();
         Assert.Empty(scenes.scenesStack);
+    }
+}
+
+public class PopupAndTestPageRulesTests
+{
+    static void Tap(GameObject go) { UIEventListener.Get(go).onClick(go); AppRun.Settle(); }
+
+    /// <summary>A question of six answers grows the test page, which each way to another question undoes; a button tip shown again keeps its size.</summary>
+    [Fact]
+    public void TallQuestionLayoutIsUndoneAndARepeatedButtonTipKeepsItsSize()
+    {
+        AppRun.StartApp(true);
+        ParentTestManager tm = ParentTestManager.getInstance();
+        tm.initTestTitleFormJson(JsonMapper.ToObject("[{\"classifyId\":\"7\",\"classifyName\":\"n\",\"description\":\"d\",\"type\":\"1001\",\"pic\":null,\"logo\":null,\"firstDoQuestionSort\":\"1,2\",\"isTest\":\"0\"}]"));
+        tm.currentTestId = "7";
+        tm.initTestDetailFormJson(JsonMapper.ToObject("[" + string.Join(",", new[] { 6, 2 }.Select((n, q) => "{\"id\":\"q" + q + "\",\"question\":\"Q\",\"sort\":\"" + (q + 1) + "\",\"answerList\":["
+            + string.Join(",", Enumerable.Range(1, n).Select(a => "{\"answerId\":\"" + a + "\",\"answer\":\"a\"}")) + "]}")) + "]"));
+        tm.initTest();
+        AppRun.Load(ParentScenesManager.Scene_Test);
+        UIParentTest test = AppRun.Screen<UIParentTest>();
+        UITexture bg = test.goContent.GetComponent<UITexture>();
+        int tall = bg.height;
+        float tallY = bg.transform.localPosition.y;
+        Tap(test.answerList.GetComponentsInChildren<UIParentTestAnswerItem>()[0].gameObject);   // on to the two answers
+        Assert.Equal(tall - 173, bg.height);
+        test.preDown();
+        test.redoDown();   // the six answers again, then start again
+        Assert.Equal(new object[] { tall, tallY }, new object[] { bg.height, bg.transform.localPosition.y });
+
+        GameObject tip = UIParentComfirm.instance.tipsWithBtnGo;
+        UIParentComfirm.instance.ShowTipsBtn("您尚未登录，请登录", null);
+        int height = tip.transform.Find("panel").GetComponent<UISprite>().height;
+        Tap(tip.transform.Find("lb_OK").gameObject);
+        UIParentComfirm.instance.ShowTipsBtn("您尚未登录，请登录", null);
+        Assert.Equal(height, tip.transform.Find("panel").GetComponent<UISprite>().height);
+        AppRun.StartApp(true);   // the made-up test leaves the app's singletons
     }
 }

@@ -288,6 +288,10 @@ public class GameJobTests
 
         Answer(x, t, w, 1);
         Assert.Equal("请选择情绪和具体情绪词语", Tip());
+        Engine.RunFrames(30);
+        Answer(x, t, w, 0);              // asked again a second later: that tip gets its own 2.5 s
+        Engine.RunFrames(45);
+        Assert.Equal("请选择情绪和具体情绪词语", Tip());
         Answer(x, t, w, 0, 1);           // 开心: right
         Assert.Equal("例2", x.lblIndex.text);
         Answer(x, t, w, 3, 7);           // 害怕: wrong (难过)

@@ -53,7 +53,17 @@ public class HomeJobTests
         Assert.Equal(new[] { "三分钟读懂孩子", "五句话化解冲突" }, Titles(home.fasterCourseContent.gameObject));
         UIParentCourseListItem first = Under<UIParentCourseListItem>(home.courseListContent)[0];
         AssertCached(first.iteamTetxure, AppRun.Backend.Replace("/SDKService/service/", "/files/c1.png"));
+
+        AppRun.NewUser();   // the article plan's row above another plan's: its tap opens its article only
+        NetTest.SaveUserScheme("4", "3", "1", "3");
+        AppRun.Settle();
+        NetTest.SaveUserScheme("1", "1", "1", "1");
+        AppRun.Settle();
+        Tap(Under<UIParentsTaskItemList>(Home().taskContent).First(t => t.methodButton.transform.GetChild(1).GetComponent<UILabel>().text == "育儿小文章").methodButton);
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+        Assert.Equal(AppRun.Backend.Replace("/SDKService/service/", "/files/page.html"), UIWebView.webViewUrl);
         Assert.Empty(Engine.Exceptions);
+        AppRun.StartApp(true);   // that user's plan stays the current one otherwise
     }
 
     [Fact]

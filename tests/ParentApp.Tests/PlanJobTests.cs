@@ -106,10 +106,12 @@ public class PlanJobTests
         return Object.FindObjectsOfType<UIParentPlanItem>().Where(i => i.gameObject.activeSelf).ToArray();
     }
 
-    /// <summary>Finishes the one day of 亲子阅读方案 from its page, goes back to the page, which opens the score page, and submits these stars.</summary>
-    static void FinishAndRate(int stars)
+    /// <summary>Finishes the one day of 亲子阅读方案 from its page (its list dragged by drag first), goes back to the page, which opens the score page, and submits these stars.</summary>
+    static void FinishAndRate(int stars, float drag = 0)
     {
-        OpenPlan("亲子阅读方案")[0].GotoMethodDetailDown();
+        UIParentPlanItem step = OpenPlan("亲子阅读方案")[0];
+        AppRun.Screen<UIParentPlan>().linkList.GetComponent<UIScrollView>().MoveRelative(new Vector3(0, drag, 0));
+        step.GotoMethodDetailDown();
         AppRun.Settle();
         Assert.Equal("parentWebView", Application.loadedLevelName);
         UIParentHeader.getInstance().BackBtnDown();
@@ -226,6 +228,12 @@ public class PlanJobTests
         Assert.Contains("同时订阅的方案不能超过3个", AppRun.Popup(Confirm));
         AppRun.Load(ParentScenesManager.Scene_My);
         Assert.Equal(3, ParentCourseManage.GetInstance().allPlans.Length());
+        AppRun.Screen<UIParentMy>().NewOrOld();   // the older card layout, then back
+        AppRun.Settle();
+        bool scrolls = AppRun.Screen<UIParentMy>().GetComponent<UIScrollView>().enabled;
+        AppRun.Screen<UIParentMy>().NewOrOld();
+        AppRun.Settle();
+        Assert.True(scrolls, "three old-layout cards do not scroll");
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -238,6 +246,7 @@ public class PlanJobTests
         AppRun.Load(ParentScenesManager.Scene_My);
         Assert.Contains("******", AppRun.Screen<UIParentMy>().lb_Hello.text);   // the masked phone
         System.Func<UIParentMySubscription> card = () => Object.FindObjectsOfType<UIParentMySubscription>().Single(c => c.gameObject.activeSelf);
+        Assert.Equal(AppRun.Screen<UIParentMy>().subscriptionItem.transform.localPosition.y, card().transform.localPosition.y);   // its taller text grows it downward only
         Assert.Equal("已完成 0%", card().progress.GetComponentInChildren<UILabel>().text);
 
         UIParentPlanItem[] steps = OpenPlan("习惯养成方案");
@@ -284,8 +293,15 @@ public class PlanJobTests
     {
         Register();
         Subscribe("1", 0, 0, 0);   // 倾听七日方案
-        OpenPlan("倾听七日方案");
+        UIParentPlanTagItem[] tags = OpenPlan("倾听七日方案")[0].GetComponentsInChildren<UIParentPlanTagItem>(true);
+        // 倾听 and 共情 are widened: each keeps its left edge where a one-character tag's would be, 5 apart.
+        Assert.Equal(new[] { -323f + 19, -323f + 19 + 91 + 5 }, tags.Select(t => t.transform.localPosition.x));
         AppRun.Screen<UIParentPlan>().BtnDeleteDown();
+        UISprite panel = Confirm.transform.Find("panel").GetComponent<UISprite>();
+        int height = panel.height;
+        Tap(Confirm.transform.Find("lb_Cancel").gameObject);   // 不删除, then delete after all
+        AppRun.Screen<UIParentPlan>().BtnDeleteDown();
+        Assert.Equal(height, panel.height);
         Assert.StartsWith("删除后将不会保留", AppRun.Popup(Confirm));
         Tap(Confirm.transform.Find("lb_OK").gameObject);
         AppRun.Settle();
@@ -298,8 +314,11 @@ public class PlanJobTests
         Subscribe("3", 2, 0);   // 亲子阅读方案, finished and rated twice
         FinishAndRate(2);
         Subscribe("3", 2, 0);
-        FinishAndRate(5);
+        FinishAndRate(5, 200);
         UIParentPlan plan = HistoryOf("亲子阅读方案");
+        UIPanel list = plan.linkList.GetComponent<UIPanel>();
+        Assert.Equal(200, list.transform.localPosition.y);   // as the list was left
+        float clipTop = list.transform.localPosition.y + list.clipOffset.y;
         Assert.Equal("您共订阅此方案2次，学习效果分别为：", plan.lb_HistoryInfoPickUp.text);
         Assert.True(plan.btnMore.activeSelf);
         plan.BtnMoreDown();
@@ -308,6 +327,7 @@ public class PlanJobTests
             .Select(i => i.spr_Stars.Count(st => st.transform.FindChild("star_Yellow").gameObject.activeSelf)));
         plan.BtnPackDown();
         Assert.True(plan.historyPlanSorcePackUp.activeSelf);
+        Assert.Equal(clipTop, list.transform.localPosition.y + list.clipOffset.y);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -195,6 +195,8 @@ public class TalkDialogueJobTests
         Assert.Contains("先听孩子说完", Shown());
         Assert.Empty(Object.FindObjectsOfType<UIParentTalk_WordItem>().Where(w => w.gameObject.activeInHierarchy));
         Tap(tip.transform.Find("lb_OK").gameObject);
+        AppRun.Until(() => Object.FindObjectsOfType<UIParentTalk_WordItem>().Any(w => w.gameObject.activeInHierarchy));   // at the tip's close time
+        Assert.True(UIParentComfirm.instance.gameObject.activeSelf, "the tip's timer hid the popup host");
         string talk = Choose("发生什么事了?");
         Assert.Contains("他愿意说吗", talk);
         Assert.Contains("同学不和我玩", talk);
