@@ -69,7 +69,17 @@ public class HomeJobTests
         AppRun.Until(() => AppRun.Log.Contains("GET /files/c1.png "));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(AppRun.Log, "GET /files/c1.png "));   // once, not again while it downloads
         AssertCached(Course(home.courseListContent, "管理孩子的情绪").iteamTetxure, Pic("c2.png"));   // downloaded again over the broken cache
+
+        AppRun.NewUser();   // the article plan's row above another plan's: its tap opens its article only
+        NetTest.SaveUserScheme("4", "3", "1", "3");
+        AppRun.Settle();
+        NetTest.SaveUserScheme("1", "1", "1", "1");
+        AppRun.Settle();
+        Tap(Under<UIParentsTaskItemList>(Home().taskContent).First(t => t.methodButton.transform.GetChild(1).GetComponent<UILabel>().text == "育儿小文章").methodButton);
+        Assert.Equal("parentWebView", Application.loadedLevelName);
+        Assert.Equal(AppRun.Backend.Replace("/SDKService/service/", "/files/page.html"), UIWebView.webViewUrl);
         Assert.Empty(Engine.Exceptions);
+        AppRun.StartApp(true);   // that user's plan stays the current one otherwise
     }
 
     [Fact]
