@@ -24,16 +24,16 @@ public class HomeJobTests
         return AppRun.Screen<UIParentFirstPageManage>();
     }
 
+    static string Pic(string name) { return AppRun.Backend.Replace("/SDKService/service/", "/files/" + name); }
+    static string Cached(string url) { return Application.persistentDataPath + "/ImageCache/" + url.GetHashCode(); }
+
     /// <summary>The image that a page downloaded is shown and kept in the cache under persistentDataPath.</summary>
     static void AssertCached(UITexture texture, string url)
     {
         AppRun.Until(() => texture.mainTexture != null);
         Assert.Equal(32, texture.mainTexture.width);
-        Assert.True(File.Exists(Application.persistentDataPath + "/ImageCache/" + url.GetHashCode()));
+        Assert.True(File.Exists(Cached(url)));
     }
-
-    static string Pic(string name) { return AppRun.Backend.Replace("/SDKService/service/", "/files/" + name); }
-    static string Cached(string url) { return Application.persistentDataPath + "/ImageCache/" + url.GetHashCode(); }
 
     [Fact]
     public void HomePageShowsBannerTasksRecommendationsAndCourses()
@@ -65,7 +65,7 @@ public class HomeJobTests
         Assert.Equal(new[] { "孩子不愿上学", "孩子爱发脾气" }, Titles(home.goodsCourseContent.gameObject));
         Assert.Equal(new[] { "三分钟读懂孩子", "五句话化解冲突" }, Titles(home.fasterCourseContent.gameObject));
         UIParentCourseListItem first = Under<UIParentCourseListItem>(home.courseListContent)[0];
-        AssertCached(first.iteamTetxure, AppRun.Backend.Replace("/SDKService/service/", "/files/c1.png"));
+        AssertCached(first.iteamTetxure, Pic("c1.png"));
         AppRun.Until(() => AppRun.Log.Contains("GET /files/c1.png "));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(AppRun.Log, "GET /files/c1.png "));   // once, not again while it downloads
         AssertCached(Course(home.courseListContent, "管理孩子的情绪").iteamTetxure, Pic("c2.png"));   // downloaded again over the broken cache
@@ -77,7 +77,7 @@ public class HomeJobTests
         AppRun.Settle();
         Tap(Under<UIParentsTaskItemList>(Home().taskContent).First(t => t.methodButton.transform.GetChild(1).GetComponent<UILabel>().text == "育儿小文章").methodButton);
         Assert.Equal("parentWebView", Application.loadedLevelName);
-        Assert.Equal(AppRun.Backend.Replace("/SDKService/service/", "/files/page.html"), UIWebView.webViewUrl);
+        Assert.Equal(Pic("page.html"), UIWebView.webViewUrl);
         Assert.Empty(Engine.Exceptions);
         AppRun.StartApp(true);   // that user's plan stays the current one otherwise
     }
@@ -164,7 +164,7 @@ public class HomeJobTests
             Assert.Equal(2, Under<UIParentGoMethodItem>(goods.goMethodItemList).Length);
             Assert.Equal(arrowY, demoArrow.localPosition.y);
         }
-        AssertCached(goods.texture_Head, AppRun.Backend.Replace("/SDKService/service/", "/files/g1b.png"));
+        AssertCached(goods.texture_Head, Pic("g1b.png"));
         Under<UIParentGoMethodItem>(goods.goMethodItemList).First(m => m.gameObject.activeSelf).Btn_GoMethodDown();
         AppRun.Settle();
         Assert.Equal(ParentScenesManager.Scene_MethodDetail, Application.loadedLevelName);
